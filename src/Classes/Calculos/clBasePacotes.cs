@@ -1,0 +1,17 @@
+using CALTETEC.Controles.Grafico.Eixos;
+using CALTETEC.Controles.Grafico.Tracados;
+using System.Drawing.Drawing2D;
+namespace CALTETEC.Classes.Calculos
+{
+    /// <summary>
+    /// Holds no state or behaviour; the constructor does nothing.
+    /// </summary>
+    class clBasePacotes
+    {
+        public clBasePacotes()
+        {
+        }
+
+    }
+       
+}

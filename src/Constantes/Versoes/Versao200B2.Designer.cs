@@ -1,0 +1,167 @@
+namespace CALTETEC.Constantes.Versoes {
+    /// <summary>
+    ///   Uma classe de recurso fortemente tipado, para pesquisar cadeias de caracteres localizadas etc.
+    /// </summary>
+    // StronglyTypedResourceBuilder gerou automaticamente esta classe
+    // por meio de uma ferramenta como ResGen ou Visual Studio.
+    // Para adicionar ou remover um associado, edite o arquivo .ResX e execute ResGen novamente
+    // com a opção /str, ou recrie o projeto do VS.
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Versao200B2 {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Versao200B2() {
+        }
+        
+        /// <summary>
+        ///   Retorna a instância de ResourceManager armazenada em cache usada por essa classe.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("CALTETEC.Constantes.Versoes.Versao200B2", typeof(Versao200B2).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        /// <summary>
+        ///   Substitui a propriedade CurrentUICulture do thread atual para todas as
+        ///   pesquisas de recursos que usa esta classe de recurso fortemente tipado.
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string data {
+            get {
+                return ResourceManager.GetString("data", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string linha1 {
+            get {
+                return ResourceManager.GetString("linha1", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string linha10 {
+            get {
+                return ResourceManager.GetString("linha10", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string linha11 {
+            get {
+                return ResourceManager.GetString("linha11", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string linha12 {
+            get {
+                return ResourceManager.GetString("linha12", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string linha2 {
+            get {
+                return ResourceManager.GetString("linha2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string linha3 {
+            get {
+                return ResourceManager.GetString("linha3", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string linha4 {
+            get {
+                return ResourceManager.GetString("linha4", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string linha5 {
+            get {
+                return ResourceManager.GetString("linha5", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string linha6 {
+            get {
+                return ResourceManager.GetString("linha6", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string linha7 {
+            get {
+                return ResourceManager.GetString("linha7", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string linha8 {
+            get {
+                return ResourceManager.GetString("linha8", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Pesquisa uma cadeia de caracteres localizada.
+        /// </summary>
+        internal static string linha9 {
+            get {
+                return ResourceManager.GetString("linha9", resourceCulture);
+            }
+        }
+    }
+}
