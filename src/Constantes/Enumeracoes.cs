@@ -65,7 +65,8 @@ namespace CALTETEC.Constantes
             Setado,
             SetandoXI,
             SetandoXF,
-            NaoSetado
+            NaoSetado,
+            OK = Setado
         }
 
         internal enum e_UnidadeFrequencia
@@ -99,7 +100,8 @@ namespace CALTETEC.Constantes
         internal enum e_EstatusCalculo
         {
             OK,
-            Erro
+            Erro,
+            Executado = OK
         }
     }
 }

@@ -121,7 +121,7 @@ namespace CALTETEC.Formularios
                     clLicenca.ChaveCriptografia,
                     clLicenca.VetorCriptografia)));
 
-                EnviarEmailLicenca.Enviando vEnvia = new global::CALTETEC.Formularios.EnviarEmailLicenca.Enviando(vString,
+                EnviarEmailLicenca.Enviando vEnvia = new global::EnviarEmailLicenca.Enviando(vString,
                     tEmail.Text, tPesquisador.Text, new System.IO.MemoryStream(vBytes));
                 if (vEnvia.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {

@@ -366,7 +366,7 @@ namespace CALTETEC.Formularios
             // Retries every 2000 ms only while the user has not cancelled and the connection
             // reports Desconectado; stopping first keeps a slow Logar from being re-entered by the
             // next tick.
-            if (!_DesconectadoManualmente && _Conexao != null && _Conexao.Estatus == clConexao.e_Estatus.Desconectado)
+            if (!_DesconectadoManualmente && _Conexao != null && _Conexao.Estatus == clConexao.e_EstatusConexao.Desconectado)
             {
                 timer2.Stop();
                 this.Invoke(new d_Geral(Logar));

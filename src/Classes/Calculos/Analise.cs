@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using CALTETEC.Constantes.Erros;
 using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Classes.Criptografia;
-using CALTETEC.Classes.Software;
 using CALTETEC.Classes.Plotagem;
 using CALTETEC.Classes.Calculos;
 using CALTETEC.Formularios;

@@ -1,5 +1,3 @@
-using CALTETEC.Controles.Grafico.Eixos;
-using CALTETEC.Controles.Grafico.Tracados;
 using System.Drawing.Drawing2D;
 namespace CALTETEC.Classes.Calculos
 {

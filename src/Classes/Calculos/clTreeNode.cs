@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Constantes;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Constantes.Erros;
 using CALTETEC.Formularios;
 using CALTETEC.Classes.Plotagem;

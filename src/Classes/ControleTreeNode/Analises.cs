@@ -6,7 +6,6 @@ using CALTETEC.Formularios.Box;
 using CALTETEC.Constantes.Idiomas;
 using System.IO;
 using CALTETEC.Formularios.Experimento;
-using CALTETEC.Formularios.Principal;
 using CALTETEC.Constantes;
 using System.Drawing;
 using CALTETEC.Classes.AbrirArquivos;

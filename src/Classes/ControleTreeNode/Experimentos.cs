@@ -15,6 +15,7 @@ namespace CALTETEC.Classes.ControleTreeNode
     {
         internal const int c_ImagemCarregadoMemoria = 2;
         internal const int c_ImagemNaoCarregadoMemoria = 1;
+        private const string c_Barra = "\\";
 
         public Experimentos(TreeView Controle, DadosProjetos ProjetoAberto, ContextMenuStrip MenuStrip, ImageList Icones)
             : base(Controle, ProjetoAberto, MenuStrip, Icones)

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 using CALTETEC.Controles.Grafico;
-using CALTETEC.Controles.Grafico.Camera;
+using static CALTETEC.Controles.Grafico.Camera;
 using CALTETEC.Classes.Calculos;
 
 namespace CALTETEC.Classes.Plotagem

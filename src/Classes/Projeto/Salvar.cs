@@ -27,7 +27,7 @@ namespace CALTETEC.Classes.Projeto
         /// AbrirTabela must be called first; the array values must match the table's columns in
         /// order.
         /// </summary>
-        public void Adicionar(object[] Objetos)
+        public void Adicionar(params object[] Objetos)
         {
             if (_Tabela != null)
             {

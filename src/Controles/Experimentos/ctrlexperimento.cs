@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using CALTETEC.Constantes;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Constantes.Idiomas;
 
 using static CALTETEC.Classes.AbrirArquivos.Carregar.Suporte;
@@ -24,6 +24,7 @@ namespace CALTETEC.Controles.Experimentos
             Processando = 1,
             OK = 2,
             Aguardando = 3,
+            NotDefined = 4,
         }
 
         private delegate void AtualizarControlesHandler();

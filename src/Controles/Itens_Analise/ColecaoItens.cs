@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using Microsoft.Xna.Framework.Graphics;
-using CALTETEC.Components;
 using CALTETEC.Controles.Itens_Analise;
-using CALTETEC.Controles.Abrir_Arquivo;
 
 namespace CALTETEC.Controles.Itens_Analise
 {

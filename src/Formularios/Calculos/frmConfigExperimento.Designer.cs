@@ -49,7 +49,7 @@ namespace CALTETEC.Formularios.Calculos
             this.chbEscalaVertical = new System.Windows.Forms.CheckBox();
             this.chbGridHorizontal = new System.Windows.Forms.CheckBox();
             this.chbGridVertical = new System.Windows.Forms.CheckBox();
-            this.tbTempo = new CALTETEC.Controles.ctrlTextTempo();
+            this.tbTempo = new CALTETEC.Controles.ctrlTempo();
             ((System.ComponentModel.ISupportInitialize)(this.nudValorDivisao)).BeginInit();
             this.gbDadosPlotar.SuspendLayout();
             this.SuspendLayout();
@@ -350,6 +350,6 @@ namespace CALTETEC.Formularios.Calculos
         private System.Windows.Forms.CheckBox chbMarcacoes;
         private System.Windows.Forms.CheckBox chbPausas;
         private System.Windows.Forms.CheckBox chbOutros;
-        private CALTETEC.Controles.ctrlTextTempo tbTempo;
+        private CALTETEC.Controles.ctrlTempo tbTempo;
     }
 }

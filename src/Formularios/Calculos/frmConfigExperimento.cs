@@ -18,7 +18,7 @@ namespace CALTETEC.Formularios.Calculos
         { 
         }
 
-        public frmConfigExperimento(Experimento.pltSinal PlotagemExperimento)
+        public frmConfigExperimento(Classes.Calculos.Basicos.Experimento.pltSinal PlotagemExperimento)
         {
             InitializeComponent();
 

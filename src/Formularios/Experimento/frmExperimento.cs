@@ -1,4 +1,3 @@
-using CALTETEC.Classes.Aplicativos;
 using CALTETEC.Classes.Calculos;
 using CALTETEC.Classes.Calculos.Basicos.Area;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
@@ -15,8 +14,6 @@ using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Constantes.Idiomas.Formularios.Calculos;
 using CALTETEC.Controles.Grafico;
 using CALTETEC.Controles.Itens_Analise;
-using CALTETEC.Formularios.Configuracoes;
-using CALTETEC.Formularios.Export;
 using CALTETEC.Interfaces;
 using Microsoft.Xna.Framework.Graphics;
 using System;

@@ -2,10 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using CALTETEC.Classes.AbrirArquivos.Memoria;
-using CALTETEC.Classes.ControlesDinamicos;
-using CALTETEC.Classes.AbrirArquivos.AQCAD.Classes;
 using CALTETEC.Constantes.Idiomas;
-using CALTETEC.Classes.AbrirArquivos.Memoria.Comum;
 using CALTETEC.Constantes;
 using CALTETEC.Controles.Experimentos;
 
@@ -189,7 +186,7 @@ namespace CALTETEC.Classes.AbrirArquivos.Carregar
                     case Enumeracoes.e_TipoArquivos.AQCAD :
                         // The reader gets the same status, progress and style delegates so it can
                         // report progress while it reads.
-                        _Processando = new AQCAD.AQCAD(_EscreverEstatus, _Progressao, _AlterarEstilo, CaminhoNode);
+                        _Processando = new AQCAD(_EscreverEstatus, _Progressao, _AlterarEstilo, CaminhoNode);
                         // The file must be opened before Processar; TotalCanais, Canais and
                         // DadosDeCadaCanal are read afterwards and depend on both steps.
                         _Processando.AbrirArquivo(Caminho);

@@ -1,5 +1,5 @@
 using CALTETEC.Constantes;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Formularios;
 using CALTETEC.Formularios.Experimento;
 using System.Drawing;

@@ -10,8 +10,7 @@ using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Constantes.Erros;
 using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Classes.Plotagem;
-using CALTETEC.Constantes.Enumeracoes;
-using CALTETEC.Classes.Calculos.Hidratacao;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Formularios;
 using CALTETEC.Formularios.Experimento;
 using CALTETEC.Interfaces;
@@ -24,7 +23,7 @@ namespace CALTETEC.Classes.Calculos.Variabilidade
     /// channel, its plot object, and persistence. Several of its interface members return fixed
     /// values.
     /// </summary>
-    class clVariabilidade : CALTETEC.Classes.Plotagem.clTreeNode, CALTETEC.Interfaces.IResultado, CALTETEC.Interfaces.ICalculo, CALTETEC.Interfaces.ISinal
+    class clVariabilidade : CALTETEC.Classes.Calculos.clTreeNode, CALTETEC.Interfaces.IResultado, CALTETEC.Interfaces.ICalculo, CALTETEC.Interfaces.ISinal
     {
         #region Armazenamento de variaveis
         #region Eventos...
@@ -794,7 +793,7 @@ namespace CALTETEC.Classes.Calculos.Variabilidade
                     // The channel is set before the reference so the plot uses it when the
                     // reference is applied.
                     ObjPlotagem.CanalSelecionado = _CanalReferencia;
-                    ObjPlotagem.SetReferencia(Node);
+                    ObjPlotagem.SetReferencia((clTreeNode)Node);
                     // A recalculation happens only when the changed reference is this entry's, the
                     // entry is configured, and its node still exists.
                     Recalcular = true; // Informa que é necessário recalcular

@@ -6,8 +6,6 @@ using CALTETEC.Formularios.Experimento;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
-using CALTETEC.Formularios.Exportar.Planilha;
-using CALTETEC.Classes.Calculos.Basicos.Desenhos;
 using System.Runtime.CompilerServices;
 
 namespace CALTETEC.Classes.Calculos.Variabilidade

@@ -7,11 +7,11 @@ using System.Windows.Forms;
 using System.IO;
 using CALTETEC.Controles.Experimentos;
 using CALTETEC.Constantes;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Classes.AbrirArquivos;
 using CALTETEC.Classes.AbrirArquivos.Carregar;
-using CALTETEC.Classes.AbrirArquivos.Carregar.Suporte;
+using static CALTETEC.Classes.AbrirArquivos.Carregar.Suporte;
 
 #endregion
 

@@ -1,4 +1,3 @@
-using CALTETEC.Classes.Calculos.Computacoes;
 using CALTETEC.Classes.Plotagem;
 using CALTETEC.Constantes;
 using CALTETEC.Controles.Grafico;

@@ -1,5 +1,3 @@
-using CALTETEC.Classes.Calculos.Computacoes;
-using CALTETEC.Classes.Grafico;
 using CALTETEC.Classes.Plotagem;
 using CALTETEC.Constantes;
 using CALTETEC.Controles.Grafico;

@@ -561,7 +561,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
             else
                 _PosicaoTextura.Y = _PontoCliqueInicial.Y;
 
-            _TexturaZoom = CALTETEC.UsoGeral.BitmapToTexture2D(_ControleGrafico.Device, Mapa);
+            _TexturaZoom = CALTETEC.Classes.UsoGeral.BitmapToTexture2D(_ControleGrafico.Device, Mapa);
 
             pen.Dispose();
             pen = null;
@@ -614,7 +614,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
 
             _PosicaoTextura.Y = _Viewport._Viewport.Y + _Bordas.Superior;
          
-            _TexturaZoom = CALTETEC.UsoGeral.BitmapToTexture2D(_ControleGrafico.Device, Mapa);
+            _TexturaZoom = CALTETEC.Classes.UsoGeral.BitmapToTexture2D(_ControleGrafico.Device, Mapa);
 
             pen.Dispose();
             pen = null;
@@ -665,7 +665,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
             else
                 _PosicaoTextura.Y = _PontoCliqueInicial.Y;
 
-            _TexturaZoom = CALTETEC.UsoGeral.BitmapToTexture2D(_ControleGrafico.Device, Mapa);
+            _TexturaZoom = CALTETEC.Classes.UsoGeral.BitmapToTexture2D(_ControleGrafico.Device, Mapa);
 
             pen.Dispose();
             pen = null;

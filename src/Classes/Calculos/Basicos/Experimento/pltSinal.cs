@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.Graphics;
 using CALTETEC.Controles.Grafico;
 using CALTETEC.Constantes.Erros;
 using System.Reflection;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Classes.Marcacoes;
 using CALTETEC.Classes.AbrirArquivos.Memoria;
 using CALTETEC.Classes.Plotagem;
@@ -17,7 +17,6 @@ using CALTETEC.Classes.Criptografia;
 using CALTETEC.Formularios.Experimento;
 using CALTETEC.Formularios.Calculos;
 using CALTETEC.Interfaces;
-using CALTETEC.Classes.Calculos.Undo;
 using CALTETEC.Classes.Calculos.Basicos.Faixa;
 
 using System.Data;

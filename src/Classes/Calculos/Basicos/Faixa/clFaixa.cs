@@ -7,8 +7,7 @@ using System.Windows.Forms;
 using CALTETEC.Classes.Criptografia;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Constantes.Erros;
-using CALTETEC.Controles.Calculos.Faixa;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Interfaces;
 using CALTETEC.Formularios;
 using CALTETEC.Formularios.Experimento;
@@ -18,6 +17,8 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
 {
     class clFaixa : clTreeNode
     {
+        private CALTETEC.Classes.Plotagem.ClasseBase Plotagem { get { return _Plotagem; } }
+        public enum e_PosFaixa { X1, X2 }
         #region Estruturas
         /// <summary>
         /// Holds one marked range on a signal: start and end time, start and end value, its status

@@ -190,7 +190,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
             // The plot raises this event from a thread other than the UI thread, so the value is
             // marshalled through Invoke before touching nudValorU; a time event reuses the same
             // single-value box.
-            if (e.Tipo == pltFaixa.Tipo.Valor)
+            if (e.Tipo == Constantes.Enumeracoes.e_FormatoCalculoFaixa.Horizontal)
                 this.Invoke(new TextoGeralHandler(this.SetValorUnico), e.Valor);
             else
                 this.Invoke(new TextoGeralHandler(this.SetValorUnico), e.Tempo);

@@ -9,11 +9,9 @@ using CALTETEC.Constantes;
 using CALTETEC.Controles;
 using CALTETEC.Controles.Grafico;
 using CALTETEC.Formularios.Experimento;
-using CALTETEC.Classes.GeneralMath;
 using CALTETEC.Classes.Plotagem;
 using CALTETEC.Classes;
 
-using CALTETEC.Extensores;
 using CALTETEC.Interfaces;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 
@@ -505,7 +503,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
 		protected override void Rendering(GraphicsDevice Device,byte Nivel)
 		{
 			// Nothing is drawn while the node is being manipulated.
-			if (_pltReferencia==null || _ControleBase.Estatus!=Constantes.Enumeracoes.e_EstatusManipulacao.Normal)
+			if (_pltReferencia==null || _ControleBase.Estatus!=Constantes.Enumeracoes.e_EstatusCalculo.OK)
 			{
 				return;
 			}

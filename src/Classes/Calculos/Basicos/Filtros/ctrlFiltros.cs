@@ -1,9 +1,8 @@
 using System;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Constantes;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Constantes.Idiomas;
-using CALTETEC.Estilos;
 using CALTETEC.Formularios;
 using CALTETEC.Formularios.Experimento;
 using CALTETEC.Interfaces;

@@ -7,15 +7,12 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using CALTETEC.Classes.AbrirArquivos.Memoria;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
-using CALTETEC.Classes.Propriedades.Plotagem;
 using CALTETEC.Controles.Grafico;
 using CALTETEC.Classes.Plotagem;
 using CALTETEC.Constantes;
-using NationalInstruments.Analysis.Dsp;
 using CALTETEC.Interfaces;
 using CALTETEC.Classes.Calculos.Basicos.Faixa;
-using CALTETEC.Constantes.Enumeracoes;
-using CALTETEC.Classes.Propriedades;
+using static CALTETEC.Constantes.Enumeracoes;
 
 namespace CALTETEC.Classes.Calculos.Basicos.Filtros {
   #region Classe de Plotagem
@@ -293,7 +290,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Filtros {
       }
 
       if (_pltFiltrado != null && _pltFiltrado.TrechoMemoria != null && _pltFiltrado.TrechoMemoria.Count > 0)
-        if (_Configurando || _ControleBase.Estatus == e_ControleEstatus.Calculado)
+        if (_Configurando || _ControleBase.Estatus == e_EstatusCalculo.OK)
           _pltFiltrado.Render(Device, Nivel);
     }
 

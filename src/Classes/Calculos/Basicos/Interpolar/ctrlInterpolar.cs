@@ -1,6 +1,5 @@
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Constantes.Idiomas;
-using CALTETEC.Excecoes;
 using CALTETEC.Formularios;
 using CALTETEC.Interfaces;
 using System;

@@ -3,22 +3,16 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using CALTETEC.Constantes;
-using CALTETEC.Classes.Controle.GamerServices;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Classes.AbrirArquivos.Memoria;
 using System.Windows.Forms;
-using CALTETEC.Controles.Grafico.Camera;
+using static CALTETEC.Controles.Grafico.Camera;
 using CALTETEC.Classes.AbrirArquivos.Carregar;
 using CALTETEC.Classes.Plotagem;
-using CALTETEC.Classes.Calculos.Basicos.Experimento.FiltroIIR;
 using CALTETEC.Interfaces;
 using CALTETEC.Formularios.Experimento;
 using CALTETEC.Controles.Grafico;
-using CALTETEC.Classes.Defaults;
-using CALTETEC.Classes.Socket;
-using CALTETEC.Classes.Controle.Sincronizacao;
-using CALTETEC.Formularios.Monitoramento;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 
 
 namespace CALTETEC.Classes.Calculos.Basicos.Interpolar
@@ -240,7 +234,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Interpolar
             }
             if (_pltInterpolado != null)
             {
-                if (Configurando || _ControleBase.Estatus == cStatus.Terminado )
+                if (Configurando || _ControleBase.Estatus == e_EstatusCalculo.OK )
                 {
                     _pltInterpolado.Render(Device, Nivel);
                 }

@@ -10,7 +10,7 @@ using System.Drawing;
 using CALTETEC.Classes.Criptografia;
 using CALTETEC.Constantes;
 using CALTETEC.Constantes.Erros;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Formularios;
 using CALTETEC.Formularios.Experimento;

@@ -8,7 +8,6 @@ using CALTETEC.Controles.MenuLateral;
 using CALTETEC.Classes.Calculos.Basicos.Selecao;
 using CALTETEC.Classes.Calculos.Basicos.Faixa;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
-using CALTETEC.Classes.Calculos.Basicos.Experimento.Canais;
 using CALTETEC.Classes;
 using CALTETEC.Controles;
 using CALTETEC.Classes.Plotagem;
@@ -31,9 +30,9 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
         private Label label4;
         private ComboBox cCanal;
         private Label label5;
-        private ctrlTextTempo ctrlTempoSegmento;
-        private ctrlTextTempo ctrlSubIntervaloAvancado;
-        private ctrlTextTempo ctrlIntervaloAvancado;
+        private ctrlTempo ctrlTempoSegmento;
+        private ctrlTempo ctrlSubIntervaloAvancado;
+        private ctrlTempo ctrlIntervaloAvancado;
         private Label label6;
 
         private Type[] _Tipos = { typeof(clExperimento), typeof(clSelecao) };
@@ -64,13 +63,13 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
             this.label1 = new Label();
             this.mSegmentado = new ctrlMenuLateral();
             this.label6 = new Label();
-            this.ctrlTempoSegmento = new ctrlTextTempo();
+            this.ctrlTempoSegmento = new ctrlTempo();
             this.cSeguimentadoMetodos = new ComboBox();
             this.label7 = new Label();
             this.cReferencia = new ComboBox();
             this.mAvancado = new ctrlMenuLateral();
-            this.ctrlSubIntervaloAvancado = new ctrlTextTempo();
-            this.ctrlIntervaloAvancado = new ctrlTextTempo();
+            this.ctrlSubIntervaloAvancado = new ctrlTempo();
+            this.ctrlIntervaloAvancado = new ctrlTempo();
             this.label4 = new Label();
             this.label3 = new Label();
             this.cCanal = new ComboBox();
@@ -215,7 +214,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
             this.ctrlTempoSegmento.TabIndex = 1;
             this.ctrlTempoSegmento.Tempo = 0F;
             this.ctrlTempoSegmento.Text = "00:00:00:000";
-            this.ctrlTempoSegmento.onTempoChanged += new ctrlTextTempo.d_TempoChanged(this.ctrlTempoSegmento_onTempoChanged);
+            this.ctrlTempoSegmento.ValueChanged += new ctrlTempo.ValueChangedHandler(this.ctrlTempoSegmento_onTempoChanged);
             // 
             // cSeguimentadoMetodos
             // 
@@ -294,7 +293,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
             this.ctrlSubIntervaloAvancado.TabIndex = 1;
             this.ctrlSubIntervaloAvancado.Tempo = 0F;
             this.ctrlSubIntervaloAvancado.Text = "00:00:00:000";
-            this.ctrlSubIntervaloAvancado.onTempoChanged += new ctrlTextTempo.d_TempoChanged(this.ctrlIntervaloAvancado_onTempoChanged);
+            this.ctrlSubIntervaloAvancado.ValueChanged += new ctrlTempo.ValueChangedHandler(this.ctrlIntervaloAvancado_onTempoChanged);
             // 
             // ctrlIntervaloAvancado
             // 
@@ -305,7 +304,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
             this.ctrlIntervaloAvancado.TabIndex = 1;
             this.ctrlIntervaloAvancado.Tempo = 0F;
             this.ctrlIntervaloAvancado.Text = "00:00:00:000";
-            this.ctrlIntervaloAvancado.onTempoChanged += new ctrlTextTempo.d_TempoChanged(this.ctrlIntervaloAvancado_onTempoChanged);
+            this.ctrlIntervaloAvancado.ValueChanged += new ctrlTempo.ValueChangedHandler(this.ctrlIntervaloAvancado_onTempoChanged);
             // 
             // label4
             // 
@@ -755,7 +754,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
             }
         }
 
-        private void ctrlTempoSegmento_onTempoChanged(Object sender, ctrlTextTempo.clTempoArgs e)
+        private void ctrlTempoSegmento_onTempoChanged(Object sender, ctrlTempo.EventoValueChanged e)
         {
             if (_Configurando)
             {
@@ -768,7 +767,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
             Calcular();
         }
 
-        private void ctrlIntervaloAvancado_onTempoChanged(Object sender, ctrlTextTempo.clTempoArgs e)
+        private void ctrlIntervaloAvancado_onTempoChanged(Object sender, ctrlTempo.EventoValueChanged e)
         {
             if (_Configurando)
             {

@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.Graphics;
 using CALTETEC.Classes.Calculos.Basicos.Faixa;
-using CALTETEC.Classes.Calculos.Basicos.Faixa.DrawPluss;
 using CALTETEC.Classes.Plotagem;
-using CALTETEC.Classes.Sinais;
 using CALTETEC.Constantes;
-using CALTETEC.Constantes.Enumeracoes;
-using CALTETEC.Formularios.Dialogo;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Formularios.Experimento;
 using CALTETEC.Interfaces;
-using CALTETEC.Classes.Calculos.Basicos.Faixa.DrawPluss.Text;
 using Microsoft.Xna.Framework;
 using System.Windows.Forms;
 

@@ -4,13 +4,12 @@ using System.Text;
 using System.Windows.Forms;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Constantes;
-using CALTETEC.Controles.Cores;
 using CALTETEC.Formularios;
 using CALTETEC.Formularios.Experimento;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using CALTETEC.Constantes.Erros;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Constantes.Idiomas;
 using System.IO;
 using CALTETEC.Classes.Criptografia;
@@ -18,8 +17,6 @@ using System.Data;
 using CALTETEC.Classes.Calculos.Basicos.Faixa;
 using CALTETEC.Interfaces;
 using CALTETEC.Controles.Grafico;
-using CALTETEC.Utilitarios.Geral;
-using CALTETEC.Classes.Calculos.Complementos.Ferramentas;
 
 namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
 {
@@ -516,7 +513,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
             // declaration prepended, then encrypted with _Senha as both key arguments. Carregar
             // must decrypt with the same pair and read with the same schema, or loading fails
             // silently.
-            STR = Criptografia.ConverterByteEmString(Criptografia.CriptografarParaByte("<?xml version=\"1.0\" encoding=\"iso-8859-1\"?>\r\n\r\n" + Tabela.GetXml(), _Senha, _Senha));
+            STR = Criptografia.Criptografia.ConverterByteEmString(Criptografia.Criptografia.CriptografarParaByte("<?xml version=\"1.0\" encoding=\"iso-8859-1\"?>\r\n\r\n" + Tabela.GetXml(), _Senha, _Senha));
 
             #endregion
             Tabela.Dispose();
@@ -538,7 +535,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
             // to a string, not encrypted. The list ends up inside the encrypted outer XML as a
             // field value. CarregarPicosValesXML reads it without decrypting, so the two must stay
             // symmetric.
-            string STR = Criptografia.ConverterByteEmString((Criptografia.Encode().GetBytes("<?xml version=\"1.0\" encoding=\"iso-8859-1\"?>\r\n\r\n" + Tabela.GetXml())));
+            string STR = Criptografia.Criptografia.ConverterByteEmString((Criptografia.Criptografia.Encode().GetBytes("<?xml version=\"1.0\" encoding=\"iso-8859-1\"?>\r\n\r\n" + Tabela.GetXml())));
 
             #endregion
             Tabela.Dispose();
@@ -565,7 +562,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
                 // Transforma a string em uma array de bytes
                 Byte[] TextByte = CALTETEC.Classes.Criptografia.Criptografia.ConverterStringEmBytes(Dados);
                 // Cria uma MemoryStream para armazenar o fluxo do array de bytes
-                MemoryStream Mem = new MemoryStream(Criptografia.DescriptografarParaBytes(TextByte, _Senha, _Senha));
+                MemoryStream Mem = new MemoryStream(Criptografia.Criptografia.DescriptografarParaBytes(TextByte, _Senha, _Senha));
                 // Cria um DataTable para conter os dados armazenandos na MemoryStream
                 DataSet Tabela = new DataSet();
                 // Atribui a estrutura da tabela para o dataset

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using CALTETEC.Classes.Calculos.Basicos.Faixa;
-using CALTETEC.Classes.Experimento.Plotagem;
 
 using CALTETEC.Constantes;
 using CALTETEC.Constantes.Idiomas;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 
 using CALTETEC.Interfaces;
 

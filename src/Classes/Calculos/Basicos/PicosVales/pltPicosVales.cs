@@ -13,7 +13,6 @@ using CALTETEC.Formularios.Experimento;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using CALTETEC.Classes.Inclinacoes;
 using CALTETEC.Classes.AbrirArquivos.Memoria;
 using s_PicosVales = CALTETEC.Classes.Calculos.Basicos.PicosVales.clPicosVales.s_PicosVales;
 
@@ -364,7 +363,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
         /// <param name="Nivel"></param>
         protected override void Rendering(GraphicsDevice Device, byte Nivel)
         {
-            if (_ControleBase != null && _ControleBase.Estatus != clTreeNode.EstatusControles.ControleOK)
+            if (_ControleBase != null && _ControleBase.Estatus != Constantes.Enumeracoes.e_EstatusCalculo.OK)
                 return;
            
             if (_SinalSelecionado != null )

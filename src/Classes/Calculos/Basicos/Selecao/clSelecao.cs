@@ -5,7 +5,7 @@ using System.Data;
 using CALTETEC.Classes.AbrirArquivos.Memoria;
 using CALTETEC.Classes.Criptografia;
 using CALTETEC.Constantes.Erros;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Constantes;
 using CALTETEC.Classes;
 using Microsoft.Xna.Framework.Graphics;

@@ -19,8 +19,8 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
                 {
                     for (int i = 0; i < _pltSelecao.Selecoes.Count; i++)
                     {
-                        _pltSelecao.Selecoes[i].ValorAlterado -= new Classes.clSelecao.c_Selecao.ValorAlteradoHandler(ctrlSelecao_ValorAlterado);
-                        _pltSelecao.Selecoes[i].FaixaSetada -= new Classes.clSelecao.c_Selecao.FaixaSetadaHandler(ctrlSelecao_FaixaSetada);
+                        _pltSelecao.Selecoes[i].ValorAlterado -= new clSelecao.c_Selecao.ValorAlteradoHandler(ctrlSelecao_ValorAlterado);
+                        _pltSelecao.Selecoes[i].FaixaSetada -= new clSelecao.c_Selecao.FaixaSetadaHandler(ctrlSelecao_FaixaSetada);
                     }
                     _pltSelecao.FaixaSelecionada -= new pltSelecao.FaixaGeralHandler(_pltSelecao_FaixaSelecionada);
                     _pltSelecao.FaixaMovida -= new pltSelecao.FaixaGeralHandler(_pltSelecao_FaixaMovida);
@@ -53,8 +53,8 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
             this.label7 = new System.Windows.Forms.Label();
             this.cReferencia = new System.Windows.Forms.ComboBox();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.tbTempoFinal = new CALTETEC.Controles.ctrlTextTempo();
-            this.tbTempoInicial = new CALTETEC.Controles.ctrlTextTempo();
+            this.tbTempoFinal = new CALTETEC.Controles.ctrlTempo();
+            this.tbTempoInicial = new CALTETEC.Controles.ctrlTempo();
             this.bRemover = new System.Windows.Forms.Button();
             this.cSelecoes = new System.Windows.Forms.ComboBox();
             this.bNova = new System.Windows.Forms.Button();
@@ -141,7 +141,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
             this.tbTempoFinal.TabIndex = 13;
             this.tbTempoFinal.Tempo = 0F;
             this.tbTempoFinal.Text = "00:00:00:000";
-            this.tbTempoFinal.onTempoChanged += new CALTETEC.Controles.ctrlTextTempo.d_TempoChanged(this.tbTempos_onTempoChanged);
+            this.tbTempoFinal.ValueChanged += new CALTETEC.Controles.ctrlTempo.ValueChangedHandler(this.tbTempos_onTempoChanged);
             // 
             // tbTempoInicial
             // 
@@ -153,7 +153,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
             this.tbTempoInicial.TabIndex = 13;
             this.tbTempoInicial.Tempo = 0F;
             this.tbTempoInicial.Text = "00:00:00:000";
-            this.tbTempoInicial.onTempoChanged += new CALTETEC.Controles.ctrlTextTempo.d_TempoChanged(this.tbTempos_onTempoChanged);
+            this.tbTempoInicial.ValueChanged += new CALTETEC.Controles.ctrlTempo.ValueChangedHandler(this.tbTempos_onTempoChanged);
             // 
             // bRemover
             // 
@@ -295,7 +295,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
         private Controles.MenuLateral.ctrlMenuLateral ctrlSeguimentoUnica;
         private System.Windows.Forms.ComboBox cSelecoes;
         private System.Windows.Forms.Button bRemover;
-        private Controles.ctrlTextTempo tbTempoInicial;
-        private Controles.ctrlTextTempo tbTempoFinal;
+        private Controles.ctrlTempo tbTempoInicial;
+        private Controles.ctrlTempo tbTempoFinal;
     }
 }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using CALTETEC.Classes;
 using CALTETEC.Constantes;
 using CALTETEC.Constantes.Idiomas;
-using CALTETEC.Classes.Arquivo.Arquivos.Binario;
 using Microsoft.Xna.Framework;
 using CALTETEC.Interfaces;
 
@@ -305,7 +304,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
         /// The guard flag blocks the echo from setting the other time box; the lock adds nothing
         /// against re-entry on the same UI thread.
         /// </summary>
-        private void tbTempos_onTempoChanged(object sender, Controles.ctrlTextTempo.clTempoArgs e)
+        private void tbTempos_onTempoChanged(object sender, Controles.ctrlTempo.EventoValueChanged e)
         {            
             lock (this)
             {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-using Microsoft.Xna.Framework.Input;
 
 using CALTETEC.Interfaces;
 
@@ -18,13 +17,10 @@ using CALTETEC.Classes.Calculos.Basicos.Experimento;
 
 using CALTETEC.Classes.Plotagem;
 
-using CALTETEC.Classes.Plotagem.Buffers;
 
 using CALTETEC.Constantes;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 
-using CALTETEC.Classes.Outros;
-using NationalInstruments.Analysis.UI;
 
 namespace CALTETEC.Classes.Calculos.Basicos.Selecao
 {
@@ -509,7 +505,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
 
                     _PlotagemReferencia.Render(Device, Nivel);
                 }
-                else if (_ControleBase.Estatus == clTreeNode.e_Estatus.Exibindo)
+                else if (_ControleBase.Estatus == e_EstatusCalculo.OK)
                 {
                     _PlotagemExperimento.Render(Device, Nivel);
                 }
@@ -530,7 +526,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
 					_MouseCancelar.Render(spriteBatch);
 				}
 			}
-            else if (_ControleBase.Estatus == clTreeNode.e_Estatus.Exibindo)
+            else if (_ControleBase.Estatus == e_EstatusCalculo.OK)
 			{
 				_PlotagemExperimento.Render(spriteBatch, Nivel);
 			}

@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 
 using CALTETEC.Constantes;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Constantes.Erros;
 using CALTETEC.Constantes.Idiomas;
 

@@ -8,7 +8,6 @@ using CALTETEC.Controles;
 using CALTETEC.Interfaces;
 using CALTETEC.Classes.Calculos.Basicos.Faixa;
 using CALTETEC.Classes.Calculos.Basicos.PicosVales;
-using CALTETEC.Classes.Sinais;
 using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Formularios.Experimento;
 using CALTETEC.Constantes;
@@ -75,7 +74,8 @@ namespace CALTETEC.Classes.Calculos.Basicos.TPTR
         public enum e_TipoLimiteInferior
         {
             Faixa,
-            Vale
+            Vale,
+            Grafico = Faixa
         };
 
         private e_TipoLimiteInferior _TipoLimiteInferior;

@@ -131,7 +131,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.TPTR
         }
         protected override void Rendering(GraphicsDevice Device, byte Nivel)
         {
-            if (_pltReferencia != null && _ControleBase.Estatus == TipoEstatus.Carregado)
+            if (_pltReferencia != null && _ControleBase.Estatus == CALTETEC.Constantes.Enumeracoes.e_EstatusCalculo.OK)
             {               
                 if (_Configurando || _ControleBase.FormularioExperimento.NodePrincipal == null || _ControleBase.FormularioExperimento.NodePrincipal == _pltReferencia.PlotagemExperimento.ControleBase
                     || _ControleBase.FormularioExperimento.NodePrincipalTemp == _pltReferencia.PlotagemExperimento.ControleBase)

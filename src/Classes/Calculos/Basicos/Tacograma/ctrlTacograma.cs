@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using CALTETEC.Classes.Calculos.Basicos.Histograma;
 using CALTETEC.Interfaces;
-using CALTETEC.Classes.Calculos.Basicos.Derivada;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
-using CALTETEC.Controles.Configuracoes;
 using CALTETEC.Formularios.Experimento;
-using CALTETEC.Helpers;
 using CALTETEC.Classes.Plotagem;
 using CALTETEC.Classes.Calculos.Basicos.Tacograma;
 

@@ -2,7 +2,7 @@ using System;
 using CALTETEC.Formularios.Experimento;
 using CALTETEC.Formularios;
 using CALTETEC.Constantes;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Controles.Grafico;
 

@@ -3,25 +3,14 @@ using System.Collections.Generic;
 using System.Drawing;
 using CALTETEC.Controles;
 using CALTETEC.Classes.Calculos.Basicos;
-using CALTETEC.Classes.Cooperacao;
-using CALTETEC.Classes.Calculos.Informacoes;
-using CALTETEC.Classes.Calculos.Informacoes.Construtor;
-using CALTETEC.Classes.Calculos.Informacoes.Equacoes;
-using CALTETEC.Classes.Calculos.Geradores.Caixas.Presets;
-using CALTETEC.Classes.Calculos.Informacoes.Correlacao;
-using CALTETEC.Classes.Calculos.Informacoes.Correlacao.Marcadores;
 using CALTETEC.Controles.Grafico;
-using CALTETEC.Classes.Calculos.Informacoes.Correlacao.Sinais;
 using CALTETEC.Controles.MenuLateral;
-using CALTETEC.Controles.Grafico.Eixos;
-using CALTETEC.Controles.Grafico.Tracados;
 using CALTETEC.Classes.Calculos.Basicos.Faixa;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using System.Drawing.Drawing2D;
 using CALTETEC.Classes.Calculos.Basicos.Selecao;
 using System.Windows.Forms;
 using CALTETEC.Formularios;
-using CALTETEC.Controles.ControlesTelaInicial;
 using CALTETEC.Formularios.Experimento;
 
 namespace CALTETEC.Classes.Calculos.Ferramentas.Comparar

@@ -1,10 +1,9 @@
 using CALTETEC.Classes.AbrirArquivos.Memoria;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Classes.Calculos.Basicos.Faixa;
-using CALTETEC.Classes.Configuracoes;
 using CALTETEC.Classes.Plotagem;
 using CALTETEC.Constantes;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Controles.Grafico;
 using CALTETEC.Formularios.Experimento;
 using CALTETEC.Interfaces;
@@ -52,7 +51,7 @@ namespace CALTETEC.Classes.Calculos.Ferramentas.Comparar
 
         #endregion
 
-        public pltComparar(CALTETEC.Controles.Principal.controleTreeView.clTreeNode ControleBase)
+        public pltComparar(CALTETEC.Classes.Calculos.clTreeNode ControleBase)
             : base(ControleBase)
         {
             _Tracados = new System.Collections.Generic.List<c_Tracados>();
@@ -743,7 +742,7 @@ namespace CALTETEC.Classes.Calculos.Ferramentas.Comparar
             public bool _PosicionarFaixa;
             public ctrlTracado _Controle;
 
-            public c_Tracados(CALTETEC.Controles.Principal.controleTreeView.clTreeNode ControleBase)
+            public c_Tracados(CALTETEC.Classes.Calculos.clTreeNode ControleBase)
             {
                 _Plotagem = new CALTETEC.Classes.Calculos.Basicos.Experimento.pltSinal(ControleBase);
                 _Plotagem.SetControleGrafico(ControleBase._Plotagem.ControleGrafico);

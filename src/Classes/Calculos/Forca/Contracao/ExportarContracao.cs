@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using CALTETEC.Dados_Excel;
 using System.Windows.Forms;
-using CALTETEC.Estudo.Forca.Contracoes;
 
 namespace CALTETEC.Classes.Calculos.Forca.Contracao
 {

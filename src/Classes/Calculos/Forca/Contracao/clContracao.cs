@@ -14,18 +14,15 @@ using Microsoft.Xna.Framework;
 using CALTETEC.Interfaces;
 using CALTETEC.Constantes;
 using CALTETEC.Constantes.Erros;
-using CALTETEC.Constantes.Enumeracoes;
+using static CALTETEC.Constantes.Enumeracoes;
 using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Formularios;
 using CALTETEC.Formularios.Experimento;
 using CALTETEC.Classes;
-using CALTETEC.Classes.Calculos.Forca.Calculos;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Classes.Calculos.Basicos.Faixa;
 using CALTETEC.Classes.Calculos.Basicos.Media;
 using CALTETEC.Classes.Plotagem;
-using CALTETEC.Classes.Calculos.Forca.Auxiliares;
-using CALTETEC.Formularios.Auxiliares;
 using CALTETEC.Classes.Criptografia;
 
 namespace CALTETEC.Classes.Calculos.Forca.Contracao
@@ -81,6 +78,8 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
             _Plotagem = _pltContracao;
             _Principal = true;
 		}
+
+        private frmExperimento _FormularioExperimento { get { return FormularioExperimento; } }
 
         public clContracao(string Texto, frmPrincipal FormularioPrincipal, frmExperimento FormularioExperimento)
             : base(Texto, FormularioPrincipal, FormularioExperimento, e_TipoCalculo.Contracao)

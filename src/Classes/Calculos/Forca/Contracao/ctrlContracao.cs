@@ -9,18 +9,15 @@ using CALTETEC.Formularios;
 using CALTETEC.Formularios.Experimento;
 using CALTETEC.Classes;
 using CALTETEC.Classes.Calculos.Basicos.Selecao;
-using CALTETEC.Graficos.Plotagem;
 using CALTETEC.Classes.Calculos.Basicos.Media;
 using CALTETEC.Interfaces;
-using CALTETEC.Classes.Calculos.Calcular;
 using CALTETEC.Constantes;
+using Idiomas = CALTETEC.Constantes.Idiomas;
 using CALTETEC.Classes.Calculos.Basicos.Faixa;
-using CALTETEC.Classes.Navegacao;
-using CALTETEC.Formularios.Controles;
 
 namespace CALTETEC.Classes.Calculos.Forca.Contracao
 {
-    internal class ctrlContracao : CALTETEC.Classes.Controles.ctrlBase
+    internal class ctrlContracao : CALTETEC.Classes.Calculos.ctrlBase
     {
         /// <summary>
         /// These are bit flags for _ProcessoCalculos. A value of 0 asks for neither relocating
