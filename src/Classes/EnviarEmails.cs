@@ -27,14 +27,18 @@ namespace CALTETEC.Classes
         public event ErroHandler Erro;
         public event SendCompleteHandler SendComplete;
 
-        private const int PortaPadrao = 25;
         private const string NomeAnexo = "Licenca.txt";
 
         private SmtpClient _Cliente;
         private MailMessage _Mensagem;
 
         /// <summary>
-        /// Sends from De (shown as NomeDe) to Para through the SMTP server Servidor on port 25.
+        /// The SMTP server's port, 25 unless set.
+        /// </summary>
+        public int Porta { get; set; } = 25;
+
+        /// <summary>
+        /// Sends from De (shown as NomeDe) to Para through the SMTP server Servidor on Porta.
         /// With CopiaParaRemetente the sender gets a copy (CC). The attachment, when given, is sent
         /// whole from its start as "Licenca.txt"; the caller's stream is copied, not closed.
         /// </summary>
@@ -65,7 +69,7 @@ namespace CALTETEC.Classes
                 if (Anexo != null)
                     _Mensagem.Attachments.Add(new Attachment(new MemoryStream(Anexo.ToArray()), NomeAnexo, "text/plain"));
 
-                _Cliente = new SmtpClient(Servidor, PortaPadrao);
+                _Cliente = new SmtpClient(Servidor, Porta);
                 _Cliente.SendCompleted += new SendCompletedEventHandler(_Cliente_SendCompleted);
                 _Cliente.SendAsync(_Mensagem, Para);
             }

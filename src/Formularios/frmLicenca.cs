@@ -540,7 +540,7 @@ namespace CALTETEC.Formularios
                     string vFormatado = Classes.Criptografia.Criptografia.Descriptografar(vBytes,
                         ChaveCriptografia,
                         VetorCriptografia).Replace("\0", "");
-                    string[] vDatasDeFecho = vFormatado.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] vDatasDeFecho = vFormatado.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i < vDatasDeFecho.Length; i++)
                     {
                         if (vDatasDeFecho[i].ToLower().StartsWith("pesquisador:"))

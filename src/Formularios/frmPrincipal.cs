@@ -44,6 +44,7 @@ namespace CALTETEC.Formularios
         internal DadosProjetos _ProjetoAberto = null;
         private ArquivosGerais _ManipularTreeNodeArquivosGerais = null;
         private Experimentos _ManipularTreeNodeExperimentos = null;
+        internal Experimentos ManipularTreeNodeExperimentos { get { return _ManipularTreeNodeExperimentos; } }
         private Analises _ManipularTreeNodeAnalises = null;
         public ListaIconesCalculos _ListaIconesCalculos = null;
 
@@ -83,6 +84,7 @@ namespace CALTETEC.Formularios
             _FormularioLog = null;
             mfBDerivada.Visible = false;
             mbTacograma.Visible = false;      
+            maSair.Click += (s, e) => Close();
         }
 
         public frmPrincipal(String CaminhoArquivo, clConexao Conexao, clEscritaArquivosGerais ArquivoLog)

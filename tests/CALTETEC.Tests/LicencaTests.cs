@@ -3,6 +3,8 @@ using Xunit;
 
 namespace CALTETEC.Tests
 {
+    // Shares a collection with the tests that write the licence file, so they never run at once.
+    [Collection("Licenca")]
     public class LicencaTests
     {
         [Fact]

@@ -201,35 +201,14 @@ namespace CALTETEC.Formularios.Calculos
         }
 
         /// <summary>
-        /// Same steps as Experimentos.AdicionarExperimento for a file: a node under the folder's
-        /// node and a DadosExperimento with the channel information in the project.
+        /// Puts the new file in the tree and the project as adding a file does, next to the
+        /// reference experiment.
         /// </summary>
         private void AdicionarNaArvore()
         {
-            DadosProjetos Projeto = _FormularioPrincipal._ProjetoAberto;
-            TreeView Arvore = _FormularioPrincipal.tvExperimentos;
-
-            TreeNodeCollection Nos = Arvore.Nodes;
-            if (_PastaNode != "")
-            {
-                TreeNode NoPasta = ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, _PastaNode);
-                if (NoPasta != null)
-                    Nos = NoPasta.Nodes;
-            }
-            TreeNode No = new TreeNode(_NomeArquivo, Experimentos.c_ImagemNaoCarregadoMemoria, Experimentos.c_ImagemNaoCarregadoMemoria);
-            No.ContextMenu = Arvore.ContextMenu;
-            Nos.Add(No);
-
-            ColecaoArquivos Colecao = Projeto.Experimentos.SelecionarDados(_PastaNode);
-            if (Colecao == null)
-                Colecao = Projeto.Experimentos;
-            DadosExperimento Dados = new DadosExperimento(_NomeArquivo);
-            Dados.Caminho = _PastaNode;
-            Dados.TotalCanais = _Integridade.TotalCanais;
-            Dados.InformacoesExperimento.Carregar(_Integridade.DadosDeCadaCanal.Salvar(Projeto._Senha), Projeto._Senha);
-            Colecao.Add(Dados);
-
-            Projeto.MarcarParaSalvar();
+            _FormularioPrincipal.ManipularTreeNodeExperimentos.AdicionarExperimento(
+                (_PastaNode != "" ? _PastaNode + "\\" : "") + _NomeArquivo, true, _Integridade, true);
+            _FormularioPrincipal._ProjetoAberto.MarcarParaSalvar();
         }
 
         private void EscreverEstatus(string Texto)
