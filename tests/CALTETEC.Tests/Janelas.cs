@@ -4,6 +4,9 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+// Mono's Windows Forms has one X11 driver for the process: windows on two UI threads at once crash it.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CALTETEC.Tests
 {
     /// <summary>
@@ -95,8 +98,16 @@ namespace CALTETEC.Tests
         /// </summary>
         public static void Clicar(object Alvo, string Metodo)
         {
-            Alvo.GetType().GetMethod(Metodo, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .Invoke(Alvo, new object[] { Alvo, EventArgs.Empty });
+            for (Type Tipo = Alvo.GetType(); Tipo != null; Tipo = Tipo.BaseType)
+            {
+                MethodInfo M = Tipo.GetMethod(Metodo, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (M != null)
+                {
+                    M.Invoke(Alvo, new object[] { Alvo, EventArgs.Empty });
+                    return;
+                }
+            }
+            throw new MissingMethodException(Alvo.GetType().Name, Metodo);
         }
 
         public static T Campo<T>(object Alvo, string Nome)

@@ -1,8 +1,7 @@
 using System;
-using System.IO;
-using System.Windows.Forms;
-using CALTETEC.Classes.Projeto;
-using CALTETEC.Formularios;
+using System.Linq;
+using CALTETEC.Classes.Calculos.Basicos.PicosVales;
+using CALTETEC.Constantes;
 using Xunit;
 
 namespace CALTETEC.Tests
@@ -12,29 +11,22 @@ namespace CALTETEC.Tests
         [Fact]
         public void ProjetoSinalAnaliseEPicosPelaJanelaPrincipal()
         {
-            string Pasta = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Pasta);
+            // A 5 Hz sine for one second: five peaks.
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 100, t => Math.Sin(2 * Math.PI * 5 * t), t => 1), (Principal, Experimento, Sinais) =>
+            {
+                Assert.Equal(Enumeracoes.e_EstatusCalculo.OK, Sinais.Estatus);
 
-            Janelas.Executar(F =>
-            {
-                Console.WriteLine("modal: " + F.GetType().Name + " '" + F.Text + "' " + F.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(F));
-                if (F is frmProjeto)
-                {
-                    Janelas.Clicar(F, "bSalvar_Click");
-                    return DialogResult.None;
-                }
-                if (F.GetType().Name == "DialogForm")
-                    return Janelas.Arquivo(F, Pasta + "\\estudo.prjanc");
-                return DialogResult.OK;
-            }, () =>
-            {
-                frmPrincipal Principal = new frmPrincipal("", null, null);
-                Principal.Show();
-                Janelas.Clicar(Principal, "maNovoProjeto_Click");
-                DadosProjetos Projeto = Janelas.Campo<DadosProjetos>(Principal, "_ProjetoAberto");
-                Assert.NotNull(Projeto);
-                Assert.True(File.Exists(Path.Combine(Pasta, "estudo", "estudo.prjanc")));
-                Principal.Dispose();
+                clPicosVales Picos = (clPicosVales)Cenario.Adicionar(Principal, Experimento, "mfBPicosVales_Click");
+                ctrlPicosVales Config = (ctrlPicosVales)Picos._Configuracoes;
+                Config.NomeReferencia = Sinais.Text;
+                Config.Canal = 1;
+                Config.CalcularPicos = true;
+                string Erros = Cenario.Aceitar(Experimento, Picos);
+                Assert.True(Picos.Estatus == Enumeracoes.e_EstatusCalculo.OK, Erros);
+
+                var Linhas = Cenario.Resultados(Experimento, Picos);
+                Console.WriteLine(string.Join("|", Linhas.Select(L => string.Join(",", L))));
+                Assert.Equal(5, Linhas.Count(L => L[0].StartsWith("P")));
             });
         }
     }

@@ -11,6 +11,7 @@ using CALTETEC.Classes.Projeto;
 using CALTETEC.Controles.Experimentos;
 using CALTETEC.Formularios;
 using CALTETEC.Formularios.AbrirArquivos.Experimentos;
+using CALTETEC.Formularios.Box;
 using Xunit;
 
 namespace CALTETEC.Tests
@@ -55,13 +56,13 @@ namespace CALTETEC.Tests
         /// </summary>
         static Func<Form, DialogResult> Usuario(Func<string> Arquivo, DialogResult Resposta)
         {
-            bool Adicionou = false;
+            bool Adicionou = false, Salvou = false;
             return F =>
             {
-                File.AppendAllText("/tmp/i6/trace.txt", "modal " + F.GetType().Name + " " + F.Text + " " + (F.GetType().Name == "MessageBoxForm" ? Janelas.Campo<string>(F, "msgbox_text") : "") + "\n");
-                if (F is frmProjeto) { if (!Adicionou) { Adicionou = true; Janelas.Clicar(F, "bSalvar_Click"); } return DialogResult.None; }
+                if (F is frmProjeto) { if (!Salvou) { Salvou = true; Janelas.Clicar(F, "bSalvar_Click"); } return DialogResult.None; }
                 if (F.GetType().Name == "DialogForm") return Janelas.Arquivo(F, Arquivo());
                 if (F is frmCarregarNaMemoria) return DialogResult.None;
+                if (F is frmInputBox) { Janelas.Campo<TextBox>(F, "textBox1").Text = "A"; return DialogResult.OK; }
                 if (F is frmExperimentos)
                 {
                     Button Adicionar = Janelas.Campo<Button>(F, "bAdicionar");
@@ -73,72 +74,53 @@ namespace CALTETEC.Tests
             };
         }
 
+        static frmPrincipal NovoProjeto()
+        {
+            frmPrincipal Principal = new frmPrincipal("", null, null);
+            Principal.Show();
+            Janelas.Clicar(Principal, "maNovoProjeto_Click");
+            return Principal;
+        }
+
         [Fact]
         public void ProjetoComSinalSalvoFechadoReabertoECarregadoNaMemoria()
         {
             string Origem = Pasta(), Destino = Pasta();
             string Sinal = Escrever(Origem, "sinal.aqd", Cabecalho + Pontos);
-            string Projeto = Path.Combine(Destino, "Estudo", "Estudo.prjanc");
-            string Dialogo = Destino + "\\Estudo.prjanc";
+            string Projeto = Path.Combine(Destino, "estudo", "estudo.prjanc");
+            string Dialogo = Destino + "\\estudo.prjanc";
 
             Janelas.Executar(Usuario(() => Dialogo, DialogResult.Yes), () =>
             {
-                frmPrincipal Principal = new frmPrincipal("", null, null);
-                File.AppendAllText("/tmp/i6/trace.txt", "L86\n");
-                Principal.Show();
-                File.AppendAllText("/tmp/i6/trace.txt", "L87\n");
-                Janelas.Clicar(Principal, "maNovoProjeto_Click");
-                File.AppendAllText("/tmp/i6/trace.txt", "L88\n");
+                frmPrincipal Principal = NovoProjeto();
                 Assert.True(File.Exists(Projeto));
-                File.AppendAllText("/tmp/i6/trace.txt", "L89\n");
-                Assert.True(Directory.Exists(Path.Combine(Destino, "Estudo", "Experiments")));
-                File.AppendAllText("/tmp/i6/trace.txt", "L90\n");
+                Assert.True(Directory.Exists(Path.Combine(Destino, "estudo", "Experiments")));
 
                 // Files dropped from the file manager onto the Experiments tree.
                 Chamar(Principal.ManipularTreeNodeExperimentos, "_Controle_DragDrop", Principal.tvExperimentos, Soltar(new[] { Sinal }));
-                File.AppendAllText("/tmp/i6/trace.txt", "L93\n");
-                Assert.True(File.Exists(Path.Combine(Destino, "Estudo", "Experiments", "sinal.aqd")));
-                File.AppendAllText("/tmp/i6/trace.txt", "L94\n");
+                Assert.True(File.Exists(Path.Combine(Destino, "estudo", "Experiments", "sinal.aqd")));
                 Assert.Equal("sinal.aqd", Principal.tvExperimentos.Nodes[0].Text);
-                File.AppendAllText("/tmp/i6/trace.txt", "L95\n");
                 Assert.False(Principal._ProjetoAberto.Salvo);
-                File.AppendAllText("/tmp/i6/trace.txt", "L96\n");
 
                 // Close answers Yes to "save?"; the open dialog then picks the saved file.
                 Janelas.Clicar(Principal, "maFecharProjeto_Click");
-                File.AppendAllText("/tmp/i6/trace.txt", "L99\n");
                 Assert.Null(Principal._ProjetoAberto);
-                File.AppendAllText("/tmp/i6/trace.txt", "L100\n");
                 Assert.Empty(Principal.tvExperimentos.Nodes);
-                File.AppendAllText("/tmp/i6/trace.txt", "L101\n");
-                Dialogo = Projeto;
-                File.AppendAllText("/tmp/i6/trace.txt", "L102\n");
+                Dialogo = Destino + "\\estudo\\estudo.prjanc";
                 Janelas.Clicar(Principal, "maAbrirProjeto_Click");
-                File.AppendAllText("/tmp/i6/trace.txt", "L103\n");
 
                 DadosExperimento Dados = (DadosExperimento)Principal._ProjetoAberto.Experimentos.RetornarDadosArquivo("sinal.aqd");
-                File.AppendAllText("/tmp/i6/trace.txt", "L105\n");
                 Assert.Equal(2, Dados.TotalCanais);
-                File.AppendAllText("/tmp/i6/trace.txt", "L106\n");
                 Assert.Equal(new long[] { 4 }, Dados.InformacoesExperimento[0].TotalPontosTrecho);
-                File.AppendAllText("/tmp/i6/trace.txt", "L107\n");
                 Assert.Equal(new long[] { 4 }, Dados.InformacoesExperimento[1].TotalPontosTrecho);
-                File.AppendAllText("/tmp/i6/trace.txt", "L108\n");
                 TreeNode No = Principal.tvExperimentos.Nodes[0];
-                File.AppendAllText("/tmp/i6/trace.txt", "L109\n");
                 Assert.Equal("sinal.aqd", No.Text);
-                File.AppendAllText("/tmp/i6/trace.txt", "L110\n");
 
                 Principal.tvExperimentos.SelectedNode = No;
-                File.AppendAllText("/tmp/i6/trace.txt", "L112\n");
                 Janelas.Clicar(Principal, "cmseMemoria_Click");
-                File.AppendAllText("/tmp/i6/trace.txt", "L113\n");
                 Assert.Equal(Experimentos.c_ImagemCarregadoMemoria, No.ImageIndex);
-                File.AppendAllText("/tmp/i6/trace.txt", "L114\n");
                 Arquivo Memoria = Principal._ProjetoAberto.ArquivosMemorias[0];
-                File.AppendAllText("/tmp/i6/trace.txt", "L115\n");
                 Assert.Equal("Forca", Memoria[1].Titulo);
-                File.AppendAllText("/tmp/i6/trace.txt", "L116\n");
                 for (int k = 0; k < 4; k++)
                 {
                     Assert.Equal(k, Memoria[0].Trechos[0].RetornaPonto(k).Position.X);
@@ -146,22 +128,79 @@ namespace CALTETEC.Tests
                     Assert.Equal(10 * (k + 1), Memoria[1].Trechos[0].RetornaPonto(k).Position.Y);
                 }
                 Assert.Equal(1, Memoria[0].Marcacoes.Count);
-                File.AppendAllText("/tmp/i6/trace.txt", "L123\n");
                 Assert.Equal(2f, Memoria[0].Marcacoes[0].Tempo);
-                File.AppendAllText("/tmp/i6/trace.txt", "L124\n");
                 Assert.Equal("start", Memoria[0].Marcacoes[0].TextoOriginal);
-                File.AppendAllText("/tmp/i6/trace.txt", "L125\n");
                 Assert.True(Memoria[0].Marcacoes[0].Droga);
-                File.AppendAllText("/tmp/i6/trace.txt", "L126\n");
 
                 Janelas.Clicar(Principal, "cmseDescarregarMemoria_Click");
-                File.AppendAllText("/tmp/i6/trace.txt", "L128\n");
                 Assert.False(Principal._ProjetoAberto.ArquivosMemorias.Existe("sinal.aqd"));
-                File.AppendAllText("/tmp/i6/trace.txt", "L129\n");
                 Assert.Equal(Experimentos.c_ImagemNaoCarregadoMemoria, No.ImageIndex);
-                File.AppendAllText("/tmp/i6/trace.txt", "L130\n");
                 Principal.Dispose();
-                File.AppendAllText("/tmp/i6/trace.txt", "L131\n");
+            });
+        }
+
+        [Fact]
+        public void PastaMoverSalvarReabrirExcluirESairNaArvoreDeExperimentos()
+        {
+            string Sinal = Escrever(Pasta(), "sinal.aqd", Cabecalho + Pontos), Destino = Pasta();
+            string Experiments = Path.Combine(Destino, "estudo", "Experiments");
+            string Dialogo = Destino + "\\estudo.prjanc";
+
+            Janelas.Executar(Usuario(() => Dialogo, DialogResult.Yes), () =>
+            {
+                frmPrincipal Principal = NovoProjeto();
+                TreeView Arvore = Principal.tvExperimentos;
+                Janelas.Clicar(Principal, "cmsECriarPasta_Click");
+                Assert.True(Directory.Exists(Path.Combine(Experiments, "A")));
+                Arvore.SelectedNode = null;
+                Chamar(Principal.ManipularTreeNodeExperimentos, "_Controle_DragDrop", Arvore, Soltar(new[] { Sinal }));
+
+                // Drag the file node onto folder A.
+                Arvore.SelectedNode = ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "A");
+                Chamar(Principal.ManipularTreeNodeExperimentos, "_Controle_DragDrop", Arvore, Soltar(ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "sinal.aqd")));
+                Assert.True(File.Exists(Path.Combine(Experiments, "A", "sinal.aqd")));
+                Assert.False(File.Exists(Path.Combine(Experiments, "sinal.aqd")));
+
+                Janelas.Clicar(Principal, "maSalvar_Click");
+                Janelas.Clicar(Principal, "maFecharProjeto_Click");
+                Dialogo = Destino + "\\estudo\\estudo.prjanc";
+                Janelas.Clicar(Principal, "maAbrirProjeto_Click");
+                Assert.Single(Arvore.Nodes);
+                Assert.NotNull(ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "A\\sinal.aqd"));
+                Assert.Equal(2, Principal._ProjetoAberto.Experimentos.RetornarDadosArquivo("A\\sinal.aqd").TotalCanais);
+
+                Arvore.SelectedNode = Arvore.Nodes[0];
+                Janelas.Clicar(Principal, "cmseExcluirItem_Click");
+                Assert.False(Directory.Exists(Path.Combine(Experiments, "A")));
+                Assert.Empty(Arvore.Nodes);
+                Assert.Equal(0, Principal._ProjetoAberto.Experimentos.Count);
+
+                // Sair asks to save the changed project (Yes) and closes the window.
+                Janelas.Campo<ToolStripMenuItem>(Principal, "maSair").PerformClick();
+                Assert.True(Janelas.Esperar(() => Principal.IsDisposed));
+                Assert.True(Principal._ProjetoAberto.Salvo);
+            });
+        }
+
+        [Fact]
+        public void ArquivosGeraisPastaEArquivoSolto()
+        {
+            string Nota = Escrever(Pasta(), "nota.txt", "texto"), Destino = Pasta();
+            string Gerais = Path.Combine(Destino, "estudo", "General Archives");
+
+            Janelas.Executar(Usuario(() => Destino + "\\estudo.prjanc", DialogResult.Yes), () =>
+            {
+                frmPrincipal Principal = NovoProjeto();
+                TreeView Arvore = Janelas.Campo<TreeView>(Principal, "tvArquivosGerais");
+                ArquivosGerais Gerenciador = Janelas.Campo<ArquivosGerais>(Principal, "_ManipularTreeNodeArquivosGerais");
+                Janelas.Clicar(Gerenciador, "CriarPasta_Click");
+                Assert.True(Directory.Exists(Path.Combine(Gerais, "A")));
+
+                Arvore.SelectedNode = Arvore.Nodes[0];
+                Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(new[] { Nota }));
+                Assert.Equal("texto", File.ReadAllText(Path.Combine(Gerais, "A", "nota.txt")));
+                Assert.NotNull(ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "A\\nota.txt"));
+                Principal.Dispose();
             });
         }
 

@@ -209,7 +209,7 @@ namespace CALTETEC.Classes.AbrirArquivos
                 FileInfo info = new FileInfo(Complemento);
                 // Compares the whole attribute set, so a file with any other flag besides Archive,
                 // or a folder with extra flags, is left on disk.
-                if (info.Attributes == FileAttributes.Archive)
+                if (info.Attributes == FileAttributes.Archive || info.Attributes == FileAttributes.Normal)
                     File.Delete(Complemento);
                 else if (info.Attributes == FileAttributes.Directory)
                     Directory.Delete(Complemento, true);
@@ -248,7 +248,7 @@ namespace CALTETEC.Classes.AbrirArquivos
                 if (File.Exists(CaminhoCompleto) || Directory.Exists(CaminhoCompleto))
                 {
                     FileInfo info = new FileInfo(CaminhoCompleto);
-                    Arquivo = info.Attributes == FileAttributes.Archive;
+                    Arquivo = info.Attributes == FileAttributes.Archive || info.Attributes == FileAttributes.Normal;
                 }
 
                 if (Dados.NomeArquivo == NomeArquivoPasta)

@@ -161,7 +161,7 @@ namespace CALTETEC.Classes.ControleTreeNode
                         FileInfo Info = new FileInfo(Arquivo[Itn]);
                         // This test is an exact equality, so a file with any attribute besides
                         // Archive (read-only, hidden) goes to the directory branch.
-                        if (Info.Attributes == FileAttributes.Archive)
+                        if (Info.Attributes == FileAttributes.Archive || Info.Attributes == FileAttributes.Normal)
                             FileSystem.CopyFile(Arquivo[Itn], PastaDestino + Info.Name, UIOption.AllDialogs, UICancelOption.ThrowException);
                         else
                             FileSystem.CopyDirectory(Arquivo[Itn], PastaDestino + Info.Name, UIOption.AllDialogs, UICancelOption.ThrowException);

@@ -292,7 +292,7 @@ namespace CALTETEC.Formularios.AbrirArquivos.Experimentos
                 // The comparison is exact equality, so only entries whose attributes are exactly
                 // Archive or exactly Directory are taken; a file that is also read-only or hidden,
                 // for example, is skipped.
-                if (FI.Attributes == FileAttributes.Archive)
+                if (FI.Attributes == FileAttributes.Archive || FI.Attributes == FileAttributes.Normal)
                     AdicionarArray(ref _Arquivos, Arquivo, Caminhos);
                 else if (FI.Attributes == FileAttributes.Directory)
                 {
@@ -370,7 +370,7 @@ namespace CALTETEC.Formularios.AbrirArquivos.Experimentos
                         FileInfo FI = new FileInfo(Arquivo);
                         // Uses the same exact-Archive test as MapearArquivos; a file whose
                         // attributes changed since mapping is silently left out.
-                        if (FI.Attributes == FileAttributes.Archive)
+                        if (FI.Attributes == FileAttributes.Archive || FI.Attributes == FileAttributes.Normal)
                         {
                             e_TipoArquivos TpArquivo;
                             TpArquivo = e_TipoArquivos.AQCAD;
