@@ -674,7 +674,7 @@ namespace CALTETEC.Formularios
             _ManipularTreeNodeExperimentos.ExcluirItem();
         }
         /// <summary>
-        /// Both outcomes set image 2, the "experimento2" icon in imageList1.
+        /// A loaded file gets image 2, the "experimento2" icon in imageList1; a failed load keeps 1.
         /// </summary>
         private void cmseMemoria_Click(object sender, EventArgs e)
         {
@@ -683,7 +683,7 @@ namespace CALTETEC.Formularios
             if (_ProjetoAberto.ArquivosMemorias.CarregarNaMemoria(tvExperimentos.SelectedNode.FullPath))
                 N.ImageIndex = 2;
             else
-                N.ImageIndex = 2;
+                N.ImageIndex = 1;
             
             N.SelectedImageIndex = N.ImageIndex;
         }

@@ -11,22 +11,32 @@ namespace CALTETEC.Tests
         [Fact]
         public void ProjetoSinalAnaliseEPicosPelaJanelaPrincipal()
         {
-            // A 5 Hz sine for one second: five peaks.
-            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 100, t => Math.Sin(2 * Math.PI * 5 * t), t => 1), (Principal, Experimento, Sinais) =>
+            // A 5 Hz sine of amplitude 2 for two seconds, sampled every millisecond: ten peaks.
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 1, 2000, t => 2 * Math.Sin(2 * Math.PI * 5 * t), t => 1), (Principal, Experimento, Sinais) =>
             {
                 Assert.Equal(Enumeracoes.e_EstatusCalculo.OK, Sinais.Estatus);
 
                 clPicosVales Picos = (clPicosVales)Cenario.Adicionar(Principal, Experimento, "mfBPicosVales_Click");
                 ctrlPicosVales Config = (ctrlPicosVales)Picos._Configuracoes;
+                // A user's clicks, each one given time to take effect; the automatic band's
+                // frequency must lie above the rate at which a peak falls below its running mean.
                 Config.NomeReferencia = Sinais.Text;
+                Janelas.Esperar(() => false, 300);
                 Config.Canal = 1;
+                Janelas.Esperar(() => false, 300);
+                Config.FaixaAutomatica = true;
+                Config.FrequenciaFaixa = 30;
                 Config.CalcularPicos = true;
+                Config.CalcularFrequenciaPicos = true;
+                Janelas.Esperar(() => false, 300);
                 string Erros = Cenario.Aceitar(Experimento, Picos);
                 Assert.True(Picos.Estatus == Enumeracoes.e_EstatusCalculo.OK, Erros);
 
                 var Linhas = Cenario.Resultados(Experimento, Picos);
-                Console.WriteLine(string.Join("|", Linhas.Select(L => string.Join(",", L))));
-                Assert.Equal(5, Linhas.Count(L => L[0].StartsWith("P")));
+                // Rows: peak, value, frequency label, frequency (Hz since the previous peak).
+                Assert.Equal(10, Linhas.Count);
+                Assert.All(Linhas, L => Assert.Equal("2.000", L[1]));
+                Assert.All(Linhas.Skip(1), L => Assert.Equal("5.000", L[3]));
             });
         }
     }

@@ -51,8 +51,9 @@ namespace CALTETEC.Tests
         }
 
         /// <summary>
-        /// Answers the project and file dialogs, drives frmExperimentos as a user (Adicionar, then
-        /// Fechar) and lets frmCarregarNaMemoria run; every question gets Resposta.
+        /// Answers the project and file dialogs (paths typed with backslashes, as Windows gives
+        /// them), names a new folder "A", drives frmExperimentos as a user (Adicionar, then Fechar)
+        /// and lets frmCarregarNaMemoria run; every question gets Resposta.
         /// </summary>
         static Func<Form, DialogResult> Usuario(Func<string> Arquivo, DialogResult Resposta)
         {
@@ -87,6 +88,7 @@ namespace CALTETEC.Tests
         {
             string Origem = Pasta(), Destino = Pasta();
             string Sinal = Escrever(Origem, "sinal.aqd", Cabecalho + Pontos);
+            // Lower case: the program finds the .xsd next to the project through a lower-cased path.
             string Projeto = Path.Combine(Destino, "estudo", "estudo.prjanc");
             string Dialogo = Destino + "\\estudo.prjanc";
 
@@ -133,6 +135,12 @@ namespace CALTETEC.Tests
                 Assert.True(Memoria[0].Marcacoes[0].Droga);
 
                 Janelas.Clicar(Principal, "cmseDescarregarMemoria_Click");
+                Assert.False(Principal._ProjetoAberto.ArquivosMemorias.Existe("sinal.aqd"));
+                Assert.Equal(Experimentos.c_ImagemNaoCarregadoMemoria, No.ImageIndex);
+
+                // A file that can no longer be read is reported and does not show as loaded.
+                File.Delete(Path.Combine(Destino, "estudo", "Experiments", "sinal.aqd"));
+                Janelas.Clicar(Principal, "cmseMemoria_Click");
                 Assert.False(Principal._ProjetoAberto.ArquivosMemorias.Existe("sinal.aqd"));
                 Assert.Equal(Experimentos.c_ImagemNaoCarregadoMemoria, No.ImageIndex);
                 Principal.Dispose();

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using CALTETEC.Classes.AbrirArquivos;
 using CALTETEC.Classes.AbrirArquivos.Carregar;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
-using CALTETEC.Classes.ControleTreeNode;
 using CALTETEC.Classes.Projeto;
 using CALTETEC.Classes.SalvarArquivo;
 using CALTETEC.Constantes;

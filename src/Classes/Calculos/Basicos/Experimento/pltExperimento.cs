@@ -17,7 +17,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
     /// Plotagem de um experimento: um pltSinal por canal, cada um com o seu próprio viewport e
     /// câmera. Só o sinal selecionado é desenhado e recebe o mouse; o menu de canais troca a seleção.
     /// </summary>
-    internal class pltExperimento : ClasseBase, IEventosMouse
+    internal class pltExperimento : ClasseBase, IEventosMouse, IPlotagemExperimento
     {
         /// <summary>
         /// Separador das configurações de cada sinal dentro da string salva
@@ -103,6 +103,26 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
                 return null;
             }
         }
+
+        #region IPlotagemExperimento
+        /// <summary>
+        /// As conversões de tempo e valor são as do sinal selecionado
+        /// </summary>
+        public pltSinal PlotagemExperimento
+        {
+            get { return SinalSelecionado; }
+            set { SelecionarSinal(_Sinais.IndexOf(value)); }
+        }
+
+        public float MultiplicadorDivisaoHorizontal() { return SinalSelecionado == null ? 0 : SinalSelecionado.MultiplicadorDivisaoHorizontal(); }
+        public float MultiplicadorDivisaoVertical() { return SinalSelecionado == null ? 0 : SinalSelecionado.MultiplicadorDivisaoVertical(); }
+        public float RetornarTempo(float PosicaoWorld) { return SinalSelecionado == null ? 0 : SinalSelecionado.RetornarTempo(PosicaoWorld); }
+        public float RetornarPosicaoWorld(float Tempo) { return SinalSelecionado == null ? 0 : SinalSelecionado.RetornarPosicaoWorld(Tempo); }
+        public float CalcularValor(float Tempo) { return SinalSelecionado == null ? 0 : SinalSelecionado.CalcularValor(Tempo); }
+        public float RetornarValor(float PosicaoWorld) { return SinalSelecionado == null ? 0 : SinalSelecionado.RetornarValor(PosicaoWorld); }
+        public float RetornarValorWorld(float Valor) { return SinalSelecionado == null ? 0 : SinalSelecionado.RetornarValorWorld(Valor); }
+        public bool MouseDentroAreaUtil() { return SinalSelecionado != null && SinalSelecionado.MouseDentroAreaUtil(); }
+        #endregion
 
         /// <summary>
         /// Indica se o menu de canais é desenhado e recebe o mouse
