@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CALTETEC.Classes.Calculos;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
@@ -27,6 +28,8 @@ namespace CALTETEC.Tests
             ctrlMedia Config = (ctrlMedia)Media._Configuracoes;
             Config.Referencia = Sinais.Text;
             Config.Canal = 1;
+            // The user picks "Total" in the side menu.
+            typeof(ctrlMedia).GetMethod("mTotal_CheckChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Config, new object[] { null, true });
             var cb = Janelas.Campo<ComboBox>(Config, "cReferencia"); File.AppendAllText("/tmp/i7/dbg.txt", "DBG " + cb.Items.Count + " [" + cb.Text + "] " + Sinais.Text + " canal=" + Config.Canal + " items=" + string.Join(",", Janelas.Campo<ComboBox>(Config, "cCanal").Items.Cast<object>()));
             string Erros = Cenario.Aceitar(Experimento, Media);
             Assert.True(Erros == "", Erros);
@@ -40,7 +43,7 @@ namespace CALTETEC.Tests
             {
                 clMedia Media = AdicionarMedia(Principal, Experimento, Sinais);
                 var Antes = Cenario.Resultados(Experimento, Media);
-                File.AppendAllText("/tmp/i7/dbg.txt", "est=" + Media.Estatus + " n=" + Antes.Count + " plt=" + ((pltMedia)Media._Plotagem)._Valores.Count + " cb=" + string.Join(",", Janelas.Campo<ComboBox>(Experimento, "cbRelatorio").Items.Cast<object>())+"\n");
+                File.AppendAllText("/tmp/i7/dbg.txt", "est=" + Media.Estatus + " n=" + Antes.Count + " plt=" + ((pltMedia)Media._Plotagem)._Valores.Count + " ref=" + (((pltMedia)Media._Plotagem).Referencia == null ? "null" : ((pltMedia)Media._Plotagem).Referencia.PlotagemExperimento.TrechoMemoria.Count.ToString()) + " tipo=" + ((pltMedia)Media._Plotagem).Tipo + " cb=" + string.Join(",", Janelas.Campo<ComboBox>(Experimento, "cbRelatorio").Items.Cast<object>())+"\n");
                 Assert.Equal("2.000", Antes[0][1]);
 
                 Janelas.Clicar(Experimento, "bSalvarAnalise_Click");

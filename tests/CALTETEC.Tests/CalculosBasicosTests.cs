@@ -71,6 +71,7 @@ namespace CALTETEC.Tests
         [Fact]
         public void InterpolarAoDobroDaTaxa()
         {
+            AppDomain.CurrentDomain.UnhandledException += (o, e) => System.IO.File.WriteAllText("/tmp/i8/crash.txt", e.ExceptionObject.ToString());
             Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 100, t => 3 * t), (Principal, Experimento, Sinais) =>
             {
                 var c = Cenario.Adicionar(Principal, Experimento, "mfBInterpolar_Click");

@@ -61,7 +61,7 @@ namespace CALTETEC.Tests
             else if (F is frmCarregarNaMemoria)
                 return DialogResult.None;
             else if (F.GetType().Name == "DialogForm" && F.Text == Idiomas.RetornaMensagem("selecionardestino", typeof(Gerais)))
-                return Janelas.Arquivo(F, Pasta + "\\estudo.prjanc");
+                return Janelas.Arquivo(F, Path.Combine(Pasta, "estudo.prjanc"));
             else if (F.GetType().Name == "DialogForm" && Sinal != null)
                 return Janelas.Arquivo(F, Sinal);
             else

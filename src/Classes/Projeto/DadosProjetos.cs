@@ -349,7 +349,7 @@ namespace CALTETEC.Classes.Projeto
                 {
                     if (CriarPasta)
                     {
-                        string[] str = sfd.FileName.Split('\\');
+                        string[] str = sfd.FileName.Split('\\', '/');
 
                         if (str.Length > 0)
                         {
