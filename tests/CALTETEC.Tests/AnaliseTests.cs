@@ -3,12 +3,14 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using CALTETEC.Classes.Calculos;
+using CALTETEC.Classes;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Classes.Calculos.Basicos.Media;
 using CALTETEC.Classes.ControleTreeNode;
-using CALTETEC.Classes.Projeto;
+using CALTETEC.Constantes;
+using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Formularios;
+using CALTETEC.Formularios.Box;
 using CALTETEC.Formularios.Experimento;
 using Xunit;
 
@@ -16,24 +18,40 @@ namespace CALTETEC.Tests
 {
     public class AnaliseTests
     {
-        // Sine of mean 0 on channel 1, constant 1 on channel 2.
+        // Channel 1: a sine around 2 (mean 2.000); channel 2: constant 1.
         private static string Sinal(string Pasta)
         {
             return Cenario.EscreverSinal(Pasta, 10, 100, t => 2 + Math.Sin(2 * Math.PI * 5 * t), t => 1);
         }
 
+        private static void Chamar(object Alvo, string Metodo, object Remetente, object Argumentos)
+        {
+            Alvo.GetType().GetMethod(Metodo, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Alvo, new object[] { Remetente, Argumentos });
+        }
+
+        /// <summary>
+        /// Adds a total mean of channel 1 of the signal node, as the user picks it in the panel.
+        /// </summary>
         private static clMedia AdicionarMedia(frmPrincipal Principal, frmExperimento Experimento, clExperimento Sinais)
         {
             clMedia Media = (clMedia)Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
             ctrlMedia Config = (ctrlMedia)Media._Configuracoes;
             Config.Referencia = Sinais.Text;
             Config.Canal = 1;
-            // The user picks "Total" in the side menu.
-            typeof(ctrlMedia).GetMethod("mTotal_CheckChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Config, new object[] { null, true });
-            var cb = Janelas.Campo<ComboBox>(Config, "cReferencia"); File.AppendAllText("/tmp/i7/dbg.txt", "DBG " + cb.Items.Count + " [" + cb.Text + "] " + Sinais.Text + " canal=" + Config.Canal + " items=" + string.Join(",", Janelas.Campo<ComboBox>(Config, "cCanal").Items.Cast<object>()));
+            Chamar(Config, "mTotal_CheckChanged", null, true);
             string Erros = Cenario.Aceitar(Experimento, Media);
-            Assert.True(Erros == "", Erros);
+            Assert.True(Media.Estatus == Enumeracoes.e_EstatusCalculo.OK, Erros);
             return Media;
+        }
+
+        /// <summary>
+        /// Saves the open analysis and closes its window (two-pass close, no question once saved).
+        /// </summary>
+        private static void SalvarEFechar(frmExperimento Experimento)
+        {
+            Janelas.Clicar(Experimento, "bSalvarAnalise_Click");
+            Experimento.Close();
+            Assert.True(Janelas.Esperar(() => Experimento.IsDisposed));
         }
 
         [Fact]
@@ -43,25 +61,138 @@ namespace CALTETEC.Tests
             {
                 clMedia Media = AdicionarMedia(Principal, Experimento, Sinais);
                 var Antes = Cenario.Resultados(Experimento, Media);
-                File.AppendAllText("/tmp/i7/dbg.txt", "est=" + Media.Estatus + " n=" + Antes.Count + " plt=" + ((pltMedia)Media._Plotagem)._Valores.Count + " ref=" + (((pltMedia)Media._Plotagem).Referencia == null ? "null" : ((pltMedia)Media._Plotagem).Referencia.PlotagemExperimento.TrechoMemoria.Count.ToString()) + " tipo=" + ((pltMedia)Media._Plotagem).Tipo + " cb=" + string.Join(",", Janelas.Campo<ComboBox>(Experimento, "cbRelatorio").Items.Cast<object>())+"\n");
-                Assert.Equal("2.000", Antes[0][1]);
+                Assert.Equal("2.000", Antes.Single()[1]);
 
-                Janelas.Clicar(Experimento, "bSalvarAnalise_Click");
-                DadosProjetos Projeto = Principal._ProjetoAberto;
-                Assert.True(File.Exists(Projeto.PastaAnalises + Experimento._Analise.FullPath + ".xml"));
-
-                Experimento.Close();
-                Assert.True(Janelas.Esperar(() => Experimento.IsDisposed));
+                ctrlNode Analise = Experimento._Analise;
+                SalvarEFechar(Experimento);
+                Assert.True(File.Exists(Principal._ProjetoAberto.PastaAnalises + Analise.FullPath + ".xml"));
 
                 Analises Arvore = Janelas.Campo<Analises>(Principal, "_ManipularTreeNodeAnalises");
-                Janelas.Campo<TreeView>(Arvore, "_Controle").SelectedNode = Experimento._Analise;
+                Janelas.Campo<TreeView>(Arvore, "_Controle").SelectedNode = Analise;
                 Janelas.Clicar(Arvore, "cmsAAbrir_Click");
                 frmExperimento Aberto = (frmExperimento)Principal.ActiveMdiChild;
                 Assert.True(Janelas.Esperar(() => Aberto.tvCalculos.Nodes.Count == 2));
-                Assert.IsType<clExperimento>(Aberto.tvCalculos.Nodes[0]);
+                Assert.Equal(Sinais.Text, Assert.IsType<clExperimento>(Aberto.tvCalculos.Nodes[0]).Text);
                 clMedia Lida = Assert.IsType<clMedia>(Aberto.tvCalculos.Nodes[1]);
-                Assert.True(Janelas.Esperar(() => Lida.Estatus == CALTETEC.Constantes.Enumeracoes.e_EstatusCalculo.OK));
+                // An opened analysis shows no settings panel.
+                Assert.True(Aberto.tvCalculos.Visible);
                 Assert.Equal(Antes, Cenario.Resultados(Aberto, Lida));
+            });
+        }
+
+        [Fact]
+        public void ExpressSalvoEAplicadoAOutraAnalise()
+        {
+            string Nome = "teste" + Guid.NewGuid().ToString("N");
+            string Arquivo = UsoGeral.PastaCalculosExpress() + Nome + ".xml";
+            try
+            {
+                Cenario.Executar(Sinal, (Principal, Experimento, Sinais) =>
+                {
+                    AdicionarMedia(Principal, Experimento, Sinais);
+                    Janelas.Clicar(Principal, "meSalvar_Click");
+                    Assert.True(File.Exists(Arquivo));
+                    ToolStripItem Item = Principal.mExpress.DropDownItems.Cast<ToolStripItem>().Single(I => I.Text == Nome);
+                    SalvarEFechar(Experimento);
+
+                    Analises Arvore = Janelas.Campo<Analises>(Principal, "_ManipularTreeNodeAnalises");
+                    Janelas.Campo<TreeView>(Arvore, "_Controle").SelectedNode = null;
+                    Janelas.Clicar(Arvore, "cmsANovaAnalise_Click");
+                    frmExperimento Outra = (frmExperimento)Principal.ActiveMdiChild;
+                    Assert.NotSame(Experimento, Outra);
+
+                    Chamar(Principal, "xiNItem_Click", Item, EventArgs.Empty);
+                    Assert.True(Janelas.Esperar(() => Outra.tvCalculos.Nodes.Count == 2));
+                    // The chain has no signal file: the first node's panel opens for the user to pick one.
+                    clExperimento NovoSinal = Assert.IsType<clExperimento>(Outra.tvCalculos.Nodes[0]);
+                    Assert.True(Janelas.Esperar(() => NovoSinal._Configuracoes.Visible && !Outra.tvCalculos.Visible));
+                    ctrlExperimento Escolha = (ctrlExperimento)NovoSinal._Configuracoes;
+                    typeof(ctrlExperimento).GetMethod("ProcessarExperimento", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Escolha, new object[] { "sinal.aqd" });
+                    Janelas.Campo<ListView>(Escolha, "lCanais").Items[0].Checked = true;
+                    Cenario.Aceitar(Outra, NovoSinal);
+
+                    clMedia Media = Assert.IsType<clMedia>(Outra.tvCalculos.Nodes[1]);
+                    Assert.Equal("2.000", Cenario.Resultados(Outra, Media).Single()[1]);
+                }, F => F is frmInputBox && F.Text == Idiomas.RetornaMensagem("titulosalvarexpress", typeof(Gerais))
+                    ? Responder(F, Nome) : DialogResult.OK);
+            }
+            finally
+            {
+                File.Delete(Arquivo);
+            }
+        }
+
+        private static DialogResult Responder(Form Caixa, string Texto)
+        {
+            Janelas.Campo<TextBox>(Caixa, "textBox1").Text = Texto;
+            return DialogResult.OK;
+        }
+
+        [Fact]
+        public void ExportarMediaParaOExcel()
+        {
+            Cenario.Executar(Sinal, (Principal, Experimento, Sinais) =>
+            {
+                clMedia Media = AdicionarMedia(Principal, Experimento, Sinais);
+                var Linhas = Cenario.Resultados(Experimento, Media);
+                string Antes = Microsoft.Office.Interop.Excel.Application.UltimoArquivo;
+                Janelas.Clicar(Experimento, "button1_Click");
+                string Arquivo = Microsoft.Office.Interop.Excel.Application.UltimoArquivo;
+                Assert.NotEqual(Antes, Arquivo);
+                string[] Celulas = File.ReadAllLines(Arquivo);
+                Assert.Equal(new[] { Idiomas.RetornaMensagem("descricao", typeof(Gerais)) + "\t" + Idiomas.RetornaMensagem("valor", typeof(Gerais)), string.Join("\t", Linhas[0]) }, Celulas);
+            }, F =>
+            {
+                if (!(F is frmExportar))
+                    return DialogResult.OK;
+                Janelas.Clicar(F, "bOK_Click");
+                return DialogResult.None;
+            });
+        }
+
+        [Fact]
+        public void ArvoreDeCalculosConfigurarReordenarExcluir()
+        {
+            Cenario.Executar(Sinal, (Principal, Experimento, Sinais) =>
+            {
+                clMedia Media = AdicionarMedia(Principal, Experimento, Sinais);
+                TreeView Arvore = Experimento.tvCalculos;
+
+                // Double-click opens the node's settings panel.
+                Arvore.SelectedNode = Sinais;
+                Chamar(Experimento, "tvCalculos_NodeMouseDoubleClick", Arvore, new TreeNodeMouseClickEventArgs(Sinais, MouseButtons.Left, 2, 0, 0));
+                Assert.True(Janelas.Esperar(() => !Arvore.Visible && Sinais._Configuracoes.Visible));
+                Cenario.Aceitar(Experimento, Sinais);
+
+                // Dragging the mean onto the signal puts it first.
+                System.Drawing.Point Alvo = Arvore.PointToScreen(new System.Drawing.Point(Sinais.Bounds.X + 2, Sinais.Bounds.Y + 2));
+                DragEventArgs Arraste = new DragEventArgs(new DataObject(Media), 0, Alvo.X, Alvo.Y, DragDropEffects.Move, DragDropEffects.None);
+                Chamar(Experimento, "tvCalculos_DragOver", Arvore, Arraste);
+                Chamar(Experimento, "tvCalculos_DragDrop", Arvore, Arraste);
+                Assert.Equal(new TreeNode[] { Media, Sinais }, Arvore.Nodes.Cast<TreeNode>());
+
+                // Delete removes the selected node from the tree and its results from the combo.
+                Arvore.SelectedNode = Media;
+                Chamar(Experimento, "tvCalculos_KeyDown", Arvore, new KeyEventArgs(Keys.Delete));
+                Assert.True(Janelas.Esperar(() => Arvore.Nodes.Count == 1));
+                Assert.Same(Sinais, Arvore.Nodes[0]);
+                Assert.Empty(Janelas.Campo<ComboBox>(Experimento, "cbRelatorio").Items);
+            }, F => DialogResult.Yes);
+        }
+
+        [Fact]
+        public void F12SalvaImagemDaTela()
+        {
+            // The save dialog gets the signal file's path from the scenario: the image replaces it.
+            string Arquivo = null;
+            Cenario.Executar(Pasta => Arquivo = Sinal(Pasta), (Principal, Experimento, Sinais) =>
+            {
+                DateTime Antes = File.GetLastWriteTime(Arquivo);
+                Chamar(Experimento, "frmExperimento_KeyUp", Experimento, new KeyEventArgs(Keys.F12));
+                Assert.True(Janelas.Esperar(() => File.GetLastWriteTime(Arquivo) != Antes));
+                Janelas.Esperar(() => false, 300);
+                byte[] Bytes = File.ReadAllBytes(Arquivo);
+                Assert.Equal(new byte[] { 0xFF, 0xD8 }, Bytes.Take(2));
             });
         }
     }

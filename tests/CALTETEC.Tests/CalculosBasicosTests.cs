@@ -63,15 +63,17 @@ namespace CALTETEC.Tests
                 var P = Pontos(c);
                 Console.WriteLine(P.Count + " " + string.Join(";", P.Take(20).Select(v => v.X + ":" + v.Y)));
                 Assert.Equal(400, P.Count);
-                for (int i = 200; i < 400; i++)
-                    Assert.InRange(P[i].Y - Math.Sin(2 * Math.PI * 2 * P[i].X / 1000), -0.1, 0.1);
+                // The filter delays the wave but keeps its size; the 40 Hz steps of up to 1.2 are gone.
+                var Fim = P.Skip(200).ToList();
+                Assert.InRange(Fim.Max(v => v.Y), 0.9, 1.1);
+                Assert.InRange(Fim.Min(v => v.Y), -1.1, -0.9);
+                Assert.True(Enumerable.Range(1, 199).All(i => Math.Abs(Fim[i].Y - Fim[i - 1].Y) < 0.08));
             });
         }
 
         [Fact]
         public void InterpolarAoDobroDaTaxa()
         {
-            AppDomain.CurrentDomain.UnhandledException += (o, e) => System.IO.File.WriteAllText("/tmp/i8/crash.txt", e.ExceptionObject.ToString());
             Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 100, t => 3 * t), (Principal, Experimento, Sinais) =>
             {
                 var c = Cenario.Adicionar(Principal, Experimento, "mfBInterpolar_Click");

@@ -58,7 +58,7 @@ namespace CALTETEC.Tests
                 Janelas.Esperar(() => Fechar.Text == Idiomas.RetornaMensagem("fechar", typeof(Gerais)));
                 Janelas.Clicar(F, "bCancelar_Click");
             }
-            else if (F is frmCarregarNaMemoria)
+            else if (F is frmCarregarNaMemoria || F is frmDialogoCarregandoCalculos)
                 return DialogResult.None;
             else if (F.GetType().Name == "DialogForm" && F.Text == Idiomas.RetornaMensagem("selecionardestino", typeof(Gerais)))
                 return Janelas.Arquivo(F, Path.Combine(Pasta, "estudo.prjanc"));

@@ -5,7 +5,9 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using CALTETEC.Classes.Calculos;
-using CALTETEC.Classes.Calculos.Basicos.Faixa;
+using System.Reflection;
+using CALTETEC.Classes.Calculos.Basicos.Experimento;
+using CALTETEC.Classes.Calculos.Basicos.Media;
 using CALTETEC.Classes.Calculos.Forca.Contracao;
 using Xunit;
 using static CALTETEC.Constantes.Enumeracoes;
@@ -24,14 +26,15 @@ namespace CALTETEC.Tests
             var T = new StringBuilder("Version: 2.0\r\nDecimal Separator: .\r\n\r\n[CHANNEL0]\r\nTitle: Forca\r\nUnit: g\r\nZero Value Volts: 0.000\r\nValue Volts: 1.000\r\nGain: 1.000\r\n\r\n");
             for (int d = 0; d < Doses.Length; d++)
                 T.Append("Time: " + (1000 * (d + 1)) + "\r\nDescription: Fenilefrina-" + Doses[d] + "-M\r\nDrug\r\n\r\n");
-            T.Append("[POINTS]\r\nInterval: 10.000 ms\r\nTime: 0 ms\r\n");
+            T.Append("[CHANNEL1]\r\nTitle: Repouso\r\nUnit: g\r\nZero Value Volts: 0.000\r\nValue Volts: 1.000\r\nGain: 1.000\r\n\r\n");
+            T.Append("[POINTS]\r\nInterval: 10.000 ms \tInterval: 10.000 ms\r\nTime: 0 ms \tTime: 0 ms\r\n");
             for (int i = 0; i < 600; i++)
             {
                 int d = i / 100 - 1;
                 double v = 2;
                 if (d >= 0)
                     v += Resposta(d - 9) * Math.Pow(Math.Sin(Math.PI * (i % 100) / 100.0), 2);
-                T.Append(v.ToString("0.000", CultureInfo.InvariantCulture) + "\r\n");
+                T.Append(v.ToString("0.000", CultureInfo.InvariantCulture) + " \t2.000\r\n");
             }
             string Arquivo = Path.Combine(Pasta, "sinal.aqd");
             File.WriteAllText(Arquivo, T.ToString());
@@ -45,11 +48,17 @@ namespace CALTETEC.Tests
         {
             Cenario.Executar(SinalComDrogas, (Principal, Experimento, Sinais) =>
             {
-                var Faixa = Cenario.Adicionar(Principal, Experimento, "mfBFaixa_Click");
-                var CFaixa = (ctrlFaixa)Faixa._Configuracoes;
-                Janelas.Campo<NumericUpDown>(CFaixa, "nudValorU").Value = 2;
-                string Erros = Cenario.Aceitar(Experimento, Faixa);
-                Assert.True(Faixa.Estatus == e_EstatusCalculo.OK, Erros);
+                // Baseline: the mean of the resting channel 2, shown by a second signal view.
+                var Repouso = (clExperimento)Cenario.Adicionar(Principal, Experimento, "mfBExperimento_Click");
+                var Escolha = (ctrlExperimento)Repouso._Configuracoes;
+                typeof(ctrlExperimento).GetMethod("ProcessarExperimento", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Escolha, new object[] { "sinal.aqd" });
+                Janelas.Campo<ListView>(Escolha, "lCanais").Items[1].Checked = true;
+                Cenario.Aceitar(Experimento, Repouso);
+                var Basal = Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
+                ((ctrlMedia)Basal._Configuracoes).Referencia = Repouso.Text;
+                ((ctrlMedia)Basal._Configuracoes).Canal = 2;
+                string Erros = Cenario.Aceitar(Experimento, Basal);
+                Assert.True(Basal.Estatus == e_EstatusCalculo.OK, Erros);
 
                 var c = Cenario.Adicionar(Principal, Experimento, "mfForcaContracao_Click");
                 var Config = (ctrlContracao)c._Configuracoes;
@@ -59,7 +68,7 @@ namespace CALTETEC.Tests
                 Config.NomeReferenciaCurvaControle = Sinais.Text;
                 Config.CanalCurvaControle = 1;
                 Config.UsarLinhaBasal = true;
-                Config.NomeLinhaBasal = Faixa.Text;
+                Config.NomeLinhaBasal = Basal.Text;
                 Erros = Cenario.Aceitar(Experimento, c);
                 Assert.True(c.Estatus == e_EstatusCalculo.OK, Erros);
 

@@ -39,5 +39,32 @@ namespace CALTETEC.Tests
                 Assert.All(Linhas.Skip(1), L => Assert.Equal("5.000", L[3]));
             });
         }
+
+        [Fact]
+        public void ValesComFrequenciaEmBpm()
+        {
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 1, 2000, t => 2 * Math.Sin(2 * Math.PI * 5 * t)), (Principal, Experimento, Sinais) =>
+            {
+                clPicosVales Vales = (clPicosVales)Cenario.Adicionar(Principal, Experimento, "mfBPicosVales_Click");
+                ctrlPicosVales Config = (ctrlPicosVales)Vales._Configuracoes;
+                Config.NomeReferencia = Sinais.Text;
+                Janelas.Esperar(() => false, 300);
+                Config.FaixaAutomatica = true;
+                Config.FrequenciaFaixa = 30;
+                Config.CalcularPicos = false;
+                Config.CalcularVales = true;
+                Config.CalcularFrequenciaVales = true;
+                Config.UnidadeFrequencia = Enumeracoes.e_UnidadeFrequencia.bpm;
+                Janelas.Esperar(() => false, 300);
+                Cenario.Aceitar(Experimento, Vales);
+
+                var Linhas = Cenario.Resultados(Experimento, Vales);
+                // The first sample starts the valley search and is listed first; then the ten
+                // troughs, every 200 ms: 300 bpm.
+                Assert.Equal(11, Linhas.Count);
+                Assert.All(Linhas.Skip(1), L => Assert.Equal("-2.000", L[1]));
+                Assert.All(Linhas.Skip(2), L => Assert.Equal("300.000", L[3]));
+            });
+        }
     }
 }
