@@ -8,7 +8,15 @@ using CALTETEC.Classes.Calculos;
 using System.Reflection;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Classes.Calculos.Basicos.Media;
+using System.Collections.Generic;
+using CALTETEC.Classes.Calculos.Basicos.Faixa;
+using CALTETEC.Classes.Calculos.Basicos.PicosVales;
+using CALTETEC.Classes.Calculos.Basicos.TPTR;
+using CALTETEC.Classes.Calculos.Ferramentas.Comparar;
 using CALTETEC.Classes.Calculos.Forca.Contracao;
+using CALTETEC.Classes.Calculos.Variabilidade;
+using CALTETEC.Classes.ControleTreeNode;
+using CALTETEC.Formularios.Experimento;
 using Xunit;
 using static CALTETEC.Constantes.Enumeracoes;
 
@@ -57,23 +65,27 @@ namespace CALTETEC.Tests
                 var Basal = Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
                 ((ctrlMedia)Basal._Configuracoes).Referencia = Repouso.Text;
                 ((ctrlMedia)Basal._Configuracoes).Canal = 2;
+                ((ctrlMedia)Basal._Configuracoes).TipoMedia = clMedia.e_TiposMedia.Total;
                 string Erros = Cenario.Aceitar(Experimento, Basal);
                 Assert.True(Basal.Estatus == e_EstatusCalculo.OK, Erros);
 
                 var c = Cenario.Adicionar(Principal, Experimento, "mfForcaContracao_Click");
                 var Config = (ctrlContracao)c._Configuracoes;
+                // One choice at a time, as a user makes them: each queues work on the window.
+                Action Esperar = () => Janelas.Esperar(() => false, 300);
                 Config.Referencia = Sinais.Text;
-                Config.Canal = 1;
+                Esperar();
                 Config.TipoContracao = clContracao.e_TiposContracao.Relativa;
+                Esperar();
                 Config.NomeReferenciaCurvaControle = Sinais.Text;
-                Config.CanalCurvaControle = 1;
+                Esperar();
                 Config.UsarLinhaBasal = true;
                 Config.NomeLinhaBasal = Basal.Text;
+                Esperar();
                 Erros = Cenario.Aceitar(Experimento, c);
                 Assert.True(c.Estatus == e_EstatusCalculo.OK, Erros);
 
                 var L = Cenario.Resultados(Experimento, c);
-                Console.WriteLine(string.Join("\n", L.Select(l => string.Join(" | ", l))));
                 double Maximo = 2 + Resposta(-5);
                 Assert.Equal(2, Numero(L[0][1]), 3);
                 Assert.Equal(Maximo, Numero(L[1][1]), 2);
@@ -84,8 +96,100 @@ namespace CALTETEC.Tests
                     Assert.Equal(d - 9, Numero(Linha[1]), 2);
                     double Esperado = Resposta(d - 9) * 100 / (Maximo - 2);
                     Assert.InRange(Numero(Linha[2]), Esperado - 0.1, Esperado + 0.1);
-                    Assert.InRange(Numero(Linha[3]), Esperado - 1, Esperado + 1);
+                    Assert.InRange(Numero(Linha[3]), Esperado - 0.1, Esperado + 0.1);
                 }
+                // The fit finds the curve that made the data: A = 100·10/(max−basal), B = −7, C = 0.5.
+                Assert.Equal(1000 / (Maximo - 2), Numero(L[11][1]), 1);
+                Assert.Equal(-7, Numero(L[12][1]), 2);
+                Assert.Equal(0.5, Numero(L[13][1]), 2);
+            });
+        }
+
+        static void EscolherSinal(frmExperimento Experimento, clExperimento No, int Canal)
+        {
+            var Escolha = (ctrlExperimento)No._Configuracoes;
+            typeof(ctrlExperimento).GetMethod("ProcessarExperimento", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Escolha, new object[] { "sinal.aqd" });
+            Janelas.Campo<ListView>(Escolha, "lCanais").Items[Canal - 1].Checked = true;
+            Cenario.Aceitar(Experimento, No);
+        }
+
+        [Fact]
+        public void TPTeTHRCarregaACadeiaNumaAnaliseNova()
+        {
+            // Twitches every 500 ms: 100 ms rise to 10 g, 300 ms relaxation.
+            Func<double, double> Abalos = t =>
+            {
+                double p = (t * 1000) % 500;
+                return p < 100 ? 10 * Math.Pow(Math.Sin(Math.PI * p / 200), 2) : p < 400 ? 10 * Math.Pow(Math.Cos(Math.PI * (p - 100) / 600), 2) : 0;
+            };
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 1, 2000, Abalos), (Principal, Experimento, Sinais) =>
+            {
+                // A new, empty analysis: the scenario's signal view is deleted first.
+                Experimento.tvCalculos.SelectedNode = Sinais;
+                Experimento.AdicionarExcluirNode(Sinais);
+                Assert.True(Janelas.Esperar(() => Experimento.tvCalculos.Nodes.Count == 0));
+
+                Janelas.Clicar(Principal, "mfForcaTPTTHR_Click");
+                Assert.True(Janelas.Esperar(() => Experimento.tvCalculos.Nodes.Count == 4));
+                var Nos = Experimento.tvCalculos.Nodes.Cast<clTreeNode>().ToList();
+                Assert.Equal(new[] { typeof(clExperimento), typeof(clPicosVales), typeof(clFaixa), typeof(clTPTR) }, Nos.Select(n => n.GetType()));
+                var Tempos = (clTPTR)Nos[3];
+                Assert.Equal(Nos[1].Text, Tempos.NomeReferencia);
+                Assert.Equal(new[] { "100 True", "50 False" }, Janelas.Campo<List<pltTPTR.cl_Valores>>(Tempos, "_Valores").Select(v => v.Porcentagem + " " + v.Subida));
+
+                // The signal view's panel opens by itself for the user to pick the file.
+                Assert.True(Janelas.Esperar(() => Nos[0]._Configuracoes != null));
+                EscolherSinal(Experimento, (clExperimento)Nos[0], 1);
+                Assert.True(Nos[0].Estatus == e_EstatusCalculo.OK);
+            });
+        }
+
+        [Fact]
+        public void ComparacaoSobreviveASalvarECarregar()
+        {
+            bool Manter = false;
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 100, t => t, t => 1 - t), (Principal, Experimento, Sinais) =>
+            {
+                var c = Cenario.Adicionar(Principal, Experimento, "mfFCompararSinais_Click");
+                // The panel starts with two traces; each is pointed at the signal.
+                var Painel = (Panel)Janelas.Campo<Control>(c._Configuracoes, "mTracados").Controls[1];
+                Assert.True(Janelas.Esperar(() => Painel.Controls.Count == 2));
+                foreach (ctrlTracado T in Painel.Controls)
+                    Janelas.Campo<ComboBox>(T, "cTracado").Text = Sinais.Text;
+                Assert.True(Janelas.Esperar(() => Painel.Controls.Cast<ctrlTracado>().All(T => T.Tracado.Externo)));
+
+                // Closing the tool asks whether to remove it: No keeps it in the analysis.
+                Manter = true;
+                Cenario.Aceitar(Experimento, c);
+                Assert.Contains(c, Experimento.tvCalculos.Nodes.Cast<object>());
+                Manter = false;
+                Janelas.Clicar(Experimento, "bSalvarAnalise_Click");
+
+                // The saved file read back by the analysis loader, added to this window.
+                string Arquivo = Principal._ProjetoAberto.PastaAnalises + Experimento._Analise.FullPath + ".xml";
+                Experimento._Analise.Calculos.Carregar(Principal._ProjetoAberto, Experimento, Arquivo, true);
+                Assert.True(Janelas.Esperar(() => Experimento.tvCalculos.Nodes.Count == 4));
+                Assert.IsType<clComparar>(Experimento.tvCalculos.Nodes[3]);
+            }, F => Manter && F.Text != "" ? DialogResult.No : DialogResult.OK);
+        }
+
+        [Fact]
+        public void CalculosEscondidosRodam()
+        {
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 200, t => Math.Sin(2 * Math.PI * 2 * t)), (Principal, Experimento, Sinais) =>
+            {
+                // Tachogram and derivative/area stay out of the menu but their handlers still work.
+                foreach (var Menu in new[] { "mbTacograma_Click", "mfBDerivada_Click" })
+                {
+                    var c = Cenario.Adicionar(Principal, Experimento, Menu);
+                    Cenario.Aceitar(Experimento, c);
+                    Assert.NotNull(c.Salvar());
+                }
+                // Nothing starts the variability calculation: made by hand, it joins the analysis.
+                var v = new clVariabilidade(Experimento.RetornarNomeNaoRepetido(clVariabilidade.NomePadrao()), Principal, Experimento);
+                Experimento.AdicionarCalculo(v);
+                Assert.True(Janelas.Esperar(() => v.TreeView != null));
+                v.Carregar(v.Salvar());
             });
         }
     }

@@ -388,6 +388,11 @@ namespace CALTETEC.Classes.Calculos
                         case CALTETEC.Constantes.Enumeracoes.e_TipoCalculo.Derivada:
                             Calculo = new CALTETEC.Classes.Calculos.Basicos.Area.clArea("", ProjetoAberto.FormularioPrincipal, FormularioExp);
                             break;
+
+                        // A comparison saves no properties, so its name is made here.
+                        case CALTETEC.Constantes.Enumeracoes.e_TipoCalculo.Comparar:
+                            Calculo = new CALTETEC.Classes.Calculos.Ferramentas.Comparar.clComparar(FormularioExp.RetornarNomeNaoRepetido(CALTETEC.Classes.Calculos.Ferramentas.Comparar.clComparar.NomePadrao()), ProjetoAberto.FormularioPrincipal, FormularioExp);
+                            break;
                     }
 
                     // Rows whose type matches none of the cases leave Calculo null and are skipped

@@ -209,11 +209,12 @@ namespace CALTETEC.Classes.Calculos.Basicos.Area
         }
 
         /// <summary>
-        /// Requires a reference to be bound; the chain is dereferenced without null checks.
+        /// Reset when the source signal resets. The plot's own reference copy belongs to this node,
+        /// so its owner is not the source.
         /// </summary>
         public override bool PrecisaResetar(String NomeReferencia)
         {
-            return ((pltArea)_Plotagem).Referencia.PlotagemExperimento.ControleBase.Nome == NomeReferencia;
+            return _NomeReferencia == NomeReferencia;
         }
 
         internal override String Salvar()

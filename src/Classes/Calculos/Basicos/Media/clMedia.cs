@@ -165,7 +165,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
         /// <summary>
         /// Armazena os resultados.
         /// </summary>
-        public List<float> Resultados { get { return new List<float>(); } }
+        public List<float> Resultados { get { return _Valores.ConvertAll(v => v.Valor); } }
 
         /// <summary>
         /// Guarda o tipo da média.
@@ -175,7 +175,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
         /// <summary>
         /// Armazena os tempos do resultado.
         /// </summary>
-        public List<float> Tempos { get { return new List<float>(); } }
+        public List<float> Tempos { get { return _Valores.ConvertAll(v => v.Tempo); } }
 
         /// <summary>
         /// Armazena o índice do canal de referêcnia.
