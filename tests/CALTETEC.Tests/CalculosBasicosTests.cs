@@ -1,9 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using CALTETEC.Classes.Calculos.Basicos.Faixa;
 using CALTETEC.Classes.Calculos.Basicos.Filtros;
+using CALTETEC.Classes.Calculos.Basicos.TPTR;
 using CALTETEC.Classes.Calculos.Basicos.Interpolar;
 using CALTETEC.Classes.Calculos.Basicos.Media;
+using CALTETEC.Classes.Calculos.Basicos.PicosVales;
+using CALTETEC.Classes.Calculos.Basicos.Selecao;
+using CALTETEC.Controles;
+using CALTETEC.Controles.Grafico;
+using CALTETEC.Classes.Plotagem;
+using CALTETEC.Classes.Calculos.Basicos.Experimento;
+using CALTETEC.Formularios.Experimento;
+using System.Windows.Forms;
 using CALTETEC.Classes.Calculos;
 using CALTETEC.Interfaces;
 using Microsoft.Xna.Framework;
@@ -27,6 +37,45 @@ namespace CALTETEC.Tests
             return Lista;
         }
 
+        /// <summary>
+        /// Types a time in milliseconds into a ctrlTempo box, as a user does.
+        /// </summary>
+        static void Digitar(object Painel, string Campo, decimal Ms)
+        {
+            Janelas.Campo<NumericUpDown>(Janelas.Campo<ctrlTempo>(Painel, Campo), "nudValor").Value = Ms;
+        }
+
+        /// <summary>
+        /// Presses the mouse on the analysis plot at (Tempo ms, Valor) of Sinal, as drawn in
+        /// Plotagem's viewport, drags it to Ate ms and lets go there (Ate = Tempo: a click).
+        /// </summary>
+        static void Arrastar(frmExperimento Experimento, ClasseBase Plotagem, pltSinal Sinal, float Tempo, float Valor, float Ate)
+        {
+            var Controle = Janelas.Campo<ctrlXNAControl>(Experimento, "ctrlXNAControl1");
+            Func<float, Vector3> Tela = T => Controle.GetPickedPositionScreen(Plotagem.ViewPort, new Vector2(Sinal.RetornarPosicaoWorld(T), Valor * Sinal.MultiplicadorDivisaoHorizontal()));
+            Mouse(Experimento, Tela(Tempo), Tela(Ate));
+        }
+
+        static void Mouse(frmExperimento Experimento, Vector3 De, Vector3 Ate)
+        {
+            var Controle = Janelas.Campo<ctrlXNAControl>(Experimento, "ctrlXNAControl1");
+            foreach (var (Evento, Botao, P) in new[] { ("MouseMove", MouseButtons.None, De), ("MouseMove", MouseButtons.None, De), ("MouseDown", MouseButtons.Left, De), ("MouseMove", MouseButtons.Left, Ate), ("MouseUp", MouseButtons.Left, Ate) })
+            {
+                typeof(frmExperimento).GetMethod("ctrlXNAControl1_" + Evento, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(Experimento, new object[] { Controle, new MouseEventArgs(Botao, 1, (int)Math.Round(P.X), (int)Math.Round(P.Y), 0) });
+                Janelas.Esperar(() => false, 100);
+            }
+        }
+
+        /// <summary>
+        /// Clicks a button of a signal's side menu.
+        /// </summary>
+        static void Botao(frmExperimento Experimento, clBotoesAuxiliares B)
+        {
+            var P = new Vector3(B.Posicao.X + 2, B.Posicao.Y + 2, 0);
+            Mouse(Experimento, P, P);
+        }
+
         static void Verificar(clTreeNode Calculo, string Erros)
         {
             Assert.True(Calculo.Estatus == e_EstatusCalculo.OK, Calculo.Estatus + " " + Erros);
@@ -43,8 +92,24 @@ namespace CALTETEC.Tests
                 Config.TipoMedia = clMedia.e_TiposMedia.Total;
                 Verificar(c, Cenario.Aceitar(Experimento, c));
                 var Linhas = Cenario.Resultados(Experimento, c);
-                Console.WriteLine(string.Join("|", Linhas.Select(L => string.Join(",", L))));
                 Assert.Equal("2.000", Linhas.Single()[1]);
+            });
+        }
+
+        [Fact]
+        public void MediaSegmentadaACada500ms()
+        {
+            // A step: 1 up to 500 ms, 3 after. A window takes the samples up to and including its
+            // end; the segment's last sample belongs to none.
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 102, t => t < 0.505 ? 1 : 3), (Principal, Experimento, Sinais) =>
+            {
+                var c = Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
+                var Config = (ctrlMedia)c._Configuracoes;
+                Config.TipoMedia = clMedia.e_TiposMedia.SeguimentoTempo;
+                Digitar(Config, "ctrlTempoSegmento", 500);
+                Verificar(c, Cenario.Aceitar(Experimento, c));
+                var Linhas = Cenario.Resultados(Experimento, c);
+                Assert.Equal(new[] { "1.000", "3.000" }, Linhas.Select(L => L[1]));
             });
         }
 
@@ -61,7 +126,6 @@ namespace CALTETEC.Tests
                 Config.Frequencia1 = 10;
                 Verificar(c, Cenario.Aceitar(Experimento, c));
                 var P = Pontos(c);
-                Console.WriteLine(P.Count + " " + string.Join(";", P.Take(20).Select(v => v.X + ":" + v.Y)));
                 Assert.Equal(400, P.Count);
                 // The filter delays the wave but keeps its size; the 40 Hz steps of up to 1.2 are gone.
                 var Fim = P.Skip(200).ToList();
@@ -82,11 +146,163 @@ namespace CALTETEC.Tests
                 Config.TaxaReamostragem = 200;
                 Verificar(c, Cenario.Aceitar(Experimento, c));
                 var P = Pontos(c);
-                Console.WriteLine(P.Count + " " + string.Join(";", P.Take(20).Select(v => v.X + ":" + v.Y)));
                 Assert.InRange(P.Count, 198, 200);
                 Assert.Equal(5f, P[1].X, 3);
                 Assert.Equal(0.015f, P[1].Y, 3);
             });
+        }
+    
+        [Fact]
+        public void SelecaoDeUmaJanelaDeTempo()
+        {
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 100, t => t), (Principal, Experimento, Sinais) =>
+            {
+                var c = Cenario.Adicionar(Principal, Experimento, "mfBSelecao_Click");
+                var Plotagem = (pltSelecao)c._Plotagem;
+                Assert.True(Janelas.Esperar(() => Plotagem.Selecoes.Count == 1));
+                Arrastar(Experimento, Plotagem, Sinais.RetornarSinal(0), 200, 0, 400);
+                float Inicio = Plotagem.Selecoes[0].Faixa1.FaixaUnica.TempoI, Fim = Plotagem.Selecoes[0].Faixa2.FaixaUnica.TempoI;
+                Verificar(c, Cenario.Aceitar(Experimento, c));
+                var P = Pontos(c);
+                // The mouse lands on the sample nearest the pixel: a window of about 200 ms.
+                Assert.InRange(Fim - Inicio, 180, 220);
+                Assert.Equal(Math.Round((Fim - Inicio) / 10) + 1, P.Count);
+                Assert.Equal(Inicio, P.First().X, 2);
+                Assert.Equal(Fim / 1000, P.Last().Y, 3);
+            });
+        }
+
+        [Fact]
+        public void FaixaHorizontalNoValorClicado()
+        {
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 100, t => Math.Sin(2 * Math.PI * 2 * t)), (Principal, Experimento, Sinais) =>
+            {
+                var c = (clFaixa)Cenario.Adicionar(Principal, Experimento, "mfBFaixa_Click");
+                Assert.True(Janelas.Esperar(() => ((pltFaixa)c._Plotagem).Referencia != null));
+                Arrastar(Experimento, c._Plotagem, Sinais.RetornarSinal(0), 500, 0.5f, 500);
+                Verificar(c, Cenario.Aceitar(Experimento, c));
+                Assert.Equal(0.5, c.FaixaUnica.ValorI, 1);
+            });
+        }
+
+        [Fact]
+        public void MarcacoesAdicionarAlterarRemover()
+        {
+            string Texto = "";
+            Cenario.Executar(Pasta =>
+            {
+                string Arquivo = Cenario.EscreverSinal(Pasta, 10, 100, t => t);
+                System.IO.File.WriteAllText(Arquivo, System.IO.File.ReadAllText(Arquivo).Replace("[POINTS]", "Time: 200\r\nDescription: inicio\r\n\r\n[POINTS]"));
+                return Arquivo;
+            }, (Principal, Experimento, Sinais) =>
+            {
+                pltSinal S = Sinais.RetornarSinal(0);
+                Assert.Equal("inicio", S.MarcacoesOriginais[0].Texto);
+                var Menu = Janelas.Campo<clMenuLateral>(S, "_MenuLateral");
+                Botao(Experimento, Menu.BotaoEdicao);
+                Botao(Experimento, Menu.BotaoMarcacoes);
+                var Janela = Janelas.Campo<frmMarcacoes>(S, "_frmDadosMarcacoes");
+                var Lista = Janelas.Campo<ListView>(Janela, "lvMarcacoes");
+
+                Texto = "fim";
+                Janelas.Clicar(Janela, "bAdicionar_Click");
+                Janelas.Esperar(() => false, 300);
+                Arrastar(Experimento, S, S, 600, 0, 600);
+                Assert.True(Janelas.Esperar(() => S.MarcacoesOriginais.Count == 2 && S.MarcacoesOriginais[1].Texto == "fim"));
+                Assert.InRange(S.MarcacoesOriginais[1].Tempo, 580, 620);
+
+                Texto = "começo";
+                Lista.Items[0].Selected = true;
+                Janelas.Clicar(Janela, "bAlterar_Click");
+                Assert.Equal("começo", S.MarcacoesOriginais[0].Texto);
+
+                Lista.Items[0].Selected = false;
+                Lista.Items[1].Selected = true;
+                Texto = null;
+                Janelas.Clicar(Janela, "bRemover_Click");
+                Assert.Equal("começo", S.MarcacoesOriginais.Cast<CALTETEC.Classes.Marcacoes.DadosMarcacao>().Single().Texto);
+                Assert.Equal(2, Lista.Items.Count + 1);
+            }, F =>
+            {
+                if (F is frmDadosMarcacao)
+                {
+                    Janelas.Campo<TextBox>(F, "tbSimples").Text = Texto;
+                    Janelas.Clicar(F, "bOK_Click");
+                    return DialogResult.None;
+                }
+                return Texto == null ? DialogResult.Yes : DialogResult.OK;
+            });
+        }
+
+        [Fact]
+        public void TPTRDeUmaContracaoTriangular()
+        {
+            // Every 500 ms a twitch: rest at 0, rise of 0.1 per ms to 10, fall of 0.05 per ms to 0.
+            Func<double, double> Contracao = t =>
+            {
+                double u = Math.Round(t * 1000) % 500;
+                return u < 100 ? 0 : u < 200 ? (u - 100) * 0.1 : u < 400 ? 10 - (u - 200) * 0.05 : 0;
+            };
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 1, 2000, Contracao), (Principal, Experimento, Sinais) =>
+            {
+                var Picos = Cenario.Adicionar(Principal, Experimento, "mfBPicosVales_Click");
+                var ConfigPicos = (ctrlPicosVales)Picos._Configuracoes;
+                ConfigPicos.NomeReferencia = Sinais.Text;
+                Janelas.Esperar(() => false, 300);
+                ConfigPicos.FaixaAutomatica = true;
+                ConfigPicos.FrequenciaFaixa = 30;
+                ConfigPicos.CalcularPicos = true;
+                Janelas.Esperar(() => false, 300);
+                Verificar(Picos, Cenario.Aceitar(Experimento, Picos));
+
+                // The base line on the peaks' signal, clicked a little above rest.
+                var Faixa = (clFaixa)Cenario.Adicionar(Principal, Experimento, "mfBFaixa_Click");
+                Assert.True(Janelas.Esperar(() => ((pltFaixa)Faixa._Plotagem).Referencia?.ControleBase == Picos));
+                Janelas.Esperar(() => false, 300);
+                Arrastar(Experimento, Faixa._Plotagem, ((ISinal)Picos).RetornarSinal(0), 50, 1, 50);
+                Verificar(Faixa, Cenario.Aceitar(Experimento, Faixa));
+
+                var c = Cenario.Adicionar(Principal, Experimento, "mfBTPTR_Click");
+                Janelas.Esperar(() => false, 300);
+                var Porcentagem = Janelas.Campo<NumericUpDown>(c._Configuracoes, "nudPorcentagem");
+                var Sentido = Janelas.Campo<ComboBox>(c._Configuracoes, "cbReferenciaPorcentagem");
+                foreach (var (P, S) in new[] { (100, 1), (50, 1), (50, 0) })
+                {
+                    Porcentagem.Value = P;
+                    Sentido.SelectedIndex = S;
+                    Janelas.Clicar(c._Configuracoes, "bAdicionar_Click");
+                }
+                Verificar(c, Cenario.Aceitar(Experimento, c));
+                var Linhas = Cenario.Resultados(Experimento, c);
+                Assert.Equal(4, Linhas.Count);
+                foreach (var L in Linhas)
+                {
+                    // Columns: peak, base, V100%, T100%, T50%, TR50%, fastest rise, fastest fall.
+                    Func<int, double> N = i => double.Parse(L[i], System.Globalization.CultureInfo.InvariantCulture);
+                    double Altura = 10 - N(1);
+                    Assert.Equal(Altura, N(2), 2);
+                    Assert.Equal(Altura * 10, N(3), 1);
+                    Assert.Equal(Altura * 5, N(4), 1);
+                    Assert.Equal(Altura * 10, N(5), 1);
+                    Assert.Equal("0.10000", L[6]);
+                    Assert.Equal("-0.05000", L[7]);
+                }
+            });
+        }
+
+        [Fact]
+        public void TPTRSemLimiteInferiorDaErroENaoResultado()
+        {
+            bool Validando = false;
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 100, t => 1), (Principal, Experimento, Sinais) =>
+            {
+                var c = Cenario.Adicionar(Principal, Experimento, "mfBTPTR_Click");
+                Validando = true;
+                string Erros = Cenario.Aceitar(Experimento, c);
+                Assert.Equal(e_EstatusCalculo.Erro, c.Estatus);
+                Assert.NotEqual("", Erros);
+                Assert.Empty(Cenario.Resultados(Experimento, c));
+            }, F => Validando ? DialogResult.No : DialogResult.OK);
         }
     }
 }

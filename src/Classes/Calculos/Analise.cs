@@ -271,9 +271,7 @@ namespace CALTETEC.Classes.Calculos
                 Tabela.ReadXmlSchema(System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream("CALTETEC.Constantes.Schemas.schAnalise.xsd"));
                 Tabela.ReadXml(CaminhoCompletoAnalise);
 
-                // Passes false as Express on purpose, so the Express argument of this overload
-                // only controls clearing and not what happens when the dialog closes.
-                Carregando(Tabela, ProjetoAberto, FormularioExp, false);
+                Carregando(Tabela, ProjetoAberto, FormularioExp, Express);
             }
             catch (Exception ex)
             {

@@ -11,6 +11,7 @@ namespace CALTETEC.Formularios.Experimento
 
         protected override void Dispose(bool disposing)
         {
+            if (this.IsDisposed) return; // Mono disposes a closed MDI child twice.
             if (disposing)
             {
                 while (tvCalculos.Nodes.Count > 0)

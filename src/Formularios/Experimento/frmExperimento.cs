@@ -1235,7 +1235,8 @@ namespace CALTETEC.Formularios.Experimento
         }
 
         private void frmExperimento_Deactivate(object sender, EventArgs e) {
-            ((CALTETEC.Formularios.frmPrincipal)this.ParentForm).AtivarDesativarMenu(false);
+            // Mono raises Deactivate after a closed MDI child has left its parent.
+            if (this.ParentForm != null) ((CALTETEC.Formularios.frmPrincipal)this.ParentForm).AtivarDesativarMenu(false);
         }
 
         private void frmExperimento_FormClosing(object sender, FormClosingEventArgs e) {

@@ -183,7 +183,10 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
             if (_GerenciaEventos != null)
                 l_Sinal.SetGerenciaEventos(_GerenciaEventos);
             if (_ControleGrafico != null)
+            {
                 l_Sinal.SetControleGrafico(_ControleGrafico);
+                HabilitarEdicao(l_Sinal);
+            }
             try
             {
                 l_Sinal.Configurando = _Configurando;
@@ -191,6 +194,19 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
             catch { }
             if (_MenuCanais != null)
                 _MenuCanais.Add(NomeCanal(Canal, _Sinais.Count - 1));
+        }
+
+        /// <summary>
+        /// The experiment's own channels are the ones whose markers the user may edit. A signal
+        /// whose side menu could not be made (no viewport yet) gets it on the next control.
+        /// </summary>
+        private static void HabilitarEdicao(pltSinal Sinal)
+        {
+            try
+            {
+                Sinal.HabilitarEdicao = true;
+            }
+            catch { }
         }
 
         private static string NomeCanal(CanaisArquivo Canal, int Index)
@@ -305,6 +321,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
             foreach (pltSinal l_Sinal in _Sinais)
             {
                 l_Sinal.SetControleGrafico(Controle);
+                HabilitarEdicao(l_Sinal);
             }
             if (_ControleGrafico == null)
                 return;

@@ -29,7 +29,7 @@ using CALTETEC.Classes.Calculos.Basicos.Experimento;
 namespace CALTETEC.Classes.Calculos.Basicos.TPTR
 {
     //Descrição: Define uma classe para um cálculo de relação TP e TR.
-    internal class clTPTR : clTreeNode, IResultado
+    internal class clTPTR : clTreeNode, IResultado, ICalculo
     {
         #region Variáveis.
 
