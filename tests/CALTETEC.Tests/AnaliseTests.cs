@@ -12,6 +12,7 @@ using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Formularios;
 using CALTETEC.Formularios.Box;
 using CALTETEC.Formularios.Experimento;
+using CALTETEC.Controles.Itens_Analise;
 using Xunit;
 
 namespace CALTETEC.Tests
@@ -47,11 +48,11 @@ namespace CALTETEC.Tests
         /// <summary>
         /// Saves the open analysis and closes its window (two-pass close, no question once saved).
         /// </summary>
-        private static void SalvarEFechar(frmExperimento Experimento)
+        private static void SalvarEFechar(frmPrincipal Principal, frmExperimento Experimento)
         {
             Janelas.Clicar(Experimento, "bSalvarAnalise_Click");
             Experimento.Close();
-            Assert.True(Janelas.Esperar(() => Experimento.IsDisposed));
+            Assert.True(Janelas.Esperar(() => !Principal.MdiChildren.Contains(Experimento)));
         }
 
         [Fact]
@@ -64,7 +65,7 @@ namespace CALTETEC.Tests
                 Assert.Equal("2.000", Antes.Single()[1]);
 
                 ctrlNode Analise = Experimento._Analise;
-                SalvarEFechar(Experimento);
+                SalvarEFechar(Principal, Experimento);
                 Assert.True(File.Exists(Principal._ProjetoAberto.PastaAnalises + Analise.FullPath + ".xml"));
 
                 Analises Arvore = Janelas.Campo<Analises>(Principal, "_ManipularTreeNodeAnalises");
@@ -93,12 +94,12 @@ namespace CALTETEC.Tests
                     Janelas.Clicar(Principal, "meSalvar_Click");
                     Assert.True(File.Exists(Arquivo));
                     ToolStripItem Item = Principal.mExpress.DropDownItems.Cast<ToolStripItem>().Single(I => I.Text == Nome);
-                    SalvarEFechar(Experimento);
+                    SalvarEFechar(Principal, Experimento);
 
                     Analises Arvore = Janelas.Campo<Analises>(Principal, "_ManipularTreeNodeAnalises");
                     Janelas.Campo<TreeView>(Arvore, "_Controle").SelectedNode = null;
                     Janelas.Clicar(Arvore, "cmsANovaAnalise_Click");
-                    frmExperimento Outra = (frmExperimento)Principal.ActiveMdiChild;
+                    frmExperimento Outra = (frmExperimento)Principal.MdiChildren.Single();
                     Assert.NotSame(Experimento, Outra);
 
                     Chamar(Principal, "xiNItem_Click", Item, EventArgs.Empty);
@@ -111,7 +112,12 @@ namespace CALTETEC.Tests
                     Janelas.Campo<ListView>(Escolha, "lCanais").Items[0].Checked = true;
                     Cenario.Aceitar(Outra, NovoSinal);
 
+                    // The mean, saved unconfigured, is worked out again when its panel is accepted.
                     clMedia Media = Assert.IsType<clMedia>(Outra.tvCalculos.Nodes[1]);
+                    Outra.tvCalculos.SelectedNode = Media;
+                    Chamar(Outra, "tvCalculos_NodeMouseDoubleClick", Outra.tvCalculos, new TreeNodeMouseClickEventArgs(Media, MouseButtons.Left, 2, 0, 0));
+                    Assert.True(Janelas.Esperar(() => Media._Configuracoes != null && Media._Configuracoes.Visible));
+                    Cenario.Aceitar(Outra, Media);
                     Assert.Equal("2.000", Cenario.Resultados(Outra, Media).Single()[1]);
                 }, F => F is frmInputBox && F.Text == Idiomas.RetornaMensagem("titulosalvarexpress", typeof(Gerais))
                     ? Responder(F, Nome) : DialogResult.OK);
@@ -177,7 +183,7 @@ namespace CALTETEC.Tests
                 Assert.True(Janelas.Esperar(() => Arvore.Nodes.Count == 1));
                 Assert.Same(Sinais, Arvore.Nodes[0]);
                 Assert.Empty(Janelas.Campo<ComboBox>(Experimento, "cbRelatorio").Items);
-            }, F => DialogResult.Yes);
+            });
         }
 
         [Fact]

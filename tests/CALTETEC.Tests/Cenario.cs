@@ -58,8 +58,14 @@ namespace CALTETEC.Tests
                 Janelas.Esperar(() => Fechar.Text == Idiomas.RetornaMensagem("fechar", typeof(Gerais)));
                 Janelas.Clicar(F, "bCancelar_Click");
             }
-            else if (F is frmCarregarNaMemoria || F is frmDialogoCarregandoCalculos)
+            else if (F is frmCarregarNaMemoria)
                 return DialogResult.None;
+            else if (F is frmDialogoCarregandoCalculos)
+            {
+                // Closes itself once every calculation is added; given up after 30 s.
+                F.Tag = F.Tag ?? DateTime.Now;
+                return DateTime.Now - (DateTime)F.Tag > TimeSpan.FromSeconds(30) ? DialogResult.Abort : DialogResult.None;
+            }
             else if (F.GetType().Name == "DialogForm" && F.Text == Idiomas.RetornaMensagem("selecionardestino", typeof(Gerais)))
                 return Janelas.Arquivo(F, Path.Combine(Pasta, "estudo.prjanc"));
             else if (F.GetType().Name == "DialogForm" && Sinal != null)
