@@ -50,6 +50,7 @@ namespace CALTETEC.Formularios
                         continue;
                     Resultado.BuscarResultados(lvResultado, true);
                     Linha = Resultado.ExportarExcel(lvResultado, Linha);
+                    CALTETEC.Dados_Excel.ExcelBase.Encadear = true;
                 }
             }
             catch (Exception Erro)
@@ -57,6 +58,10 @@ namespace CALTETEC.Formularios
                 Cursor = Cursors.Default;
                 MessageBox.Show(Erro.Message, Idiomas.RetornaMensagem("erro", typeof(Gerais)), MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
+            }
+            finally
+            {
+                CALTETEC.Dados_Excel.ExcelBase.Encadear = false;
             }
             Cursor = Cursors.Default;
             DialogResult = DialogResult.OK;

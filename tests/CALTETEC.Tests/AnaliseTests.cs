@@ -139,14 +139,16 @@ namespace CALTETEC.Tests
         {
             Cenario.Executar(Sinal, (Principal, Experimento, Sinais) =>
             {
+                // Two means, both chosen in frmExportar: one sheet, the second below the first.
                 clMedia Media = AdicionarMedia(Principal, Experimento, Sinais);
                 var Linhas = Cenario.Resultados(Experimento, Media);
+                var Linhas2 = Cenario.Resultados(Experimento, AdicionarMedia(Principal, Experimento, Sinais));
                 string Antes = Microsoft.Office.Interop.Excel.Application.UltimoArquivo;
                 Janelas.Clicar(Experimento, "button1_Click");
                 string Arquivo = Microsoft.Office.Interop.Excel.Application.UltimoArquivo;
                 Assert.NotEqual(Antes, Arquivo);
                 string[] Celulas = File.ReadAllLines(Arquivo);
-                Assert.Equal(new[] { Idiomas.RetornaMensagem("descricao", typeof(Gerais)) + "\t" + Idiomas.RetornaMensagem("valor", typeof(Gerais)), string.Join("\t", Linhas[0]) }, Celulas);
+                Assert.Equal(new[] { Idiomas.RetornaMensagem("descricao", typeof(Gerais)) + "\t" + Idiomas.RetornaMensagem("valor", typeof(Gerais)), string.Join("\t", Linhas[0]), string.Join("\t", Linhas2[0]) }, Celulas);
             }, F =>
             {
                 if (!(F is frmExportar))
