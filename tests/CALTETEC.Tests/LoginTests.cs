@@ -49,8 +49,6 @@ namespace CALTETEC.Tests
             Assert.True(Janelas.Esperar(() => Estatus.Text == Texto("logado")), Estatus.Text);
             Assert.Equal(DialogResult.OK, Login.DialogResult);
             Assert.Equal(clConexao.e_EstatusConexao.Conectado, Login.Conexao.Estatus);
-            Login.Conexao.Dispose();
-            Login.ArquivoLog.Dispose();
         }
 
         [Fact]
@@ -67,6 +65,16 @@ namespace CALTETEC.Tests
                 Assert.False(Logar.Enabled);
 
                 LoginTests.Logar(Login, "pesquisador@exemplo", "segredo");
+
+                // As the start does: the main window with the login's connection and log.
+                frmPrincipal Principal = new frmPrincipal("", Login.Conexao, Login.ArquivoLog);
+                Principal.Show();
+                Assert.Equal(Texto("logado"), Janelas.Campo<ToolStripStatusLabel>(Principal, "tsslConexao").Text);
+                Janelas.Clicar(Principal, "mjLogConexao_Click");
+                Assert.True(Janelas.Campo<frmMostrarTextoGeral>(Principal, "_FormularioLog").Visible);
+                Principal.Dispose();
+                Login.Conexao.Dispose();
+                Login.ArquivoLog.Dispose();
             }));
         }
 
@@ -102,6 +110,8 @@ namespace CALTETEC.Tests
                 frmLogin Login = new frmLogin();
                 Login.Show();
                 Logar(Login, "pesquisador@exemplo", "segredo");
+                Login.Conexao.Dispose();
+                Login.ArquivoLog.Dispose();
             }));
         }
 
