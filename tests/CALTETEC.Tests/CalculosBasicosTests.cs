@@ -49,7 +49,7 @@ namespace CALTETEC.Tests
         /// Presses the mouse on the analysis plot at (Tempo ms, Valor) of Sinal, as drawn in
         /// Plotagem's viewport, drags it to Ate ms and lets go there (Ate = Tempo: a click).
         /// </summary>
-        static void Arrastar(frmExperimento Experimento, ClasseBase Plotagem, pltSinal Sinal, float Tempo, float Valor, float Ate)
+        internal static void Arrastar(frmExperimento Experimento, ClasseBase Plotagem, pltSinal Sinal, float Tempo, float Valor, float Ate)
         {
             var Controle = Janelas.Campo<ctrlXNAControl>(Experimento, "ctrlXNAControl1");
             Func<float, Vector3> Tela = T => Controle.GetPickedPositionScreen(Plotagem.ViewPort, new Vector2(Sinal.RetornarPosicaoWorld(T), Valor * Sinal.MultiplicadorDivisaoHorizontal()));

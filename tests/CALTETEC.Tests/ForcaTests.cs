@@ -17,6 +17,7 @@ using CALTETEC.Classes.Calculos.Forca.Contracao;
 using CALTETEC.Classes.Calculos.Variabilidade;
 using CALTETEC.Classes.ControleTreeNode;
 using CALTETEC.Formularios.Experimento;
+using CALTETEC.Interfaces;
 using Xunit;
 using static CALTETEC.Constantes.Enumeracoes;
 
@@ -141,6 +142,40 @@ namespace CALTETEC.Tests
                 Assert.True(Janelas.Esperar(() => Nos[0]._Configuracoes != null));
                 EscolherSinal(Experimento, (clExperimento)Nos[0], 1);
                 Assert.True(Nos[0].Estatus == e_EstatusCalculo.OK);
+
+                // Each step is then opened from the tree (double-click) and accepted. The peaks'
+                // automatic band is set to the twitch rate: the preset keeps the 0.2 Hz default.
+                Action<clTreeNode> Abrir = No =>
+                {
+                    Experimento.tvCalculos.SelectedNode = No;
+                    typeof(frmExperimento).GetMethod("tvCalculos_NodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Experimento, new object[] { null, null });
+                    Assert.True(Janelas.Esperar(() => No._Configuracoes != null));
+                    Janelas.Esperar(() => false, 300);
+                };
+                Abrir(Nos[1]);
+                ((ctrlPicosVales)Nos[1]._Configuracoes).FrequenciaFaixa = 5;
+                Janelas.Esperar(() => false, 300);
+                Cenario.Aceitar(Experimento, Nos[1]);
+                Assert.Equal(4, ((clPicosVales)Nos[1])._Picos.Count);
+
+                // The base line goes on the peaks' signal, clicked at 1 g.
+                Abrir(Nos[2]);
+                Assert.True(Janelas.Esperar(() => ((pltFaixa)Nos[2]._Plotagem).Referencia?.ControleBase == Nos[1]));
+                CalculosBasicosTests.Arrastar(Experimento, Nos[2]._Plotagem, ((ISinal)Nos[1]).RetornarSinal(0), 50, 1, 50);
+                Cenario.Aceitar(Experimento, Nos[2]);
+                Abrir(Tempos);
+                Cenario.Aceitar(Experimento, Tempos);
+
+                // Columns: peak, base, V100%, T100%, TR50%, ...; the times solve the twitch's
+                // formula at the base and halfway from the base to the peak.
+                var Linhas = Cenario.Resultados(Experimento, Tempos);
+                Assert.Equal(4, Linhas.Count);
+                foreach (var L in Linhas)
+                {
+                    double Base = Numero(L[1]);
+                    Assert.InRange(Numero(L[3]) - (100 - 200 / Math.PI * Math.Asin(Math.Sqrt(Base / 10))), -1, 1);
+                    Assert.InRange(Numero(L[4]) - 600 / Math.PI * Math.Acos(Math.Sqrt((Base + 10) / 20)), -1, 1);
+                }
             });
         }
 

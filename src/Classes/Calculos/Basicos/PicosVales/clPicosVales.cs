@@ -207,6 +207,8 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
                     Configuracoes.NomeReferencia = _NomeReferencia;
                     Configuracoes.Canal = _CanalReferencia;
                     Configuracoes.Carregando = false;
+                    // Never calculated (a quick-saved chain): the first calculation binds the plot.
+                    Configuracoes.PrimeiroCalculo();
                     if (_FaixaPicoRef.Trim() != "")
                         Configuracoes.FaixaRefPicos = _FaixaPicoRef;
                     if (_FaixaValeRef.Trim() != "")
