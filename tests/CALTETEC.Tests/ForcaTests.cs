@@ -200,11 +200,16 @@ namespace CALTETEC.Tests
                 Manter = false;
                 Janelas.Clicar(Experimento, "bSalvarAnalise_Click");
 
-                // The saved file read back by the analysis loader, added to this window.
-                string Arquivo = Principal._ProjetoAberto.PastaAnalises + Experimento._Analise.FullPath + ".xml";
-                Experimento._Analise.Calculos.Carregar(Principal._ProjetoAberto, Experimento, Arquivo, true);
-                Assert.True(Janelas.Esperar(() => Experimento.tvCalculos.Nodes.Count == 4));
-                Assert.IsType<clComparar>(Experimento.tvCalculos.Nodes[3]);
+                // Closed and opened again from the analyses tree, as a user does.
+                var Analise = Experimento._Analise;
+                Experimento.Close();
+                Assert.True(Janelas.Esperar(() => !Principal.MdiChildren.Contains(Experimento)));
+                var Arvore = Janelas.Campo<CALTETEC.Classes.ControleTreeNode.Analises>(Principal, "_ManipularTreeNodeAnalises");
+                Janelas.Campo<TreeView>(Arvore, "_Controle").SelectedNode = Analise;
+                Janelas.Clicar(Arvore, "cmsAAbrir_Click");
+                var Aberto = (CALTETEC.Formularios.Experimento.frmExperimento)Principal.ActiveMdiChild;
+                Assert.True(Janelas.Esperar(() => Aberto.tvCalculos.Nodes.Count == 2));
+                Assert.IsType<clComparar>(Aberto.tvCalculos.Nodes[1]);
             }, F => Manter && F.Text != "" ? DialogResult.No : DialogResult.OK);
         }
 
