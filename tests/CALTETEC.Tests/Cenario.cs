@@ -77,7 +77,6 @@ namespace CALTETEC.Tests
 
         /// <summary>
         /// Runs Acao on an open analysis whose first calculation shows channel 1 of the signal.
-        /// Paths are lower case: the program lower-cases the project path (a Windows habit).
         /// </summary>
         public static void Executar(Func<string, string> Sinal, Action<frmPrincipal, frmExperimento, clExperimento> Acao, Func<Form, DialogResult> Outras = null)
         {

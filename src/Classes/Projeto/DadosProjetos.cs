@@ -142,11 +142,11 @@ namespace CALTETEC.Classes.Projeto
         /// </summary>
         public string CaminhoProjeto
         {
-            // Drops the last backslash-separated segment (the file name) and keeps a trailing
-            // backslash. Example: "C:\P\x.prjanc" gives "C:\P\". With no path set yet it returns
+            // Drops the last segment (the file name) and keeps a trailing backslash.
+            // Example: "C:\P\x.prjanc" gives "C:\P\". With no path set yet it returns
             // "", so the folders are then built relative to the current directory.
             get { 
-                string[] str = _PathProjeto.Split(new string[] { "\\" }, StringSplitOptions.None);
+                string[] str = _PathProjeto.Split('\\', '/');
 
                 string Path = "";
 

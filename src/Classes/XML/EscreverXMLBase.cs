@@ -210,9 +210,8 @@ namespace CALTETEC.Classes.XML
         {
             _dataSet.ReadXml(Caminho);
             // The schema path is derived by swapping the extension, e.g. "C:\Dados\Teste.xls"
-            // becomes "c:\dados\teste.xsd"; the whole path is lowercased and every occurrence of
-            // the extension is replaced, not only the trailing one.
-            _dataSet.ReadXmlSchema(Caminho.ToLower().Replace(_Extensao.ToLower(), ".xsd"));
+            // becomes "C:\Dados\Teste.xsd".
+            _dataSet.ReadXmlSchema(Path.ChangeExtension(Caminho, ".xsd"));
         }
         // Grava o XML
         public virtual void Salvar()
@@ -321,7 +320,7 @@ namespace CALTETEC.Classes.XML
                 // Writes the empty table and its schema, overwriting files that already exist at
                 // these paths.
                 T.WriteXml(Caminho);
-                T.WriteXmlSchema(Caminho.ToLower().Replace(_Extensao.ToLower(), ".xsd"));
+                T.WriteXmlSchema(Path.ChangeExtension(Caminho, ".xsd"));
 
             }
             catch (Exception e)
