@@ -19,10 +19,10 @@ namespace CALTETEC.Classes.Calculos.Basicos.Tacograma
     {
         clTacograma _Tacograma;
         pltTacograma _PlotagemTacograma;
-        ISinal _ExperimentoReferencia;
+        protected ISinal _ExperimentoReferencia;
 
         private System.ComponentModel.IContainer components = null;
-        private System.Windows.Forms.ComboBox cReferencia;
+        protected System.Windows.Forms.ComboBox cReferencia;
         private System.Windows.Forms.Label label7;
         private System.Windows.Forms.ComboBox cCanal;
         private System.Windows.Forms.Label label1;
@@ -170,7 +170,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Tacograma
         /// <summary>
         /// Ocorre quando o usuario seleciona um canal de referencia.
         /// </summary>
-        void SelecionandoCanais()
+        protected virtual void SelecionandoCanais()
         {
             if (_ItemAnalise == null)
             {
