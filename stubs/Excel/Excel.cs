@@ -2,7 +2,7 @@
 // program that can't be had here. Only the members the project calls exist. The workbooks keep the
 // cells they are given, and making the Application visible writes every worksheet as a
 // tab-separated text file (excel-<guid>.tsv in the temp folder) instead of showing a window; the
-// path is written on standard output and kept in Application.UltimoArquivo.
+// path is written on standard output.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,21 +12,11 @@ namespace Microsoft.Office.Interop.Excel
 {
     public class Application
     {
-        private static string _UltimoArquivo;
         private readonly Workbooks _Workbooks;
-        private bool _Visible;
 
         public Application()
         {
             _Workbooks = new Workbooks();
-        }
-
-        /// <summary>
-        /// Path of the last file written by any Application made visible, or null.
-        /// </summary>
-        public static string UltimoArquivo
-        {
-            get { return _UltimoArquivo; }
         }
 
         public Workbooks Workbooks
@@ -39,10 +29,8 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         public bool Visible
         {
-            get { return _Visible; }
             set
             {
-                _Visible = value;
                 if (value)
                     GravarArquivo();
             }
@@ -65,7 +53,6 @@ namespace Microsoft.Office.Interop.Excel
 
             string Caminho = Path.Combine(Path.GetTempPath(), "excel-" + Guid.NewGuid().ToString() + ".tsv");
             File.WriteAllText(Caminho, Texto.ToString(), Encoding.UTF8);
-            _UltimoArquivo = Caminho;
             Console.WriteLine(Caminho);
         }
     }
@@ -125,21 +112,11 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// Cells[row, col] (1-based) reads a one-cell Range; assigning a value to it stores that
-        /// value in the cell.
+        /// Cells[row, col] = value (1-based) stores the value in the cell.
         /// </summary>
         public Range Cells
         {
             get { return _Cells; }
-        }
-
-        internal object LerCelula(int Linha, int Coluna)
-        {
-            SortedDictionary<int, object> LinhaCelulas;
-            object Valor;
-            if (_Celulas.TryGetValue(Linha, out LinhaCelulas) && LinhaCelulas.TryGetValue(Coluna, out Valor))
-                return Valor;
-            return null;
         }
 
         internal void GravarCelula(int Linha, int Coluna, object Valor)
@@ -202,27 +179,14 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// Indexes relative to this range's top-left cell. Reading gives the one-cell Range;
-        /// writing stores the value in that cell (a Range assigned stores its value).
+        /// Indexes relative to this range's top-left cell; writing stores the value in that cell.
         /// </summary>
         public object this[object RowIndex, object ColumnIndex]
         {
-            get
-            {
-                return new Range(_Planilha, _Linha + Convert.ToInt32(RowIndex) - 1, _Coluna + Convert.ToInt32(ColumnIndex) - 1);
-            }
             set
             {
-                Range Origem = value as Range;
-                object Valor = Origem != null ? Origem.Value2 : value;
-                _Planilha.GravarCelula(_Linha + Convert.ToInt32(RowIndex) - 1, _Coluna + Convert.ToInt32(ColumnIndex) - 1, Valor);
+                _Planilha.GravarCelula(_Linha + Convert.ToInt32(RowIndex) - 1, _Coluna + Convert.ToInt32(ColumnIndex) - 1, value);
             }
-        }
-
-        public object Value2
-        {
-            get { return _Planilha.LerCelula(_Linha, _Coluna); }
-            set { _Planilha.GravarCelula(_Linha, _Coluna, value); }
         }
     }
 }

@@ -191,21 +191,9 @@ namespace CALTETEC.LogarCALTETEC
 
     public class StartSessionCompletedEventArgs : AsyncCompletedEventArgs
     {
-        private readonly object[] _Resultados;
-
-        internal StartSessionCompletedEventArgs(object[] results, Exception exception, bool cancelled, object userState)
+        internal StartSessionCompletedEventArgs(Exception exception, bool cancelled, object userState)
             : base(exception, cancelled, userState)
         {
-            _Resultados = results;
-        }
-
-        public bool Result
-        {
-            get
-            {
-                RaiseExceptionIfNecessary();
-                return (bool)_Resultados[0];
-            }
         }
     }
 

@@ -83,17 +83,6 @@ namespace Microsoft.Xna.Framework.Graphics
             set { _Valor = (_Valor & 0x00FFFFFFu) | ((uint)value << 24); }
         }
 
-        public uint PackedValue
-        {
-            get { return _Valor; }
-            set { _Valor = value; }
-        }
-
-        public Vector3 ToVector3()
-        {
-            return new Vector3(R / 255f, G / 255f, B / 255f);
-        }
-
         public Vector4 ToVector4()
         {
             return new Vector4(R / 255f, G / 255f, B / 255f, A / 255f);

@@ -14,35 +14,10 @@ namespace Microsoft.Xna.Framework.Content
         /// </summary>
         private const int TamanhoTextura = 16;
 
-        private IServiceProvider _Servicos;
-        private string _DiretorioRaiz;
         private Dictionary<string, object> _Carregados = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
 
         public ContentManager(IServiceProvider serviceProvider)
-            : this(serviceProvider, string.Empty)
         {
-        }
-
-        public ContentManager(IServiceProvider serviceProvider, string rootDirectory)
-        {
-            _Servicos = serviceProvider;
-            RootDirectory = rootDirectory;
-        }
-
-        public IServiceProvider ServiceProvider
-        {
-            get { return _Servicos; }
-        }
-
-        public string RootDirectory
-        {
-            get { return _DiretorioRaiz; }
-            set
-            {
-                if (value == null)
-                    throw new ArgumentNullException("value");
-                _DiretorioRaiz = value;
-            }
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 // Stand-in for XNA Game Studio 3.x (Microsoft.Xna.Framework): a renderer can't be had here; the math types compute for real, the graphics calls draw nothing.
-// This file: device, viewport, vertices and render state of Microsoft.Xna.Framework.Graphics.
+// This file: device, viewport and vertices of Microsoft.Xna.Framework.Graphics.
 using System;
 
 namespace Microsoft.Xna.Framework.Graphics
@@ -25,20 +25,6 @@ namespace Microsoft.Xna.Framework.Graphics
     {
         Unknown = -1,
         Color = 1
-    }
-
-    public enum CullMode
-    {
-        None = 1,
-        CullClockwiseFace = 2,
-        CullCounterClockwiseFace = 3
-    }
-
-    public enum FillMode
-    {
-        Point = 1,
-        WireFrame = 2,
-        Solid = 3
     }
 
     public enum VertexElementFormat
@@ -109,24 +95,6 @@ namespace Microsoft.Xna.Framework.Graphics
         }
     }
 
-    public sealed class RenderState
-    {
-        internal RenderState()
-        {
-            CullMode = CullMode.CullCounterClockwiseFace;
-            FillMode = FillMode.Solid;
-            PointSize = 1f;
-        }
-
-        public CullMode CullMode { get; set; }
-
-        public FillMode FillMode { get; set; }
-
-        public float PointSize { get; set; }
-
-        public bool AlphaBlendEnable { get; set; }
-    }
-
     [Serializable]
     public struct Viewport
     {
@@ -171,16 +139,6 @@ namespace Microsoft.Xna.Framework.Graphics
         {
             get { return _MaxDepth; }
             set { _MaxDepth = value; }
-        }
-
-        public float AspectRatio
-        {
-            get
-            {
-                if (_Height == 0 || _Width == 0)
-                    return 0f;
-                return (float)_Width / (float)_Height;
-            }
         }
 
         /// <summary>
@@ -269,11 +227,6 @@ namespace Microsoft.Xna.Framework.Graphics
             Color = color;
         }
 
-        public static int SizeInBytes
-        {
-            get { return 16; }
-        }
-
         public override string ToString()
         {
             return string.Format(System.Globalization.CultureInfo.CurrentCulture, "{{Position:{0} Color:{1}}}", Position, Color);
@@ -326,14 +279,13 @@ namespace Microsoft.Xna.Framework.Graphics
     }
 
     /// <summary>
-    /// Dispositivo gráfico sem renderizador: guarda viewport, parâmetros de apresentação, estado
-    /// de renderização e declaração de vértices; as chamadas de desenho não desenham nada.
+    /// Dispositivo gráfico sem renderizador: guarda viewport, parâmetros de apresentação e
+    /// declaração de vértices; as chamadas de desenho não desenham nada.
     /// </summary>
     public class GraphicsDevice : IDisposable
     {
         private PresentationParameters _Parametros;
         private Viewport _Viewport;
-        private RenderState _RenderState;
         private VertexDeclaration _VertexDeclaration;
         private Color _CorLimpeza;
         private bool _Descartado;
@@ -348,7 +300,6 @@ namespace Microsoft.Xna.Framework.Graphics
             _Parametros = presentationParameters.Clone();
             if (_Parametros.DeviceWindowHandle == IntPtr.Zero)
                 _Parametros.DeviceWindowHandle = renderWindowHandle;
-            _RenderState = new RenderState();
             _CorLimpeza = Color.Black;
             AjustarViewport();
         }
@@ -390,11 +341,6 @@ namespace Microsoft.Xna.Framework.Graphics
         {
             get { return _Viewport; }
             set { _Viewport = value; }
-        }
-
-        public RenderState RenderState
-        {
-            get { return _RenderState; }
         }
 
         public VertexDeclaration VertexDeclaration

@@ -27,59 +27,9 @@ namespace Microsoft.Xna.Framework
             get { return new Vector2(0f, 0f); }
         }
 
-        public static Vector2 One
-        {
-            get { return new Vector2(1f, 1f); }
-        }
-
-        public static Vector2 UnitX
-        {
-            get { return new Vector2(1f, 0f); }
-        }
-
-        public static Vector2 UnitY
-        {
-            get { return new Vector2(0f, 1f); }
-        }
-
         public float Length()
         {
             return (float)Math.Sqrt(X * X + Y * Y);
-        }
-
-        public float LengthSquared()
-        {
-            return X * X + Y * Y;
-        }
-
-        public void Normalize()
-        {
-            float Inverso = 1f / Length();
-            X *= Inverso;
-            Y *= Inverso;
-        }
-
-        public static Vector2 Normalize(Vector2 value)
-        {
-            value.Normalize();
-            return value;
-        }
-
-        public static float Distance(Vector2 value1, Vector2 value2)
-        {
-            return (value1 - value2).Length();
-        }
-
-        public static float Dot(Vector2 value1, Vector2 value2)
-        {
-            return value1.X * value2.X + value1.Y * value2.Y;
-        }
-
-        public static Vector2 Transform(Vector2 position, Matrix matrix)
-        {
-            return new Vector2(
-                position.X * matrix.M11 + position.Y * matrix.M21 + matrix.M41,
-                position.X * matrix.M12 + position.Y * matrix.M22 + matrix.M42);
         }
 
         public static Vector2 operator -(Vector2 value)
@@ -186,26 +136,6 @@ namespace Microsoft.Xna.Framework
             get { return new Vector3(0f, 0f, 0f); }
         }
 
-        public static Vector3 One
-        {
-            get { return new Vector3(1f, 1f, 1f); }
-        }
-
-        public static Vector3 UnitX
-        {
-            get { return new Vector3(1f, 0f, 0f); }
-        }
-
-        public static Vector3 UnitY
-        {
-            get { return new Vector3(0f, 1f, 0f); }
-        }
-
-        public static Vector3 UnitZ
-        {
-            get { return new Vector3(0f, 0f, 1f); }
-        }
-
         public static Vector3 Up
         {
             get { return new Vector3(0f, 1f, 0f); }
@@ -221,11 +151,6 @@ namespace Microsoft.Xna.Framework
             return (float)Math.Sqrt(X * X + Y * Y + Z * Z);
         }
 
-        public float LengthSquared()
-        {
-            return X * X + Y * Y + Z * Z;
-        }
-
         public void Normalize()
         {
             float Inverso = 1f / Length();
@@ -238,11 +163,6 @@ namespace Microsoft.Xna.Framework
         {
             value.Normalize();
             return value;
-        }
-
-        public static float Distance(Vector3 value1, Vector3 value2)
-        {
-            return (value1 - value2).Length();
         }
 
         public static float Dot(Vector3 vector1, Vector3 vector2)
@@ -384,23 +304,9 @@ namespace Microsoft.Xna.Framework
             get { return new Vector4(0f, 0f, 0f, 0f); }
         }
 
-        public static Vector4 One
-        {
-            get { return new Vector4(1f, 1f, 1f, 1f); }
-        }
-
         public float Length()
         {
             return (float)Math.Sqrt(X * X + Y * Y + Z * Z + W * W);
-        }
-
-        public static Vector4 Transform(Vector4 vector, Matrix matrix)
-        {
-            return new Vector4(
-                vector.X * matrix.M11 + vector.Y * matrix.M21 + vector.Z * matrix.M31 + vector.W * matrix.M41,
-                vector.X * matrix.M12 + vector.Y * matrix.M22 + vector.Z * matrix.M32 + vector.W * matrix.M42,
-                vector.X * matrix.M13 + vector.Y * matrix.M23 + vector.Z * matrix.M33 + vector.W * matrix.M43,
-                vector.X * matrix.M14 + vector.Y * matrix.M24 + vector.Z * matrix.M34 + vector.W * matrix.M44);
         }
 
         public static Vector4 operator -(Vector4 value)
@@ -496,17 +402,6 @@ namespace Microsoft.Xna.Framework
                                   0f, 1f, 0f, 0f,
                                   0f, 0f, 1f, 0f,
                                   0f, 0f, 0f, 1f);
-            }
-        }
-
-        public Vector3 Translation
-        {
-            get { return new Vector3(M41, M42, M43); }
-            set
-            {
-                M41 = value.X;
-                M42 = value.Y;
-                M43 = value.Z;
             }
         }
 
@@ -706,11 +601,6 @@ namespace Microsoft.Xna.Framework
         {
             X = x;
             Y = y;
-        }
-
-        public static Point Zero
-        {
-            get { return new Point(0, 0); }
         }
 
         public static bool operator ==(Point a, Point b)

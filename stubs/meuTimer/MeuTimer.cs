@@ -1,7 +1,6 @@
 // Stand-in for the outside meuTimer component: a System.Windows.Forms.Timer wrapper that ticks on the UI thread.
 using System;
 using System.ComponentModel;
-using System.Diagnostics;
 
 namespace meuTimer
 {
@@ -14,36 +13,21 @@ namespace meuTimer
         public delegate void TickHandler(object sender, EventoTicked e);
 
         /// <summary>
-        /// Argumentos do Ticked. Com ContarTempo ligado, TempoDecorrido é o tempo desde o último
-        /// Iniciar; desligado, é zero.
+        /// Argumentos do Ticked.
         /// </summary>
         public class EventoTicked : EventArgs
         {
-            private TimeSpan _TempoDecorrido;
-
-            public EventoTicked(TimeSpan TempoDecorrido)
-            {
-                _TempoDecorrido = TempoDecorrido;
-            }
-
-            public TimeSpan TempoDecorrido
-            {
-                get { return _TempoDecorrido; }
-            }
         }
 
         public event TickHandler Ticked;
 
         private System.Windows.Forms.Timer _Timer;
-        private Stopwatch _Cronometro;
-        private bool _ContarTempo;
 
         public MeuTimer()
         {
             _Timer = new System.Windows.Forms.Timer();
             _Timer.Interval = 100;
             _Timer.Tick += new EventHandler(Timer_Tick);
-            _Cronometro = new Stopwatch();
         }
 
         public MeuTimer(IContainer container)
@@ -64,30 +48,23 @@ namespace meuTimer
         }
 
         [DefaultValue(false)]
-        public bool ContarTempo
-        {
-            get { return _ContarTempo; }
-            set { _ContarTempo = value; }
-        }
+        public bool ContarTempo { get; set; }
 
         public void Iniciar()
         {
-            _Cronometro.Reset();
-            _Cronometro.Start();
             _Timer.Start();
         }
 
         public void Parar()
         {
             _Timer.Stop();
-            _Cronometro.Stop();
         }
 
         private void Timer_Tick(object sender, EventArgs e)
         {
             TickHandler Manipulador = Ticked;
             if (Manipulador != null)
-                Manipulador(this, new EventoTicked(_ContarTempo ? _Cronometro.Elapsed : TimeSpan.Zero));
+                Manipulador(this, new EventoTicked());
         }
 
         protected override void Dispose(bool disposing)

@@ -143,11 +143,13 @@ namespace CALTETEC.Tests
                 clMedia Media = AdicionarMedia(Principal, Experimento, Sinais);
                 var Linhas = Cenario.Resultados(Experimento, Media);
                 var Linhas2 = Cenario.Resultados(Experimento, AdicionarMedia(Principal, Experimento, Sinais));
-                string Antes = Microsoft.Office.Interop.Excel.Application.UltimoArquivo;
-                Janelas.Clicar(Experimento, "button1_Click");
-                string Arquivo = Microsoft.Office.Interop.Excel.Application.UltimoArquivo;
-                Assert.NotEqual(Antes, Arquivo);
-                string[] Celulas = File.ReadAllLines(Arquivo);
+                // The Excel stand-in prints the path of the file it writes, as the user reads it.
+                TextWriter Saida = Console.Out;
+                StringWriter Impresso = new StringWriter();
+                Console.SetOut(Impresso);
+                try { Janelas.Clicar(Experimento, "button1_Click"); }
+                finally { Console.SetOut(Saida); }
+                string[] Celulas = File.ReadAllLines(Impresso.ToString().Trim().Split('\n').Last().Trim());
                 Assert.Equal(new[] { Idiomas.RetornaMensagem("descricao", typeof(Gerais)) + "\t" + Idiomas.RetornaMensagem("valor", typeof(Gerais)), string.Join("\t", Linhas[0]), string.Join("\t", Linhas2[0]) }, Celulas);
             }, F =>
             {
