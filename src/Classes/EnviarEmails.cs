@@ -33,7 +33,8 @@ namespace CALTETEC.Classes
         private MailMessage _Mensagem;
 
         /// <summary>
-        /// The SMTP server's port, 25 unless set.
+        /// The SMTP server's port, 25 unless set. The program keeps 25; LoginTests sets the port of
+        /// its own SMTP server on a free local port, as port 25 takes root and one server per machine.
         /// </summary>
         public int Porta { get; set; } = 25;
 

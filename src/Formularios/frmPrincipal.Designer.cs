@@ -315,6 +315,7 @@ namespace CALTETEC.Formularios
             this.maSair.Name = "maSair";
             this.maSair.Size = new System.Drawing.Size(167, 22);
             this.maSair.Text = "Sai&r";
+            this.maSair.Click += new System.EventHandler(this.maSair_Click);
             // 
             // mExpress
             // 

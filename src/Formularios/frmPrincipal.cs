@@ -84,7 +84,6 @@ namespace CALTETEC.Formularios
             _FormularioLog = null;
             mfBDerivada.Visible = false;
             mbTacograma.Visible = false;      
-            maSair.Click += (s, e) => Close();
         }
 
         public frmPrincipal(String CaminhoArquivo, clConexao Conexao, clEscritaArquivosGerais ArquivoLog)
@@ -405,6 +404,10 @@ namespace CALTETEC.Formularios
         private void maFecharProjeto_Click(object sender, EventArgs e)
         {
             FecharProjeto();
+        }
+        private void maSair_Click(object sender, EventArgs e)
+        {
+            Close();
         }
 
         //Eventos Menu "Express"

@@ -3,16 +3,14 @@ using System;
 namespace CALTETEC.Constantes.Erros
 {
     /// <summary>
-    /// Um erro de um cálculo: o nome do cálculo, o código (chave em ArvoreCalculos_A) e os textos
-    /// do erro e da solução lidos do recurso. Um código sem texto no recurso é mostrado como o
-    /// próprio código.
+    /// Um erro de um cálculo: o nome do cálculo, o código (chave em ArvoreCalculos_A) e o texto
+    /// do erro lido do recurso. Um código sem texto no recurso é mostrado como o próprio código.
     /// </summary>
     internal class DadosErro
     {
         private string _Nome;
         private string _Codigo;
         private string _Descricao;
-        private string _Solucao;
         private string _OutrasInformacoes;
 
         public DadosErro(string Nome, string Codigo)
@@ -22,9 +20,6 @@ namespace CALTETEC.Constantes.Erros
             _Descricao = Idiomas.Idiomas.RetornaMensagem(Codigo, typeof(ArvoreCalculos_A));
             if (_Descricao == null)
                 _Descricao = Codigo;
-            _Solucao = Idiomas.Idiomas.RetornaMensagem(Codigo + "Solucao", typeof(ArvoreCalculos_A));
-            if (_Solucao == null)
-                _Solucao = "";
             _OutrasInformacoes = "";
         }
 
@@ -51,14 +46,6 @@ namespace CALTETEC.Constantes.Erros
         {
             get { return _Descricao; }
             set { _Descricao = value; }
-        }
-
-        /// <summary>
-        /// Texto que diz como corrigir o erro (chave Codigo + "Solucao")
-        /// </summary>
-        public string Solucao
-        {
-            get { return _Solucao; }
         }
 
         /// <summary>

@@ -17,9 +17,12 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
 {
     class clFaixa : clTreeNode
     {
-        private CALTETEC.Classes.Plotagem.ClasseBase Plotagem { get { return _Plotagem; } }
-        public enum e_PosFaixa { X1, X2 }
         #region Estruturas
+        /// <summary>
+        /// Index in s_Faixa.Pontos of the vertex at the start time (X1) and at the end time (X2).
+        /// </summary>
+        public enum e_PosFaixa { X1, X2 }
+
         /// <summary>
         /// Holds one marked range on a signal: start and end time, start and end value, its status
         /// while being set, its format, and two orange vertices used to draw it.
@@ -386,6 +389,16 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
         {
             get { return _FaixaUnica; }
             set { _FaixaUnica = value; }
+        }
+        #endregion
+
+        #region Plotagem
+        /// <summary>
+        /// The node's plot, a pltFaixa when built with a form (see the constructors).
+        /// </summary>
+        private CALTETEC.Classes.Plotagem.ClasseBase Plotagem
+        {
+            get { return _Plotagem; }
         }
         #endregion
 
