@@ -221,7 +221,7 @@ namespace CALTETEC.Tests
                 Texto = null;
                 Janelas.Clicar(Janela, "bRemover_Click");
                 Assert.Equal("começo", S.MarcacoesOriginais.Cast<CALTETEC.Classes.Marcacoes.DadosMarcacao>().Single().Texto);
-                Assert.Equal(2, Lista.Items.Count + 1);
+                Assert.Single(Lista.Items);
             }, F =>
             {
                 if (F is frmDadosMarcacao)

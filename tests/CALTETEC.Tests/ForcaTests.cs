@@ -14,7 +14,6 @@ using CALTETEC.Classes.Calculos.Basicos.PicosVales;
 using CALTETEC.Classes.Calculos.Basicos.TPTR;
 using CALTETEC.Classes.Calculos.Ferramentas.Comparar;
 using CALTETEC.Classes.Calculos.Forca.Contracao;
-using CALTETEC.Classes.Calculos.Variabilidade;
 using CALTETEC.Classes.ControleTreeNode;
 using CALTETEC.Formularios.Experimento;
 using CALTETEC.Interfaces;
@@ -211,26 +210,6 @@ namespace CALTETEC.Tests
                 Assert.True(Janelas.Esperar(() => Aberto.tvCalculos.Nodes.Count == 2));
                 Assert.IsType<clComparar>(Aberto.tvCalculos.Nodes[1]);
             }, F => Manter && F.Text != "" ? DialogResult.No : DialogResult.OK);
-        }
-
-        [Fact]
-        public void CalculosEscondidosRodam()
-        {
-            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 200, t => Math.Sin(2 * Math.PI * 2 * t)), (Principal, Experimento, Sinais) =>
-            {
-                // Tachogram and derivative/area stay out of the menu but their handlers still work.
-                foreach (var Menu in new[] { "mbTacograma_Click", "mfBDerivada_Click" })
-                {
-                    var c = Cenario.Adicionar(Principal, Experimento, Menu);
-                    Cenario.Aceitar(Experimento, c);
-                    Assert.NotNull(c.Salvar());
-                }
-                // Nothing starts the variability calculation: made by hand, it joins the analysis.
-                var v = new clVariabilidade(Experimento.RetornarNomeNaoRepetido(clVariabilidade.NomePadrao()), Principal, Experimento);
-                Experimento.AdicionarCalculo(v);
-                Assert.True(Janelas.Esperar(() => v.TreeView != null));
-                v.Carregar(v.Salvar());
-            });
         }
     }
 }

@@ -10,10 +10,13 @@ namespace CALTETEC.Tests
         [Fact]
         public void SemArquivoDeLicencaAVerificacaoRecusa()
         {
-            frmLicenca.clLicenca Licenca = new frmLicenca.clLicenca();
+            LoginTests.SemLicenca(() =>
+            {
+                frmLicenca.clLicenca Licenca = new frmLicenca.clLicenca();
 
-            Assert.False(Licenca.VerificarLicenca());
-            Assert.Equal(frmLicenca.clLicenca.e_TipoErro.ArquivoInexistente, Licenca.TipoErro);
+                Assert.False(Licenca.VerificarLicenca());
+                Assert.Equal(frmLicenca.clLicenca.e_TipoErro.ArquivoInexistente, Licenca.TipoErro);
+            });
         }
     }
 }

@@ -28,15 +28,28 @@ namespace CALTETEC.Tests
         /// </summary>
         private static void SemProxySalvo(Action Acao)
         {
-            string Arquivo = UsoGeral.PastaDocumentosCALTETEC() + "Proxy.xml";
-            string Antes = File.Exists(Arquivo) ? File.ReadAllText(Arquivo) : null;
+            SemArquivo(UsoGeral.PastaDocumentosCALTETEC() + "Proxy.xml", Acao);
+        }
+
+        /// <summary>
+        /// Runs Acao with no licence file (where clLicenca keeps it), putting back the one found:
+        /// a licence request or a licence.
+        /// </summary>
+        internal static void SemLicenca(Action Acao)
+        {
+            SemArquivo(Environment.SystemDirectory.TrimEnd('\\') + "\\sys24.dll", Acao);
+        }
+
+        private static void SemArquivo(string Arquivo, Action Acao)
+        {
+            byte[] Antes = File.Exists(Arquivo) ? File.ReadAllBytes(Arquivo) : null;
             File.Delete(Arquivo);
             try { Acao(); }
             finally
             {
                 File.Delete(Arquivo);
                 if (Antes != null)
-                    File.WriteAllText(Arquivo, Antes);
+                    File.WriteAllBytes(Arquivo, Antes);
             }
         }
 
@@ -81,11 +94,13 @@ namespace CALTETEC.Tests
         [Fact]
         public void ProxySalvoERecarregadoEUsadoNoLogin()
         {
+            bool Pediu = false;
             SemProxySalvo(() => Janelas.Executar(F =>
             {
                 // frmLogin asks the proxy user and password, as none is stored.
                 if (F is frmLoginProxy)
                 {
+                    Pediu = true;
                     Janelas.Campo<TextBox>(F, "tUsuario").Text = "usuarioproxy";
                     Janelas.Campo<TextBox>(F, "tSenha").Text = "senhaproxy";
                     return DialogResult.OK;
@@ -110,6 +125,10 @@ namespace CALTETEC.Tests
                 frmLogin Login = new frmLogin();
                 Login.Show();
                 Logar(Login, "pesquisador@exemplo", "segredo");
+                Assert.True(Pediu);
+                clConexao.s_Proxy Proxy = Login.Conexao.Proxy;
+                Assert.True(Login.Conexao.UsarProxy);
+                Assert.Equal("usuarioproxy:senhaproxy@127.0.0.1:3128", Proxy.Usuario.Usuario + ":" + Proxy.Usuario.Senha + "@" + Proxy.IP + ":" + Proxy.Porta);
                 Login.Conexao.Dispose();
                 Login.ArquivoLog.Dispose();
             }));
@@ -123,7 +142,7 @@ namespace CALTETEC.Tests
             string Arquivo = Path.Combine(Pasta, "pedido.txt");
             try
             {
-                Janelas.Executar(F =>
+                SemLicenca(() => Janelas.Executar(F =>
                 {
                     // Mono's save dialog is a form: type the file name and press its save button.
                     if (F.GetType().FullName.Contains("DialogForm"))
@@ -149,7 +168,12 @@ namespace CALTETEC.Tests
                     Assert.Equal("Ana", Janelas.Campo<TextBox>(Licenca, "tPesquisador").Text);
                     Assert.Equal("ana@exemplo", Janelas.Campo<TextBox>(Licenca, "tEmail").Text);
                     Licenca.Close();
-                });
+
+                    // The request is no licence: the check refuses it for want of a serial.
+                    frmLicenca.clLicenca Verificacao = new frmLicenca.clLicenca();
+                    Assert.False(Verificacao.VerificarLicenca());
+                    Assert.Equal(frmLicenca.clLicenca.e_TipoErro.SerialInexistente, Verificacao.TipoErro);
+                }));
 
                 string Pedido = Criptografia.Descriptografar(Criptografia.ConverterStringEmBytes(File.ReadAllText(Arquivo)),
                     frmLicenca.clLicenca.ChaveCriptografia, frmLicenca.clLicenca.VetorCriptografia);
@@ -159,17 +183,15 @@ namespace CALTETEC.Tests
             }
             finally
             {
-                frmLicenca.clLicenca.RemoverLicenca();
                 Directory.Delete(Pasta, true);
             }
-            Assert.False(new frmLicenca.clLicenca().VerificarLicenca());
         }
 
         [Fact]
         public void SerialErradoNaoGravaLicenca()
         {
             bool Avisou = false;
-            Janelas.Executar(F => { Avisou = true; return DialogResult.OK; }, () =>
+            SemLicenca(() => Janelas.Executar(F => { Avisou = true; return DialogResult.OK; }, () =>
             {
                 frmDigitarSerial Digitar = new frmDigitarSerial();
                 Digitar.Show();
@@ -177,11 +199,11 @@ namespace CALTETEC.Tests
                 Janelas.Campo<Button>(Digitar, "bOK").PerformClick();
                 Assert.NotEqual(DialogResult.OK, Digitar.DialogResult);
                 Digitar.Close();
-            });
+                frmLicenca.clLicenca Licenca = new frmLicenca.clLicenca();
+                Assert.False(Licenca.VerificarLicenca());
+                Assert.Equal(frmLicenca.clLicenca.e_TipoErro.ArquivoInexistente, Licenca.TipoErro);
+            }));
             Assert.True(Avisou);
-            frmLicenca.clLicenca Licenca = new frmLicenca.clLicenca();
-            Assert.False(Licenca.VerificarLicenca());
-            Assert.Equal(frmLicenca.clLicenca.e_TipoErro.ArquivoInexistente, Licenca.TipoErro);
         }
 
         [Fact]

@@ -207,8 +207,8 @@ namespace CALTETEC.Classes.AbrirArquivos
             if(File.Exists(Complemento) || Directory.Exists(Complemento))
             {
                 FileInfo info = new FileInfo(Complemento);
-                // Compares the whole attribute set, so a file with any other flag besides Archive,
-                // or a folder with extra flags, is left on disk.
+                // Compares the whole attribute set, so a file with any other flag besides Archive or
+                // Normal (Mono's plain file), or a folder with extra flags, is left on disk.
                 if (info.Attributes == FileAttributes.Archive || info.Attributes == FileAttributes.Normal)
                     File.Delete(Complemento);
                 else if (info.Attributes == FileAttributes.Directory)

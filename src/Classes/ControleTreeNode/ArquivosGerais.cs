@@ -159,8 +159,8 @@ namespace CALTETEC.Classes.ControleTreeNode
                     try
                     {
                         FileInfo Info = new FileInfo(Arquivo[Itn]);
-                        // This test is an exact equality, so a file with any attribute besides
-                        // Archive (read-only, hidden) goes to the directory branch.
+                        // An exact equality: a file with any attribute besides Archive or Normal
+                        // (a plain file on Mono), such as read-only or hidden, goes to the directory branch.
                         if (Info.Attributes == FileAttributes.Archive || Info.Attributes == FileAttributes.Normal)
                             FileSystem.CopyFile(Arquivo[Itn], PastaDestino + Info.Name, UIOption.AllDialogs, UICancelOption.ThrowException);
                         else

@@ -290,8 +290,8 @@ namespace CALTETEC.Formularios.AbrirArquivos.Experimentos
             {
                 FI = new FileInfo(Arquivo);
                 // The comparison is exact equality, so only entries whose attributes are exactly
-                // Archive or exactly Directory are taken; a file that is also read-only or hidden,
-                // for example, is skipped.
+                // Archive, Normal (Mono's plain file) or Directory are taken; a file that is also
+                // read-only or hidden, for example, is skipped.
                 if (FI.Attributes == FileAttributes.Archive || FI.Attributes == FileAttributes.Normal)
                     AdicionarArray(ref _Arquivos, Arquivo, Caminhos);
                 else if (FI.Attributes == FileAttributes.Directory)
@@ -368,7 +368,7 @@ namespace CALTETEC.Formularios.AbrirArquivos.Experimentos
                     try
                     {
                         FileInfo FI = new FileInfo(Arquivo);
-                        // Uses the same exact-Archive test as MapearArquivos; a file whose
+                        // Uses the same exact Archive/Normal test as MapearArquivos; a file whose
                         // attributes changed since mapping is silently left out.
                         if (FI.Attributes == FileAttributes.Archive || FI.Attributes == FileAttributes.Normal)
                         {
