@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
@@ -73,6 +74,33 @@ namespace CALTETEC.Tests
                 }
                 return Resposta;
             };
+        }
+
+        /// <summary>
+        /// A new folder with a capital letter in its name, where the project is saved.
+        /// </summary>
+        static string Dados()
+        {
+            return Directory.CreateDirectory(Path.Combine(Pasta(), "Dados")).FullName;
+        }
+
+        /// <summary>
+        /// Every node's path in the order the tree shows them.
+        /// </summary>
+        static string[] Caminhos(TreeNodeCollection Nos)
+        {
+            return Nos.Cast<TreeNode>().SelectMany(N => new[] { N.FullPath }.Concat(Caminhos(N.Nodes))).ToArray();
+        }
+
+        /// <summary>
+        /// "Carregar na memória" on the experiments node at Caminho; true when it shows as loaded.
+        /// </summary>
+        static bool Carregar(frmPrincipal Principal, string Caminho)
+        {
+            Principal.tvExperimentos.SelectedNode = ManipulacaoBase.RetornarTreeNode(Principal.tvExperimentos.Nodes, Caminho);
+            Janelas.Clicar(Principal, "cmseMemoria_Click");
+            return Principal.tvExperimentos.SelectedNode.ImageIndex == Experimentos.c_ImagemCarregadoMemoria
+                && Principal._ProjetoAberto.ArquivosMemorias.Existe(Caminho);
         }
 
         static frmPrincipal NovoProjeto()
@@ -150,64 +178,87 @@ namespace CALTETEC.Tests
         [Fact]
         public void PastaMoverSalvarReabrirExcluirESairNaArvoreDeExperimentos()
         {
-            string Sinal = Escrever(Pasta(), "sinal.aqd", Cabecalho + Pontos), Destino = Pasta();
+            string Sinal = Escrever(Pasta(), "sinal.aqd", Cabecalho + Pontos), Destino = Dados();
             string Experiments = Path.Combine(Destino, "estudo", "Experiments");
-            string Dialogo = Destino + "\\estudo.prjanc";
+            string Dialogo = Destino + "/estudo.prjanc";
 
             Janelas.Executar(Usuario(() => Dialogo, DialogResult.Yes), () =>
             {
                 frmPrincipal Principal = NovoProjeto();
                 TreeView Arvore = Principal.tvExperimentos;
-                Janelas.Clicar(Principal, "cmsECriarPasta_Click");
-                Assert.True(Directory.Exists(Path.Combine(Experiments, "A")));
-                Arvore.SelectedNode = null;
-                Chamar(Principal.ManipularTreeNodeExperimentos, "_Controle_DragDrop", Arvore, Soltar(new[] { Sinal }));
+                Experimentos Gerenciador = Principal.ManipularTreeNodeExperimentos;
+                Gerenciador.CriandoPasta(false, "grupo1");
+                Gerenciador.CriandoPasta(false, "alvo");
+                Arvore.SelectedNode = Arvore.Nodes[0];
+                Gerenciador.CriandoPasta(true, "serie");
 
-                // Drag the file node onto folder A.
-                Arvore.SelectedNode = ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "A");
-                Chamar(Principal.ManipularTreeNodeExperimentos, "_Controle_DragDrop", Arvore, Soltar(ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "sinal.aqd")));
-                Assert.True(File.Exists(Path.Combine(Experiments, "A", "sinal.aqd")));
-                Assert.False(File.Exists(Path.Combine(Experiments, "sinal.aqd")));
+                // A signal file dropped onto folder grupo1 is loaded, then dragged into grupo1\serie.
+                Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(new[] { Sinal }));
+                Assert.True(Carregar(Principal, "grupo1\\sinal.aqd"));
+                Arvore.SelectedNode = ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "grupo1\\serie");
+                Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "grupo1\\sinal.aqd")));
+
+                // Folder grupo1 dragged onto folder alvo, with the file two levels below it.
+                Arvore.SelectedNode = ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "alvo");
+                Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(Arvore.Nodes[0]));
+                Assert.True(File.Exists(Path.Combine(Experiments, "alvo", "grupo1", "serie", "sinal.aqd")));
+                Assert.False(Directory.Exists(Path.Combine(Experiments, "grupo1")));
 
                 Janelas.Clicar(Principal, "maSalvar_Click");
                 Janelas.Clicar(Principal, "maFecharProjeto_Click");
-                Dialogo = Destino + "\\estudo\\estudo.prjanc";
+                Dialogo = Destino + "/estudo/estudo.prjanc";
                 Janelas.Clicar(Principal, "maAbrirProjeto_Click");
-                Assert.Single(Arvore.Nodes);
-                Assert.NotNull(ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "A\\sinal.aqd"));
-                Assert.Equal(2, Principal._ProjetoAberto.Experimentos.RetornarDadosArquivo("A\\sinal.aqd").TotalCanais);
+                Assert.Equal(new[] { "alvo", "alvo\\grupo1", "alvo\\grupo1\\serie", "alvo\\grupo1\\serie\\sinal.aqd" }, Caminhos(Arvore.Nodes));
+                Assert.True(Carregar(Principal, "alvo\\grupo1\\serie\\sinal.aqd"));
 
-                Arvore.SelectedNode = Arvore.Nodes[0];
+                // Deleting alvo\grupo1 takes its contents out of the project: made again, it is empty after a reopen.
+                Arvore.SelectedNode = ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "alvo\\grupo1");
                 Janelas.Clicar(Principal, "cmseExcluirItem_Click");
-                Assert.False(Directory.Exists(Path.Combine(Experiments, "A")));
-                Assert.Empty(Arvore.Nodes);
-                Assert.Equal(0, Principal._ProjetoAberto.Experimentos.Count);
+                Assert.False(Directory.Exists(Path.Combine(Experiments, "alvo", "grupo1")));
+                Assert.Equal(new[] { "alvo" }, Caminhos(Arvore.Nodes));
+                Arvore.SelectedNode = Arvore.Nodes[0];
+                Principal.ManipularTreeNodeExperimentos.CriandoPasta(true, "grupo1");
+                Janelas.Clicar(Principal, "maFecharProjeto_Click");
+                Janelas.Clicar(Principal, "maAbrirProjeto_Click");
+                Assert.Equal(new[] { "alvo", "alvo\\grupo1" }, Caminhos(Arvore.Nodes));
 
-                // Sair asks to save the changed project (Yes) and closes the window.
+                // Sair closes the window.
                 Janelas.Campo<ToolStripMenuItem>(Principal, "maSair").PerformClick();
                 Assert.True(Janelas.Esperar(() => Principal.IsDisposed));
-                Assert.True(Principal._ProjetoAberto.Salvo);
             });
         }
 
         [Fact]
         public void ArquivosGeraisPastaEArquivoSolto()
         {
-            string Nota = Escrever(Pasta(), "nota.txt", "texto"), Destino = Pasta();
-            string Gerais = Path.Combine(Destino, "estudo", "General Archives");
+            string Nota = Escrever(Pasta(), "nota.txt", "texto"), Destino = Dados();
 
-            Janelas.Executar(Usuario(() => Destino + "\\estudo.prjanc", DialogResult.Yes), () =>
+            Janelas.Executar(Usuario(() => Destino + "/estudo.prjanc", DialogResult.Yes), () =>
             {
                 frmPrincipal Principal = NovoProjeto();
-                TreeView Arvore = Janelas.Campo<TreeView>(Principal, "tvArquivosGerais");
-                ArquivosGerais Gerenciador = Janelas.Campo<ArquivosGerais>(Principal, "_ManipularTreeNodeArquivosGerais");
-                Janelas.Clicar(Gerenciador, "CriarPasta_Click");
-                Assert.True(Directory.Exists(Path.Combine(Gerais, "A")));
+                // The general files tree, then the analyses tree: folder A (typed in the box), A\B and A\B\C;
+                // a file dropped onto A\B; A\B dragged to the root; B\C deleted.
+                foreach (string Nome in new[] { "General Archives", "Analisys" })
+                {
+                    ManipulacaoBase Gerenciador = Janelas.Campo<ManipulacaoBase>(Principal, Nome == "Analisys" ? "_ManipularTreeNodeAnalises" : "_ManipularTreeNodeArquivosGerais");
+                    TreeView Arvore = Janelas.Campo<TreeView>(Gerenciador, "_Controle");
+                    string Raiz = Path.Combine(Destino, "estudo", Nome);
+                    Janelas.Clicar(Gerenciador, "CriarPasta_Click");
+                    Arvore.SelectedNode = Arvore.Nodes[0];
+                    Gerenciador.CriandoPasta(true, "B");
+                    Arvore.SelectedNode = Arvore.Nodes[0].Nodes[0];
+                    Gerenciador.CriandoPasta(true, "C");
+                    if (Nome != "Analisys")
+                        Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(new[] { Nota }));
+                    Arvore.SelectedNode = null;
+                    Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "A\\B")));
+                    Arvore.SelectedNode = ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "B\\C");
+                    Janelas.Clicar(Gerenciador, "cmsAExcluirItem_Click");
 
-                Arvore.SelectedNode = Arvore.Nodes[0];
-                Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(new[] { Nota }));
-                Assert.Equal("texto", File.ReadAllText(Path.Combine(Gerais, "A", "nota.txt")));
-                Assert.NotNull(ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "A\\nota.txt"));
+                    Assert.False(Directory.Exists(Path.Combine(Raiz, "B", "C")));
+                    Assert.Equal(Nome == "Analisys" ? new[] { "A", "B" } : new[] { "A", "B", "B\\nota.txt" }, Caminhos(Arvore.Nodes));
+                }
+                Assert.Equal("texto", File.ReadAllText(Path.Combine(Destino, "estudo", "General Archives", "B", "nota.txt")));
                 Principal.Dispose();
             });
         }

@@ -268,8 +268,8 @@ namespace CALTETEC.Classes.AbrirArquivos
         }
 
         /// <summary>
-        /// Removes entries whose path starts with Parent as its first segment; x is stepped back
-        /// after each removal so the next entry is not skipped.
+        /// Removes entries whose path is Parent or lies below it; x is stepped back after each
+        /// removal so the next entry is not skipped.
         /// </summary>
         private void RemoverTodosSubordinados(string Parent)
         {
@@ -277,8 +277,7 @@ namespace CALTETEC.Classes.AbrirArquivos
             {
                 DadosArquivo Dados = (DadosArquivo)List[x];
                 string C = Dados.Caminho;
-                string[] C2 = C.Split(new string[] { @"\" }, StringSplitOptions.RemoveEmptyEntries);
-                if (C2.Length > 0 && C2[0] == Parent)
+                if ((C + @"\").StartsWith(Parent + @"\", StringComparison.Ordinal))
                 {
                     List.RemoveAt(x);
                     x--;
@@ -403,7 +402,7 @@ namespace CALTETEC.Classes.AbrirArquivos
                             dado.Caminho = CaminhoNovo;
                             for (int x = 1; x < CaminhosAlterados.Length; x++)
                                 if (CaminhosAlterados[x] != "")
-                                    dado.Caminho += @"\" + CaminhosAlterados[x];
+                                    dado.Caminho += @"\" + CaminhosAlterados[x].TrimEnd('\\');
                         }
                     }
                 }

@@ -329,9 +329,9 @@ namespace CALTETEC.Classes.ControleTreeNode
                         Microsoft.VisualBasic.FileIO.FileSystem.CopyDirectory(_ProjetoAberto.PastaAnalises + Analise.FullPath, _ProjetoAberto.PastaAnalises + sub + "\\" + Analise.Text, Microsoft.VisualBasic.FileIO.UIOption.AllDialogs, Microsoft.VisualBasic.FileIO.UICancelOption.ThrowException);
                         Microsoft.VisualBasic.FileIO.FileSystem.DeleteDirectory(_ProjetoAberto.PastaAnalises + Analise.FullPath, Microsoft.VisualBasic.FileIO.UIOption.OnlyErrorDialogs, Microsoft.VisualBasic.FileIO.RecycleOption.SendToRecycleBin);
                     }
-                    // The node is detached from the root collection and then added to the target;
-                    // the tree changes only after both disk steps finished without throwing.
-                    _Controle.Nodes.Remove((TreeNode)Analise);
+                    // The node is detached from its parent and then added to the target; the tree
+                    // changes only after both disk steps finished without throwing.
+                    Analise.Remove();
                     Nodes.Add((TreeNode)Analise);
 
                 }
@@ -527,9 +527,9 @@ namespace CALTETEC.Classes.ControleTreeNode
                         File.Delete(Arquivo);
 
                     TreeNode nodeTemp = _Controle.SelectedNode;
-                    // Removal is from the root collection of the tree after the disk delete
-                    // succeeds; a disk failure shows the exception and leaves the tree as it was.
-                    _Controle.Nodes.Remove(nodeTemp);
+                    // The node is removed from the tree after the disk delete succeeds; a disk
+                    // failure shows the exception and leaves the tree as it was.
+                    nodeTemp.Remove();
                     nodeTemp = null;
                 }
             }

@@ -236,9 +236,9 @@ namespace CALTETEC.Classes.ControleTreeNode
                         FileSystem.CopyDirectory(Origem, this._ProjetoAberto.PastaArquivosGerais + "\\" + PastaSelecionado + "\\" + node.Text, UIOption.AllDialogs, UICancelOption.ThrowException);
                         FileSystem.DeleteDirectory(this._ProjetoAberto.PastaArquivosGerais + "\\" + node.FullPath, UIOption.OnlyErrorDialogs, RecycleOption.SendToRecycleBin);
                     }
-                    // The node is taken from the top-level collection and added under the target;
-                    // the tree is not reloaded from disk.
-                    this._Controle.Nodes.Remove(node);
+                    // The node is taken from its parent and added under the target; the tree is
+                    // not reloaded from disk.
+                    node.Remove();
                     Nodes.Add(node);
                     string PastaNova;
                     if (node.Parent != null)
@@ -405,8 +405,7 @@ namespace CALTETEC.Classes.ControleTreeNode
                     else
                         File.Delete(Destino);
                     TreeNode Node = this._Controle.SelectedNode;
-                    // Removal is from the top-level collection only.
-                    this._Controle.Nodes.Remove(Node);
+                    Node.Remove();
                     Node = null;
                 }
             }

@@ -93,7 +93,8 @@ namespace CALTETEC.Classes.ControleTreeNode
             {
                 string[] d = Experimento.Split(new string[] { c_Barra }, System.StringSplitOptions.RemoveEmptyEntries);
                 // The last segment is the file name, so it is left out of the folder path. For
-                // segments P, Q and F, Caminho gets P c_Barra Q, with no trailing separator.
+                // segments P, Q and F, Caminho gets P c_Barra Q; the record keeps it without a
+                // trailing separator.
                 for (int i = 0; i < d.Length - 1; i++)
                 {
                     if (i > 0)
@@ -119,7 +120,7 @@ namespace CALTETEC.Classes.ControleTreeNode
                     c = _ProjetoAberto.Experimentos;
 
                 DadosExperimento de = new DadosExperimento(d[d.Length - 1]);
-                de.Caminho = Caminho;
+                de.Caminho = Caminho.TrimEnd(c_Barra[0]);
                 de.TotalCanais = e.TotalCanais;
                 // The channel data goes through Salvar and Carregar with the project's _Senha, so
                 // the new record holds its own loaded copy.
@@ -216,7 +217,7 @@ namespace CALTETEC.Classes.ControleTreeNode
                         _ProjetoAberto.Experimentos.RemoveArquivoPasta(noSolto.FullPath, _ProjetoAberto.CaminhoProjeto);
                         // A node still attached to a tree cannot be added elsewhere, so it is
                         // detached before being added to the target collection.
-                        _Controle.Nodes.Remove(noSolto);
+                        noSolto.Remove();
 
                         c.Add(noSolto);
 

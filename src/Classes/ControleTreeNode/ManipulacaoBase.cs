@@ -350,7 +350,7 @@ namespace CALTETEC.Classes.ControleTreeNode
                         _ColecaoArquivos.Remove(_Controle.SelectedNode.FullPath, _ProjetoAberto.CaminhoProjeto, _Controle.SelectedNode.Text);
 
                     // Excluir item e filhos do controle
-                    _Controle.Nodes.Remove(_Controle.SelectedNode);
+                    _Controle.SelectedNode.Remove();
 
                     // Avisar que projeto deve ser salvo
                     if (_ColecaoArquivos != null)
