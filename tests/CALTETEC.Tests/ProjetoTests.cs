@@ -95,7 +95,7 @@ namespace CALTETEC.Tests
         /// <summary>
         /// "Carregar na memória" on the experiments node at Caminho; true when it shows as loaded.
         /// </summary>
-        static bool Carregar(frmPrincipal Principal, string Caminho)
+        static bool CarregarNaMemoria(frmPrincipal Principal, string Caminho)
         {
             Principal.tvExperimentos.SelectedNode = ManipulacaoBase.RetornarTreeNode(Principal.tvExperimentos.Nodes, Caminho);
             Janelas.Clicar(Principal, "cmseMemoria_Click");
@@ -194,7 +194,7 @@ namespace CALTETEC.Tests
 
                 // A signal file dropped onto folder grupo1 is loaded, then dragged into grupo1\serie.
                 Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(new[] { Sinal }));
-                Assert.True(Carregar(Principal, "grupo1\\sinal.aqd"));
+                Assert.True(CarregarNaMemoria(Principal, "grupo1\\sinal.aqd"));
                 Arvore.SelectedNode = ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "grupo1\\serie");
                 Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "grupo1\\sinal.aqd")));
 
@@ -203,28 +203,32 @@ namespace CALTETEC.Tests
                 Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(Arvore.Nodes[0]));
                 Assert.True(File.Exists(Path.Combine(Experiments, "alvo", "grupo1", "serie", "sinal.aqd")));
                 Assert.False(Directory.Exists(Path.Combine(Experiments, "grupo1")));
+                string[] Movidos = { "alvo", "alvo\\grupo1", "alvo\\grupo1\\serie", "alvo\\grupo1\\serie\\sinal.aqd" };
+                Assert.Equal(Movidos, Caminhos(Arvore.Nodes));
 
                 Janelas.Clicar(Principal, "maSalvar_Click");
                 Janelas.Clicar(Principal, "maFecharProjeto_Click");
                 Dialogo = Destino + "/estudo/estudo.prjanc";
                 Janelas.Clicar(Principal, "maAbrirProjeto_Click");
-                Assert.Equal(new[] { "alvo", "alvo\\grupo1", "alvo\\grupo1\\serie", "alvo\\grupo1\\serie\\sinal.aqd" }, Caminhos(Arvore.Nodes));
-                Assert.True(Carregar(Principal, "alvo\\grupo1\\serie\\sinal.aqd"));
+                Assert.Equal(Movidos, Caminhos(Arvore.Nodes));
+                Assert.True(CarregarNaMemoria(Principal, "alvo\\grupo1\\serie\\sinal.aqd"));
 
-                // Deleting alvo\grupo1 takes its contents out of the project: made again, it is empty after a reopen.
+                // Deleting alvo\grupo1 takes its contents out of the project: made again, it is
+                // empty when the project is opened after Sair (which saves it: Yes).
                 Arvore.SelectedNode = ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "alvo\\grupo1");
                 Janelas.Clicar(Principal, "cmseExcluirItem_Click");
                 Assert.False(Directory.Exists(Path.Combine(Experiments, "alvo", "grupo1")));
                 Assert.Equal(new[] { "alvo" }, Caminhos(Arvore.Nodes));
                 Arvore.SelectedNode = Arvore.Nodes[0];
                 Principal.ManipularTreeNodeExperimentos.CriandoPasta(true, "grupo1");
-                Janelas.Clicar(Principal, "maFecharProjeto_Click");
-                Janelas.Clicar(Principal, "maAbrirProjeto_Click");
-                Assert.Equal(new[] { "alvo", "alvo\\grupo1" }, Caminhos(Arvore.Nodes));
-
-                // Sair closes the window.
                 Janelas.Campo<ToolStripMenuItem>(Principal, "maSair").PerformClick();
                 Assert.True(Janelas.Esperar(() => Principal.IsDisposed));
+
+                Principal = new frmPrincipal("", null, null);
+                Principal.Show();
+                Janelas.Clicar(Principal, "maAbrirProjeto_Click");
+                Assert.Equal(new[] { "alvo", "alvo\\grupo1" }, Caminhos(Principal.tvExperimentos.Nodes));
+                Principal.Dispose();
             });
         }
 
@@ -236,8 +240,9 @@ namespace CALTETEC.Tests
             Janelas.Executar(Usuario(() => Destino + "/estudo.prjanc", DialogResult.Yes), () =>
             {
                 frmPrincipal Principal = NovoProjeto();
-                // The general files tree, then the analyses tree: folder A (typed in the box), A\B and A\B\C;
-                // a file dropped onto A\B; A\B dragged to the root; B\C deleted.
+                // The general files tree, then the analyses tree: folder A (typed in the box), A\B
+                // and A\B\C; a file dropped onto A\B (general files only); A\B dragged to the root;
+                // B\C deleted.
                 foreach (string Nome in new[] { "General Archives", "Analisys" })
                 {
                     ManipulacaoBase Gerenciador = Janelas.Campo<ManipulacaoBase>(Principal, Nome == "Analisys" ? "_ManipularTreeNodeAnalises" : "_ManipularTreeNodeArquivosGerais");
