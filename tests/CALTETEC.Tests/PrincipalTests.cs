@@ -8,11 +8,14 @@ namespace CALTETEC.Tests
 {
     public class PrincipalTests
     {
+        static double N(string Texto) => double.Parse(Texto, System.Globalization.CultureInfo.InvariantCulture);
+
         [Fact]
         public void ProjetoSinalAnaliseEPicosPelaJanelaPrincipal()
         {
-            // A 5 Hz sine of amplitude 2 for two seconds, sampled every millisecond: ten peaks.
-            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 1, 2000, t => 2 * Math.Sin(2 * Math.PI * 5 * t), t => 1), (Principal, Experimento, Sinais) =>
+            // 1 + 2 sin(2 pi 1.5 t) for ten seconds, sampled at 100 Hz: fifteen peaks of 3 and fifteen
+            // troughs of -1.
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 1000, t => 1 + 2 * Math.Sin(2 * Math.PI * 1.5 * t), t => 1), (Principal, Experimento, Sinais) =>
             {
                 Assert.Equal(Enumeracoes.e_EstatusCalculo.OK, Sinais.Estatus);
 
@@ -25,32 +28,36 @@ namespace CALTETEC.Tests
                 Config.Canal = 1;
                 Janelas.Esperar(() => false, 300);
                 Config.FaixaAutomatica = true;
-                Config.FrequenciaFaixa = 30;
+                Config.FrequenciaFaixa = 5;
                 Config.CalcularPicos = true;
+                Config.CalcularVales = true;
                 Config.CalcularFrequenciaPicos = true;
                 Janelas.Esperar(() => false, 300);
                 string Erros = Cenario.Aceitar(Experimento, Picos);
                 Assert.True(Picos.Estatus == Enumeracoes.e_EstatusCalculo.OK, Erros);
 
                 var Linhas = Cenario.Resultados(Experimento, Picos);
-                // Rows: peak, value, frequency label, frequency (Hz since the previous peak).
-                Assert.Equal(10, Linhas.Count);
-                Assert.All(Linhas, L => Assert.Equal("2.000", L[1]));
-                Assert.All(Linhas.Skip(1), L => Assert.Equal("5.000", L[3]));
+                // Rows: peak, value, frequency label, frequency (Hz since the previous peak), a
+                // gap, valley, value; the last peak has no next one.
+                Assert.Equal(15, Linhas.Count);
+                Assert.Equal(new[] { "P1", "F1", "V1" }, new[] { Linhas[0][0], Linhas[0][2], Linhas[0][5] });
+                Assert.All(Linhas, L => Assert.InRange(N(L[1]), 2.99, 3.01));
+                Assert.All(Linhas.Take(14), L => Assert.InRange(N(L[3]), 1.49, 1.52));
+                Assert.All(Linhas, L => Assert.InRange(N(L[6]), -1.01, -0.99));
             });
         }
 
         [Fact]
         public void ValesComFrequenciaEmBpm()
         {
-            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 1, 2000, t => 2 * Math.Sin(2 * Math.PI * 5 * t)), (Principal, Experimento, Sinais) =>
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 1000, t => 1 + 2 * Math.Sin(2 * Math.PI * 1.5 * t)), (Principal, Experimento, Sinais) =>
             {
                 clPicosVales Vales = (clPicosVales)Cenario.Adicionar(Principal, Experimento, "mfBPicosVales_Click");
                 ctrlPicosVales Config = (ctrlPicosVales)Vales._Configuracoes;
                 Config.NomeReferencia = Sinais.Text;
                 Janelas.Esperar(() => false, 300);
                 Config.FaixaAutomatica = true;
-                Config.FrequenciaFaixa = 30;
+                Config.FrequenciaFaixa = 5;
                 Config.CalcularPicos = false;
                 Config.CalcularVales = true;
                 Config.CalcularFrequenciaVales = true;
@@ -59,11 +66,11 @@ namespace CALTETEC.Tests
                 Cenario.Aceitar(Experimento, Vales);
 
                 var Linhas = Cenario.Resultados(Experimento, Vales);
-                // The first sample starts the valley search and is listed first; then the ten
-                // troughs, every 200 ms: 300 bpm.
-                Assert.Equal(11, Linhas.Count);
-                Assert.All(Linhas.Skip(1), L => Assert.Equal("-2.000", L[1]));
-                Assert.All(Linhas.Skip(2), L => Assert.Equal("300.000", L[3]));
+                // The first sample (1 at 0 ms) is no valley: fifteen troughs, every 667 ms (90 bpm).
+                Assert.Equal(15, Linhas.Count);
+                Assert.Equal(new[] { "V1", "F1" }, new[] { Linhas[0][0], Linhas[0][2] });
+                Assert.All(Linhas, L => Assert.InRange(N(L[1]), -1.01, -0.99));
+                Assert.All(Linhas.Take(14), L => Assert.InRange(N(L[3]), 89, 91));
             });
         }
     }

@@ -163,6 +163,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
         {
             _Picos = new cl_Dados();
             _Vales = new cl_Dados();
+            _Vales.Acima = true;
             _FiltroMedia = new Filtros.FiltroMedia();
             // The moving average acts as the threshold. A peak is a stretch above it, and a valley
             // is a stretch below it.
@@ -247,6 +248,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
         {
             _Picos.Reiniciar();
             _Vales.Reiniciar();
+            _Vales.Acima = true;
             _FiltroMedia.ReiniciarMedia();
             _TotalPontosMedia = 0;
             _ValorTotalMedia = 0;
@@ -317,12 +319,12 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
                     _ValoresPicos.Add(_Picos.TempoUltimoValor);
                     _ValoresPicos.Add(_Picos.UltimoValor);
 
-                    if (_CalcularFreqPicos)
+                    if (_CalcularFreqPicos && _UltimoPico[0] != 0)
                     {
                         _ValoresFreqPicos.Add(_Picos.TempoUltimoValor);
                         // The frequency is 1000 divided by the ms between consecutive peaks. For
-                        // example, 500 ms gives 2 Hz, or 120 bpm. On the first peak the previous
-                        // time is 0, so the first value uses the time since zero.
+                        // example, 500 ms gives 2 Hz, or 120 bpm. The first peak has no previous
+                        // peak, so it gives no frequency.
                         _ValoresFreqPicos.Add(1000 / (_Picos.TempoUltimoValor - _UltimoPico[0]));
                         if (_UnidadeFrequencias == Constantes.Enumeracoes.e_UnidadeFrequencia.bpm)
                             _ValoresFreqPicos[_ValoresFreqPicos.Count - 1] *= 60;
@@ -365,12 +367,19 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
             _ValorTotalMedia += Valor;
             if (Valor <= ValorFiltrado && _Vales.Acima)
             {
-                _Vales.Acima = false;
-                _Vales.UltimoValor = Valor;
-                _Vales.TempoUltimoValor = Tempo;
-                //media
-                _Vales.TotalPontos = _TotalPontosMedia;
-                _Vales.ValorTotal = _ValorTotalMedia;
+                // As for the peaks, the first crossing below the average is ignored, so that a
+                // partial valley at the start of the signal is not reported.
+                if (_Vales.Primeiro)
+                    _Vales.Primeiro = false;
+                else
+                {
+                    _Vales.Acima = false;
+                    _Vales.UltimoValor = Valor;
+                    _Vales.TempoUltimoValor = Tempo;
+                    //media
+                    _Vales.TotalPontos = _TotalPontosMedia;
+                    _Vales.ValorTotal = _ValorTotalMedia;
+                }
 
             }
             else if (Valor > ValorFiltrado && !_Vales.Acima)
@@ -393,7 +402,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
                         _TotalPontosMedia -= _Vales.TotalPontos;
                         _ValorTotalMedia -= _Vales.ValorTotal;
                     }
-                    if (_CalcularFreqVales)
+                    if (_CalcularFreqVales && _UltimoVale[0] != 0)
                     {
                         _ValoresFreqVales.Add(_Vales.TempoUltimoValor);
                         _ValoresFreqVales.Add(1000 / (_Vales.TempoUltimoValor - _UltimoVale[0]));
@@ -405,14 +414,13 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
                     _UltimoVale[1] = _Vales.UltimoValor;
                 }
             }
-            // While below the average, or on the very first sample, this keeps the lowest value
-            // and a matching snapshot of the running totals.
+            // While below the average, this keeps the lowest value and a matching snapshot of the
+            // running totals.
             if (!_Vales.Acima)
-                if (Valor < _Vales.UltimoValor || _Vales.Primeiro)
+                if (Valor < _Vales.UltimoValor)
                 {
                     _Vales.UltimoValor = Valor;
                     _Vales.TempoUltimoValor = Tempo;
-                    _Vales.Primeiro = false;
 
                     _Vales.TotalPontos = _TotalPontosMedia;
                     _Vales.ValorTotal = _ValorTotalMedia;

@@ -988,9 +988,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
                 }
                 if (x < FP.Count)
                 {
-                    // Frequency labels use the zero-based x, while peak, valley and mean labels
-                    // use ind, which is x+1.
-                    Itens.SubItems.Add(SimboloFrequencia + x.ToString());
+                    Itens.SubItems.Add(SimboloFrequencia + ind.ToString());
                     Itens.SubItems.Add(FP[x].Valor.ToString("#,##0.000"));
                 }
 
@@ -1009,7 +1007,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
                 }
                 if (x < FV.Count)
                 {
-                    Itens.SubItems.Add(SimboloFrequencia + x.ToString());
+                    Itens.SubItems.Add(SimboloFrequencia + ind.ToString());
                     Itens.SubItems.Add(FV[x].Valor.ToString("#,##0.000"));
                 }
 

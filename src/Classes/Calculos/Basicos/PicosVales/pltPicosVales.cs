@@ -707,9 +707,9 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
                     // The band frequency is handed over in Hz. A bpm value is divided by 60, so 90
                     // bpm becomes 1.5 Hz.
                     if (_UnidadeFaixaHz)
-                        xiCalculoPV.SetFrequencias((float)_FrequenciaFaixa, (float)_FrequenciaFaixa, 1000);
+                        xiCalculoPV.SetFrequencias((float)_FrequenciaFaixa, (float)_FrequenciaFaixa, 1000 / Sinal.TrechoMemoria[0].Interval);
                     else
-                        xiCalculoPV.SetFrequencias((float)_FrequenciaFaixa / 60, (float)_FrequenciaFaixa / 60, 1000);
+                        xiCalculoPV.SetFrequencias((float)_FrequenciaFaixa / 60, (float)_FrequenciaFaixa / 60, 1000 / Sinal.TrechoMemoria[0].Interval);
                 }
 
                 for (int i = 0; i < Sinal.TrechoMemoria.Count; i++)
