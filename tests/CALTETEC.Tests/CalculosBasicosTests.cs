@@ -182,6 +182,28 @@ namespace CALTETEC.Tests
                 Arrastar(Experimento, c._Plotagem, Sinais.RetornarSinal(0), 500, 0.5f, 500);
                 Verificar(c, Cenario.Aceitar(Experimento, c));
                 Assert.Equal(0.5, c.FaixaUnica.ValorI, 1);
+
+                // A value typed in the band's box instead of a click.
+                var d = (clFaixa)Cenario.Adicionar(Principal, Experimento, "mfBFaixa_Click");
+                Assert.True(Janelas.Esperar(() => ((pltFaixa)d._Plotagem).Referencia != null));
+                Janelas.Campo<NumericUpDown>(d._Configuracoes, "nudValorU").Value = 0.25m;
+                Verificar(d, Cenario.Aceitar(Experimento, d));
+                Assert.Equal(0.25, d.FaixaUnica.ValorI, 2);
+
+                // Both bands are offered to the peaks of the same signal; above the clicked one, two peaks.
+                var Picos = Cenario.Adicionar(Principal, Experimento, "mfBPicosVales_Click");
+                var Config = (ctrlPicosVales)Picos._Configuracoes;
+                Config.NomeReferencia = Sinais.Text;
+                Janelas.Esperar(() => false, 300);
+                Config.FaixaAutomatica = false;
+                Config.CalcularPicos = true;
+                Janelas.Esperar(() => false, 300);
+                var Bandas = Janelas.Campo<ComboBox>(Config, "cRefFaixaPicos");
+                Assert.Equal(new[] { c.Text, d.Text }, Bandas.Items.Cast<string>());
+                Bandas.SelectedIndex = 0;
+                Janelas.Esperar(() => false, 300);
+                Verificar(Picos, Cenario.Aceitar(Experimento, Picos));
+                Assert.Equal(new[] { "0.998", "0.998" }, Cenario.Resultados(Experimento, Picos).Select(L => L[1]));
             });
         }
 

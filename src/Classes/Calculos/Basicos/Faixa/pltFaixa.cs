@@ -1084,6 +1084,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
                 return;
             }
             PosicionarFaixa(null,Value);
+            FaixaUnica.Estatus = Constantes.Enumeracoes.e_EstatusCalculoFaixa.Setado;
         }
 		#endregion
 		#endregion
