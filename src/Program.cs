@@ -43,7 +43,12 @@ namespace CALTETEC
 
             frmLogin Login = new frmLogin();
             if (Login.ShowDialog() == DialogResult.OK)
-                Application.Run(new frmPrincipal(Argumento, Login.Conexao, Login.ArquivoLog));
+            {
+                frmPrincipal Principal = new frmPrincipal(Argumento, Login.Conexao, Login.ArquivoLog);
+                // Disposed once its connection and log are taken, so that its retry timer stops.
+                Login.Dispose();
+                Application.Run(Principal);
+            }
         }
 
         /// <summary>

@@ -184,13 +184,20 @@ namespace CALTETEC.Formularios
         //Outros............
         private void AtualizarBarraProjetos()
         {
-            // Only the general-files tree is cleared here. The experiments and analyses trees are
-            // assumed to be empty already, which FecharProjeto takes care of before a project is
-            // opened.
+            // The trees are cleared and their old handlers disposed, as FecharProjeto does, since
+            // an edited project is shown again without being closed.
+            if (_ManipularTreeNodeArquivosGerais != null)
+                _ManipularTreeNodeArquivosGerais.Dispose();
+            if (_ManipularTreeNodeExperimentos != null)
+                _ManipularTreeNodeExperimentos.Dispose();
+            if (_ManipularTreeNodeAnalises != null)
+                _ManipularTreeNodeAnalises.Dispose();
+            tvAnalises.Nodes.Clear();
+            tvExperimentos.Nodes.Clear();
             tvArquivosGerais.Nodes.Clear();
             if (_ProjetoAberto != null)
             {
-                tInicioPesquisa.Text = _ProjetoAberto.DataCriacao.ToLongDateString();
+                tInicioPesquisa.Text = _ProjetoAberto.DataInicio.ToLongDateString();
                 tOrientador.Text = _ProjetoAberto.Orientador;
                 tPesquisador.Text = _ProjetoAberto.Pesquisador;
                 tCriadoEm.Text = _ProjetoAberto.DataCriacao.ToShortDateString();
@@ -1123,6 +1130,11 @@ namespace CALTETEC.Formularios
 
             if (BFecharProjeto)
             {
+                // Windows that needed no saving were not closed above; they are closed here.
+                if (!BSalvarAntes)
+                    for (int f = 0; f < MDIChildTemp.Length; f++)
+                        MDIChildTemp[f].Close();
+
                 //..............................................Limpar variáveis e objetos referentes ao projeto....................................
                 if (_ManipularTreeNodeArquivosGerais != null)
                     _ManipularTreeNodeArquivosGerais.Dispose();

@@ -501,9 +501,9 @@ namespace CALTETEC.Classes.ControleTreeNode
         /// </summary>
         public override void Dispose()
         {
-            // The base is released first, then the menu handlers are removed.
-            base.Dispose();
+            // The menu handlers are removed first, while the TreeView is still known.
             this.AdicionarRemoverEventosContext(false);
+            base.Dispose();
         }
     }
 }
