@@ -88,28 +88,59 @@ namespace CALTETEC.Tests
         {
             string Origem = Pasta(), Destino = Pasta();
             string Sinal = Escrever(Origem, "sinal.aqd", Cabecalho + Pontos);
-            // Lower case: the program finds the .xsd next to the project through a lower-cased path.
-            string Projeto = Path.Combine(Destino, "estudo", "estudo.prjanc");
-            string Dialogo = Destino + "\\estudo.prjanc";
+            // Forward slashes, as Mono's dialog gives them, and a project folder with a capital.
+            string Projeto = Path.Combine(Destino, "Estudo", "Estudo.prjanc");
+            string Dialogo = Destino + "/Estudo.prjanc";
+            DateTime Inicio = new DateTime(2020, 3, 2);
+            int Nomes = 0;
+            Func<Form, DialogResult> Resposta = Usuario(() => Dialogo, DialogResult.Yes);
 
-            Janelas.Executar(Usuario(() => Dialogo, DialogResult.Yes), () =>
+            Janelas.Executar(F =>
+            {
+                if (F is frmInputBox) Nomes++;
+                if (!(F is frmProjeto)) return Resposta(F);
+                // Each frmProjeto (new, then edited) is filled in and saved once; shown again, it failed.
+                if (F.Tag != null) return DialogResult.Cancel;
+                F.Tag = F;
+                Janelas.Campo<DateTimePicker>(F, "dtpDataInicio").Value = Inicio;
+                Janelas.Campo<TextBox>(F, "tOrientador").Text = "Bruno";
+                Janelas.Clicar(F, "bSalvar_Click");
+                return DialogResult.None;
+            }, () =>
             {
                 frmPrincipal Principal = NovoProjeto();
                 Assert.True(File.Exists(Projeto));
-                Assert.True(Directory.Exists(Path.Combine(Destino, "estudo", "Experiments")));
+                Assert.True(Directory.Exists(Path.Combine(Destino, "Estudo", "Experiments")));
 
                 // Files dropped from the file manager onto the Experiments tree.
                 Chamar(Principal.ManipularTreeNodeExperimentos, "_Controle_DragDrop", Principal.tvExperimentos, Soltar(new[] { Sinal }));
-                Assert.True(File.Exists(Path.Combine(Destino, "estudo", "Experiments", "sinal.aqd")));
+                Assert.True(File.Exists(Path.Combine(Destino, "Estudo", "Experiments", "sinal.aqd")));
                 Assert.Equal("sinal.aqd", Principal.tvExperimentos.Nodes[0].Text);
                 Assert.False(Principal._ProjetoAberto.Salvo);
+
+                // A saved analysis, still open when the project closes.
+                Janelas.Clicar(Janelas.Campo<Analises>(Principal, "_ManipularTreeNodeAnalises"), "cmsANovaAnalise_Click");
+                Janelas.Clicar(Principal.ActiveMdiChild, "bSalvarAnalise_Click");
 
                 // Close answers Yes to "save?"; the open dialog then picks the saved file.
                 Janelas.Clicar(Principal, "maFecharProjeto_Click");
                 Assert.Null(Principal._ProjetoAberto);
                 Assert.Empty(Principal.tvExperimentos.Nodes);
-                Dialogo = Destino + "\\estudo\\estudo.prjanc";
+                Assert.True(Janelas.Esperar(() => Principal.MdiChildren.Length == 0));
+                Dialogo = Projeto;
                 Janelas.Clicar(Principal, "maAbrirProjeto_Click");
+                Assert.Equal(Inicio.ToLongDateString(), Janelas.Campo<TextBox>(Principal, "tInicioPesquisa").Text);
+
+                // The side "Projeto" button edits the open project; its trees are listed once.
+                Janelas.Clicar(Principal, "bLBotaoProjeto");
+                Assert.Single(Principal.tvExperimentos.Nodes);
+                Assert.Single(Janelas.Campo<TreeView>(Principal, "tvAnalises").Nodes);
+
+                // One "Criar Pasta" in the general files asks for the name once.
+                Nomes = 0;
+                Janelas.Campo<ContextMenuStrip>(Principal, "cmsAGSubPastas").Items["cmsiAGSPCriarPasta"].PerformClick();
+                Assert.Equal(1, Nomes);
+                Assert.True(Directory.Exists(Path.Combine(Destino, "Estudo", "General Archives", "A")));
 
                 DadosExperimento Dados = (DadosExperimento)Principal._ProjetoAberto.Experimentos.RetornarDadosArquivo("sinal.aqd");
                 Assert.Equal(2, Dados.TotalCanais);
@@ -139,7 +170,7 @@ namespace CALTETEC.Tests
                 Assert.Equal(Experimentos.c_ImagemNaoCarregadoMemoria, No.ImageIndex);
 
                 // A file that can no longer be read is reported and does not show as loaded.
-                File.Delete(Path.Combine(Destino, "estudo", "Experiments", "sinal.aqd"));
+                File.Delete(Path.Combine(Destino, "Estudo", "Experiments", "sinal.aqd"));
                 Janelas.Clicar(Principal, "cmseMemoria_Click");
                 Assert.False(Principal._ProjetoAberto.ArquivosMemorias.Existe("sinal.aqd"));
                 Assert.Equal(Experimentos.c_ImagemNaoCarregadoMemoria, No.ImageIndex);
