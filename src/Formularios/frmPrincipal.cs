@@ -184,17 +184,8 @@ namespace CALTETEC.Formularios
         //Outros............
         private void AtualizarBarraProjetos()
         {
-            // The trees are cleared and their old handlers disposed, as FecharProjeto does, since
-            // an edited project is shown again without being closed.
-            if (_ManipularTreeNodeArquivosGerais != null)
-                _ManipularTreeNodeArquivosGerais.Dispose();
-            if (_ManipularTreeNodeExperimentos != null)
-                _ManipularTreeNodeExperimentos.Dispose();
-            if (_ManipularTreeNodeAnalises != null)
-                _ManipularTreeNodeAnalises.Dispose();
-            tvAnalises.Nodes.Clear();
-            tvExperimentos.Nodes.Clear();
-            tvArquivosGerais.Nodes.Clear();
+            // A project opened or created here finds the trees empty, as FecharProjeto leaves
+            // them; an edited open project keeps its trees and their handlers.
             if (_ProjetoAberto != null)
             {
                 tInicioPesquisa.Text = _ProjetoAberto.DataInicio.ToLongDateString();
@@ -203,6 +194,9 @@ namespace CALTETEC.Formularios
                 tCriadoEm.Text = _ProjetoAberto.DataCriacao.ToShortDateString();
                 mLProjeto.Text = Idiomas.RetornaMensagem("projeto", typeof(Gerais));
                 mLProjeto.Text += ": " + _ProjetoAberto.NomeProjeto;
+                if (_ManipularTreeNodeExperimentos != null)
+                    return;
+                tvArquivosGerais.Nodes.Clear();
                 _ManipularTreeNodeArquivosGerais = new ArquivosGerais(tvArquivosGerais, _ProjetoAberto, cmsAGSubPastas, ImagensArquivosGerais);
                 _ManipularTreeNodeExperimentos = new Experimentos(tvExperimentos, _ProjetoAberto, cmsExperimentos, imageList1);
                 _ManipularTreeNodeAnalises = new Analises(tvAnalises, _ProjetoAberto, cmsAnalises, imageList1);
