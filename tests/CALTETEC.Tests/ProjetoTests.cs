@@ -92,7 +92,7 @@ namespace CALTETEC.Tests
             string Projeto = Path.Combine(Destino, "Estudo", "Estudo.prjanc");
             string Dialogo = Destino + "/Estudo.prjanc";
             DateTime Inicio = new DateTime(2020, 3, 2);
-            int Nomes = 0;
+            int Nomes = 0, Edicoes = 0;
             Func<Form, DialogResult> Resposta = Usuario(() => Dialogo, DialogResult.Yes);
 
             Janelas.Executar(F =>
@@ -103,7 +103,7 @@ namespace CALTETEC.Tests
                 if (F.Tag != null) return DialogResult.Cancel;
                 F.Tag = F;
                 Janelas.Campo<DateTimePicker>(F, "dtpDataInicio").Value = Inicio;
-                Janelas.Campo<TextBox>(F, "tOrientador").Text = "Bruno";
+                Janelas.Campo<TextBox>(F, "tOrientador").Text = "Bruno " + ++Edicoes;
                 Janelas.Clicar(F, "bSalvar_Click");
                 return DialogResult.None;
             }, () =>
@@ -133,6 +133,7 @@ namespace CALTETEC.Tests
 
                 // The side "Projeto" button edits the open project; its trees are listed once.
                 Janelas.Clicar(Principal, "bLBotaoProjeto");
+                Assert.Equal("Bruno 2", Janelas.Campo<TextBox>(Principal, "tOrientador").Text);
                 Assert.Single(Principal.tvExperimentos.Nodes);
                 Assert.Single(Janelas.Campo<TreeView>(Principal, "tvAnalises").Nodes);
 
