@@ -183,18 +183,19 @@ namespace CALTETEC.Formularios
         //Outros............
         private void AtualizarBarraProjetos()
         {
-            // Only the general-files tree is cleared here. The experiments and analyses trees are
-            // assumed to be empty already, which FecharProjeto takes care of before a project is
-            // opened.
-            tvArquivosGerais.Nodes.Clear();
+            // A project opened or created here finds the trees empty, as FecharProjeto leaves
+            // them; an edited open project keeps its trees and their handlers.
             if (_ProjetoAberto != null)
             {
-                tInicioPesquisa.Text = _ProjetoAberto.DataCriacao.ToLongDateString();
+                tInicioPesquisa.Text = _ProjetoAberto.DataInicio.ToLongDateString();
                 tOrientador.Text = _ProjetoAberto.Orientador;
                 tPesquisador.Text = _ProjetoAberto.Pesquisador;
                 tCriadoEm.Text = _ProjetoAberto.DataCriacao.ToShortDateString();
                 mLProjeto.Text = Idiomas.RetornaMensagem("projeto", typeof(Gerais));
                 mLProjeto.Text += ": " + _ProjetoAberto.NomeProjeto;
+                if (_ManipularTreeNodeExperimentos != null)
+                    return;
+                tvArquivosGerais.Nodes.Clear();
                 _ManipularTreeNodeArquivosGerais = new ArquivosGerais(tvArquivosGerais, _ProjetoAberto, cmsAGSubPastas, ImagensArquivosGerais);
                 _ManipularTreeNodeExperimentos = new Experimentos(tvExperimentos, _ProjetoAberto, cmsExperimentos, imageList1);
                 _ManipularTreeNodeAnalises = new Analises(tvAnalises, _ProjetoAberto, cmsAnalises, imageList1);
@@ -1126,6 +1127,11 @@ namespace CALTETEC.Formularios
 
             if (BFecharProjeto)
             {
+                // Windows that needed no saving were not closed above; they are closed here.
+                if (!BSalvarAntes)
+                    for (int f = 0; f < MDIChildTemp.Length; f++)
+                        MDIChildTemp[f].Close();
+
                 //..............................................Limpar variáveis e objetos referentes ao projeto....................................
                 if (_ManipularTreeNodeArquivosGerais != null)
                     _ManipularTreeNodeArquivosGerais.Dispose();
