@@ -52,8 +52,7 @@ namespace CALTETEC.Tests
         }
 
         /// <summary>
-        /// Answers the project and file dialogs (paths typed with backslashes, as Windows gives
-        /// them), names a new folder "A", drives frmExperimentos as a user (Adicionar, then Fechar)
+        /// Answers the project and file dialogs with the path Arquivo gives, names a new folder "A", drives frmExperimentos as a user (Adicionar, then Fechar)
         /// and lets frmCarregarNaMemoria run; every question gets Resposta.
         /// </summary>
         static Func<Form, DialogResult> Usuario(Func<string> Arquivo, DialogResult Resposta)
