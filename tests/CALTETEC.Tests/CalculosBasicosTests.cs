@@ -155,20 +155,22 @@ namespace CALTETEC.Tests
         [Fact]
         public void SelecaoDeUmaJanelaDeTempo()
         {
-            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 100, t => t), (Principal, Experimento, Sinais) =>
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 600, t => t), (Principal, Experimento, Sinais) =>
             {
                 var c = Cenario.Adicionar(Principal, Experimento, "mfBSelecao_Click");
                 var Plotagem = (pltSelecao)c._Plotagem;
                 Assert.True(Janelas.Esperar(() => Plotagem.Selecoes.Count == 1));
-                Arrastar(Experimento, Plotagem, Sinais.RetornarSinal(0), 200, 0, 400);
-                float Inicio = Plotagem.Selecoes[0].Faixa1.FaixaUnica.TempoI, Fim = Plotagem.Selecoes[0].Faixa2.FaixaUnica.TempoI;
+                Arrastar(Experimento, Plotagem, Sinais.RetornarSinal(0), 1000, 0, 2000);
+                // The mouse lands on the sample nearest the pixel: a window of about 1000 ms.
+                Assert.InRange(Plotagem.Selecoes[0].Faixa2.FaixaUnica.TempoI - Plotagem.Selecoes[0].Faixa1.FaixaUnica.TempoI, 980, 1020);
+                // Times typed in the boxes then move the placed edges.
+                Digitar(c._Configuracoes, "tbTempoFinal", 5500);
+                Digitar(c._Configuracoes, "tbTempoInicial", 5000);
                 Verificar(c, Cenario.Aceitar(Experimento, c));
                 var P = Pontos(c);
-                // The mouse lands on the sample nearest the pixel: a window of about 200 ms.
-                Assert.InRange(Fim - Inicio, 180, 220);
-                Assert.Equal(Math.Round((Fim - Inicio) / 10) + 1, P.Count);
-                Assert.Equal(Inicio, P.First().X, 2);
-                Assert.Equal(Fim / 1000, P.Last().Y, 3);
+                Assert.Equal(51, P.Count);
+                Assert.Equal(5000, P.First().X, 2);
+                Assert.Equal(5.5, P.Last().Y, 3);
             });
         }
 

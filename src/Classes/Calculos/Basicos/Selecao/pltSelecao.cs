@@ -1041,7 +1041,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
 				{
 					if (Faixa1)
 					{
-						if (Selecao.Faixa1.FaixaUnica.Estatus == e_EstatusCalculoFaixa.NaoSetado)
+						if (Selecao.Faixa1.FaixaUnica.Estatus != e_EstatusCalculoFaixa.SetandoXI)
 						{
 							Selecao.Faixa1.SetValue(Tempo);
 							Selecao.Faixa1.FaixaUnica.Estatus = e_EstatusCalculoFaixa.Setado;
@@ -1049,7 +1049,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
 					}
 					else
 					{
-						if (Selecao.Faixa2.FaixaUnica.Estatus == e_EstatusCalculoFaixa.NaoSetado)
+						if (Selecao.Faixa2.FaixaUnica.Estatus != e_EstatusCalculoFaixa.SetandoXI)
 						{
 							Selecao.Faixa2.SetValue(Tempo);
 							Selecao.Faixa2.FaixaUnica.Estatus = e_EstatusCalculoFaixa.Setado;
