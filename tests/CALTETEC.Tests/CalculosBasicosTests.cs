@@ -99,17 +99,20 @@ namespace CALTETEC.Tests
         [Fact]
         public void MediaSegmentadaACada500ms()
         {
-            // A step: 1 up to 500 ms, 3 after. A window takes the samples up to and including its
-            // end; the segment's last sample belongs to none.
-            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 102, t => t < 0.505 ? 1 : 3), (Principal, Experimento, Sinais) =>
+            // A step: 1 up to 2000 ms, 3 after. A window takes the samples up to and including its
+            // end; the segment's last sample belongs to none. A window that does not end on a
+            // sample (1995 ms) closes at the first sample past it, which opens the next.
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 402, t => t < 2.005 ? 1 : 3), (Principal, Experimento, Sinais) =>
             {
-                var c = Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
-                var Config = (ctrlMedia)c._Configuracoes;
-                Config.TipoMedia = clMedia.e_TiposMedia.SeguimentoTempo;
-                Digitar(Config, "ctrlTempoSegmento", 500);
-                Verificar(c, Cenario.Aceitar(Experimento, c));
-                var Linhas = Cenario.Resultados(Experimento, c);
-                Assert.Equal(new[] { "1.000", "3.000" }, Linhas.Select(L => L[1]));
+                foreach (var (Janela, Medias) in new[] { (500, "1.000 1.000 1.000 1.000 3.000 3.000 3.000 3.000"), (1995, "1.000 2.990") })
+                {
+                    var c = Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
+                    var Config = (ctrlMedia)c._Configuracoes;
+                    Config.TipoMedia = clMedia.e_TiposMedia.SeguimentoTempo;
+                    Digitar(Config, "ctrlTempoSegmento", Janela);
+                    Verificar(c, Cenario.Aceitar(Experimento, c));
+                    Assert.Equal(Medias, string.Join(" ", Cenario.Resultados(Experimento, c).Select(L => L[1])));
+                }
             });
         }
 

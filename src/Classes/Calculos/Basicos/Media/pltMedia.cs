@@ -534,11 +534,10 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
                             }
                             else
                             {
-                                // When time jumps past the limit without an exact match, a
-                                // Calculado segment still emits the open window, unless one was
-                                // just emitted. The current point then starts a new window as its
-                                // first sample.
-                                if (_pltReferencia.PlotagemExperimento.TrechoMemoria[x].Calculado && !JaGerouFaixa)
+                                // When time jumps past the limit without an exact match, the
+                                // open window is still emitted, unless one was just emitted. The
+                                // current point then starts a new window as its first sample.
+                                if (!JaGerouFaixa)
                                 {
                                     _Valores.Add(new cl_Resultados(RetornoPontoAtual.Position.X, TempoTemp / (val)));
                                 }
