@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using CALTETEC.Classes;
+using CALTETEC.Classes.Calculos;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Classes.Calculos.Basicos.Media;
 using CALTETEC.Classes.ControleTreeNode;
@@ -31,18 +32,40 @@ namespace CALTETEC.Tests
         }
 
         /// <summary>
-        /// Adds a total mean of channel 1 of the signal node, as the user picks it in the panel.
+        /// Adds a total mean of a channel (1 unless given) of a signal node, as the user picks it in the panel.
         /// </summary>
-        private static clMedia AdicionarMedia(frmPrincipal Principal, frmExperimento Experimento, clExperimento Sinais)
+        private static clMedia AdicionarMedia(frmPrincipal Principal, frmExperimento Experimento, clExperimento Sinais, int Canal = 1)
         {
             clMedia Media = (clMedia)Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
             ctrlMedia Config = (ctrlMedia)Media._Configuracoes;
             Config.Referencia = Sinais.Text;
-            Config.Canal = 1;
+            Config.Canal = Canal;
             Chamar(Config, "mTotal_CheckChanged", null, true);
             string Erros = Cenario.Aceitar(Experimento, Media);
             Assert.True(Media.Estatus == Enumeracoes.e_EstatusCalculo.OK, Erros);
             return Media;
+        }
+
+        /// <summary>
+        /// Picks the signal file and the given channels (from 0) in a signal node's open panel.
+        /// </summary>
+        private static void Escolher(frmExperimento Experimento, clExperimento No, params int[] Canais)
+        {
+            ctrlExperimento Escolha = (ctrlExperimento)No._Configuracoes;
+            typeof(ctrlExperimento).GetMethod("ProcessarExperimento", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Escolha, new object[] { "sinal.aqd" });
+            foreach (int Canal in Canais)
+                Janelas.Campo<ListView>(Escolha, "lCanais").Items[Canal].Checked = true;
+            Cenario.Aceitar(Experimento, No);
+        }
+
+        /// <summary>
+        /// Opens a node's settings panel with a double-click in the tree.
+        /// </summary>
+        private static void Abrir(frmExperimento Experimento, clTreeNode No)
+        {
+            Experimento.tvCalculos.SelectedNode = No;
+            Chamar(Experimento, "tvCalculos_NodeMouseDoubleClick", Experimento.tvCalculos, new TreeNodeMouseClickEventArgs(No, MouseButtons.Left, 2, 0, 0));
+            Assert.True(Janelas.Esperar(() => No._Configuracoes != null && No._Configuracoes.Visible));
         }
 
         /// <summary>
@@ -90,7 +113,10 @@ namespace CALTETEC.Tests
             {
                 Cenario.Executar(Sinal, (Principal, Experimento, Sinais) =>
                 {
-                    AdicionarMedia(Principal, Experimento, Sinais);
+                    // The mean is on channel 2 of a second signal view, not the first node.
+                    clExperimento Dois = (clExperimento)Cenario.Adicionar(Principal, Experimento, "mfBExperimento_Click");
+                    Escolher(Experimento, Dois, 0, 1);
+                    AdicionarMedia(Principal, Experimento, Dois, 2);
                     Janelas.Clicar(Principal, "meSalvar_Click");
                     Assert.True(File.Exists(Arquivo));
                     ToolStripItem Item = Principal.mExpress.DropDownItems.Cast<ToolStripItem>().Single(I => I.Text == Nome);
@@ -103,22 +129,20 @@ namespace CALTETEC.Tests
                     Assert.NotSame(Experimento, Outra);
 
                     Chamar(Principal, "xiNItem_Click", Item, EventArgs.Empty);
-                    Assert.True(Janelas.Esperar(() => Outra.tvCalculos.Nodes.Count == 2));
+                    Assert.True(Janelas.Esperar(() => Outra.tvCalculos.Nodes.Count == 3));
                     // The chain has no signal file: the first node's panel opens for the user to pick one.
                     clExperimento NovoSinal = Assert.IsType<clExperimento>(Outra.tvCalculos.Nodes[0]);
                     Assert.True(Janelas.Esperar(() => NovoSinal._Configuracoes.Visible && !Outra.tvCalculos.Visible));
-                    ctrlExperimento Escolha = (ctrlExperimento)NovoSinal._Configuracoes;
-                    typeof(ctrlExperimento).GetMethod("ProcessarExperimento", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Escolha, new object[] { "sinal.aqd" });
-                    Janelas.Campo<ListView>(Escolha, "lCanais").Items[0].Checked = true;
-                    Cenario.Aceitar(Outra, NovoSinal);
+                    Escolher(Outra, NovoSinal, 0);
+                    Abrir(Outra, (clTreeNode)Outra.tvCalculos.Nodes[1]);
+                    Escolher(Outra, (clExperimento)Outra.tvCalculos.Nodes[1], 0, 1);
 
-                    // The mean, saved unconfigured, is worked out again when its panel is accepted.
-                    clMedia Media = Assert.IsType<clMedia>(Outra.tvCalculos.Nodes[1]);
-                    Outra.tvCalculos.SelectedNode = Media;
-                    Chamar(Outra, "tvCalculos_NodeMouseDoubleClick", Outra.tvCalculos, new TreeNodeMouseClickEventArgs(Media, MouseButtons.Left, 2, 0, 0));
-                    Assert.True(Janelas.Esperar(() => Media._Configuracoes != null && Media._Configuracoes.Visible));
+                    // The mean, saved unconfigured, keeps its reference and channel and is worked
+                    // out again when its panel is accepted.
+                    clMedia Media = Assert.IsType<clMedia>(Outra.tvCalculos.Nodes[2]);
+                    Abrir(Outra, Media);
                     Cenario.Aceitar(Outra, Media);
-                    Assert.Equal("2.000", Cenario.Resultados(Outra, Media).Single()[1]);
+                    Assert.Equal("1.000", Cenario.Resultados(Outra, Media).Single()[1]);
                 }, F => F is frmInputBox && F.Text == Idiomas.RetornaMensagem("titulosalvarexpress", typeof(Gerais))
                     ? Responder(F, Nome) : DialogResult.OK);
             }

@@ -232,9 +232,9 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
             Configuracoes.Configurando = true;
             Configuracoes.ItemAnalise = this;
 
-            // Reference and channel are restored only once the node has been configured. A new
-            // node opens with the control's defaults.
-            if (_Configurado)
+            // Reference and channel are restored once the node has been configured or has a saved
+            // reference (an express save). A new node opens with the control's defaults.
+            if (_Configurado || (_NomeReferencia != null && _NomeReferencia != ""))
                 {
                 Configuracoes.Referencia = _NomeReferencia;
                 Configuracoes.Canal = _CanalReferencia;
