@@ -185,6 +185,7 @@ namespace CALTETEC.Tests
         [Fact]
         public void ArvoreDeCalculosConfigurarReordenarExcluir()
         {
+            string Pergunta = null;
             Cenario.Executar(Sinal, (Principal, Experimento, Sinais) =>
             {
                 clMedia Media = AdicionarMedia(Principal, Experimento, Sinais);
@@ -209,6 +210,17 @@ namespace CALTETEC.Tests
                 Assert.True(Janelas.Esperar(() => Arvore.Nodes.Count == 1));
                 Assert.Same(Sinais, Arvore.Nodes[0]);
                 Assert.Empty(Janelas.Campo<ComboBox>(Experimento, "cbRelatorio").Items);
+
+                // Closing a comparison asks to delete it by its own name, whichever node is selected.
+                var Comparar = Cenario.Adicionar(Principal, Experimento, "mfFCompararSinais_Click");
+                Arvore.SelectedNode = Sinais;
+                Janelas.Clicar(Comparar._Configuracoes, "botaoAceitar_Click");
+                Assert.True(Janelas.Esperar(() => Arvore.Nodes.Count == 1));
+                Assert.Equal(Idiomas.RetornaMensagem("excluir", typeof(CALTETEC.Constantes.Idiomas.Formularios.Calculos.Experimento)) + Comparar.Text, Pergunta);
+            }, F =>
+            {
+                Pergunta = F.GetType().Name == "MessageBoxForm" ? Janelas.Campo<string>(F, "msgbox_text") : F.GetType().Name;
+                return DialogResult.OK;
             });
         }
 

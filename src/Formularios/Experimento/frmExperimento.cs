@@ -303,9 +303,7 @@ namespace CALTETEC.Formularios.Experimento
                     String sTemp = Idiomas.RetornaMensagem("excluir", typeof(CALTETEC.Constantes.Idiomas.Formularios.Calculos.Experimento));
                     String sTemp2 = Idiomas.RetornaMensagem("tituloexcluir", typeof(CALTETEC.Constantes.Idiomas.Formularios.Calculos.Experimento));
 
-                    // The prompt shows the selected node's text, which can differ from the node
-                    // actually being deleted when several deletions are queued.
-                    if (MessageBox.Show(sTemp + this.tvCalculos.SelectedNode.Text, sTemp2, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+                    if (MessageBox.Show(sTemp + _Node.Text, sTemp2, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                     {
                         this._ExcluirNode.RemoveAt(0);
                         continue;
