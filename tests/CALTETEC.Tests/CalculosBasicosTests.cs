@@ -56,7 +56,7 @@ namespace CALTETEC.Tests
             Mouse(Experimento, Tela(Tempo), Tela(Ate));
         }
 
-        static void Mouse(frmExperimento Experimento, Vector3 De, Vector3 Ate)
+        internal static void Mouse(frmExperimento Experimento, Vector3 De, Vector3 Ate)
         {
             var Controle = Janelas.Campo<ctrlXNAControl>(Experimento, "ctrlXNAControl1");
             foreach (var (Evento, Botao, P) in new[] { ("MouseMove", MouseButtons.None, De), ("MouseMove", MouseButtons.None, De), ("MouseDown", MouseButtons.Left, De), ("MouseMove", MouseButtons.Left, Ate), ("MouseUp", MouseButtons.Left, Ate) })

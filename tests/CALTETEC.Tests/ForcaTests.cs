@@ -18,6 +18,8 @@ using CALTETEC.Classes.Calculos.Variabilidade;
 using CALTETEC.Classes.ControleTreeNode;
 using CALTETEC.Formularios.Experimento;
 using CALTETEC.Interfaces;
+using CALTETEC.Constantes;
+using CALTETEC.Constantes.Idiomas;
 using Xunit;
 using static CALTETEC.Constantes.Enumeracoes;
 
@@ -25,25 +27,30 @@ namespace CALTETEC.Tests
 {
     public class ForcaTests
     {
-        // Doses 1 nM .. 10 µM (log -9 .. -5), one each second from 1 s; each gives a transient
-        // contraction of 10/(1+e^((-7-x)/0.5)) g over a 2 g baseline, back to baseline before the next.
+        // Two segments, from 0 s and from 10 s. In each, doses 1 nM .. 10 µM (log -9 .. -5), one each
+        // second from 1 s; each gives a transient contraction of 10/(1+e^((-7-x)/0.5)) g (half that
+        // in segment 2) over a 2 g baseline, back to baseline before the next.
         static readonly string[] Doses = { "1-n", "10-n", "100-n", "1-mu", "10-mu" };
         static double Resposta(double x) { return 10 / (1 + Math.Exp((-7 - x) / 0.5)); }
 
         static string SinalComDrogas(string Pasta)
         {
             var T = new StringBuilder("Version: 2.0\r\nDecimal Separator: .\r\n\r\n[CHANNEL0]\r\nTitle: Forca\r\nUnit: g\r\nZero Value Volts: 0.000\r\nValue Volts: 1.000\r\nGain: 1.000\r\n\r\n");
-            for (int d = 0; d < Doses.Length; d++)
-                T.Append("Time: " + (1000 * (d + 1)) + "\r\nDescription: Fenilefrina-" + Doses[d] + "-M\r\nDrug\r\n\r\n");
+            for (int d = 0; d < 2 * Doses.Length; d++)
+                T.Append("Time: " + (1000 * (d % Doses.Length + 1) + 10000 * (d / Doses.Length)) + "\r\nDescription: Fenilefrina-" + Doses[d % Doses.Length] + "-M\r\nDrug\r\n\r\n");
             T.Append("[CHANNEL1]\r\nTitle: Repouso\r\nUnit: g\r\nZero Value Volts: 0.000\r\nValue Volts: 1.000\r\nGain: 1.000\r\n\r\n");
-            T.Append("[POINTS]\r\nInterval: 10.000 ms \tInterval: 10.000 ms\r\nTime: 0 ms \tTime: 0 ms\r\n");
-            for (int i = 0; i < 600; i++)
+            T.Append("[POINTS]\r\nInterval: 10.000 ms \tInterval: 10.000 ms\r\n");
+            for (int s = 1; s <= 2; s++)
             {
-                int d = i / 100 - 1;
-                double v = 2;
-                if (d >= 0)
-                    v += Resposta(d - 9) * Math.Pow(Math.Sin(Math.PI * (i % 100) / 100.0), 2);
-                T.Append(v.ToString("0.000", CultureInfo.InvariantCulture) + " \t2.000\r\n");
+                T.Append("Time: " + (s - 1) * 10000 + " ms \tTime: " + (s - 1) * 10000 + " ms\r\n");
+                for (int i = 0; i < 600; i++)
+                {
+                    int d = i / 100 - 1;
+                    double v = 2;
+                    if (d >= 0)
+                        v += Resposta(d - 9) / s * Math.Pow(Math.Sin(Math.PI * (i % 100) / 100.0), 2);
+                    T.Append(v.ToString("0.000", CultureInfo.InvariantCulture) + " \t2.000\r\n");
+                }
             }
             string Arquivo = Path.Combine(Pasta, "sinal.aqd");
             File.WriteAllText(Arquivo, T.ToString());
@@ -55,6 +62,7 @@ namespace CALTETEC.Tests
         [Fact]
         public void ContracaoRelativaComLinhaBasalESigmoide()
         {
+            int Tabela = 0;
             Cenario.Executar(SinalComDrogas, (Principal, Experimento, Sinais) =>
             {
                 // Baseline: the mean of the resting channel 2, shown by a second signal view.
@@ -83,6 +91,18 @@ namespace CALTETEC.Tests
                 Config.UsarLinhaBasal = true;
                 Config.NomeLinhaBasal = Basal.Text;
                 Esperar();
+                Config.UmaCurvaPorTrecho = true;
+                Esperar();
+                // A click on the plot's curve menu arrow (drawn by nothing here, but placed) chooses
+                // curve 1: its sigmoid A/B/C and its drug table open.
+                var Menu = Janelas.Campo<CALTETEC.Classes.Plotagem.clMenuCanais>(c._Plotagem, "_MenuCanais");
+                var Seta = Janelas.Campo<CALTETEC.Classes.Plotagem.clSprite>(Menu, "_SetaDireita");
+                var P = new Microsoft.Xna.Framework.Vector3(Seta.Posicao.X + Seta.Width / 2, Seta.Posicao.Y + Seta.Height / 2, 0);
+                CalculosBasicosTests.Mouse(Experimento, P, P);
+                Assert.Same(((pltContracao)c._Plotagem).Curvas[0], ((pltContracao)c._Plotagem).CurvaSelecionada);
+                Assert.True(Janelas.Campo<NumericUpDown>(Config, "nudA").Enabled);
+                Janelas.Clicar(Config, "bTabelaDrogas_Click");
+                Assert.Equal(Doses.Length, Tabela);
                 Erros = Cenario.Aceitar(Experimento, c);
                 Assert.True(c.Estatus == e_EstatusCalculo.OK, Erros);
 
@@ -90,19 +110,40 @@ namespace CALTETEC.Tests
                 double Maximo = 2 + Resposta(-5);
                 Assert.Equal(2, Numero(L[0][1]), 3);
                 Assert.Equal(Maximo, Numero(L[1][1]), 2);
-                for (int d = 0; d < Doses.Length; d++)
+                // One curve per segment, each in its own block of columns (from 0 and from 5).
+                for (int k = 0; k < 2; k++)
                 {
-                    string[] Linha = L[5 + d];
-                    Assert.StartsWith("Fenilefrina", Linha[0]);
-                    Assert.Equal(d - 9, Numero(Linha[1]), 2);
-                    double Esperado = Resposta(d - 9) * 100 / (Maximo - 2);
-                    Assert.InRange(Numero(Linha[2]), Esperado - 0.1, Esperado + 0.1);
-                    Assert.InRange(Numero(Linha[3]), Esperado - 0.1, Esperado + 0.1);
+                    for (int d = 0; d < Doses.Length; d++)
+                    {
+                        string[] Linha = L[5 + d].Skip(5 * k).ToArray();
+                        Assert.StartsWith("Fenilefrina", Linha[0]);
+                        Assert.Equal(d - 9, Numero(Linha[1]), 2);
+                        double Esperado = Resposta(d - 9) / (k + 1) * 100 / (Maximo - 2);
+                        Assert.InRange(Numero(Linha[2]), Esperado - 0.1, Esperado + 0.1);
+                        Assert.InRange(Numero(Linha[3]), Esperado - 0.1, Esperado + 0.1);
+                    }
+                    // The fit finds the curve that made the data: A = 100·10/(max−basal), B = −7, C = 0.5.
+                    Assert.Equal(1000 / (k + 1) / (Maximo - 2), Numero(L[11][5 * k + 1]), 1);
+                    Assert.Equal(-7, Numero(L[12][5 * k + 1]), 2);
+                    Assert.Equal(0.5, Numero(L[13][5 * k + 1]), 2);
                 }
-                // The fit finds the curve that made the data: A = 100·10/(max−basal), B = −7, C = 0.5.
-                Assert.Equal(1000 / (Maximo - 2), Numero(L[11][1]), 1);
-                Assert.Equal(-7, Numero(L[12][1]), 2);
-                Assert.Equal(0.5, Numero(L[13][1]), 2);
+
+                // With curve 1 unticked, curve 2 alone fills the first block.
+                Experimento.tvCalculos.SelectedNode = c;
+                typeof(frmExperimento).GetMethod("tvCalculos_NodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Experimento, new object[] { null, null });
+                Assert.True(Janelas.Esperar(() => c._Configuracoes != null && c._Configuracoes.Visible));
+                Janelas.Campo<ListView>(c._Configuracoes, "lvSigmoides").Items[0].Checked = false;
+                Esperar();
+                Cenario.Aceitar(Experimento, c);
+                Cenario.Resultados(Experimento, Basal);
+                L = Cenario.Resultados(Experimento, c);
+                Assert.Equal(Idiomas.RetornaMensagem("curva", typeof(Gerais)) + " 2", L[3][0]);
+                Assert.Equal(500 / (Maximo - 2), Numero(L[11][1]), 1);
+            }, F =>
+            {
+                if (F is CALTETEC.Formularios.frmTabela)
+                    Tabela = Janelas.Campo<DataGridView>(F, "dgvDrogas").Rows.Cast<DataGridViewRow>().Count(R => !R.IsNewRow && R.Cells[1].Value.ToString().StartsWith("Fenilefrina"));
+                return DialogResult.OK;
             });
         }
 

@@ -767,8 +767,6 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
             int P1 = 1;
             int P2 = 2;
             int P3 = 3;
-            int PColP = 0;
-            int PValP = 1;
 
             // Row where the first curve header starts: baseline, optional maximum, then a blank
             // row; for example 2 for the maximum type and 3 for the relative type.
@@ -810,8 +808,6 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
             {
                 if (_pltContracao.Curvas[Cont].PlotarCurvaComoResposta == true)
                 {
-                    // Columns are added per plotted curve, but the offsets below grow for every
-                    // curve, plotted or not, so skipped curves leave their column slots unused.
                     for (int ContAux = 0; ContAux < MaxCol; ContAux++)
                     {
                         LVResultado.Columns.Add("");
@@ -840,7 +836,7 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
                         LVResultado.Items[Linha + 1].SubItems.Add("");
                     }
 
-                    LVResultado.Items[Linha].SubItems[PCurva].Text = _StrCurva + " " + CurvaAtual.ToString();
+                    LVResultado.Items[Linha].SubItems[PCurva].Text = _StrCurva + " " + (Cont + 1).ToString();
                     LVResultado.Items[Linha + 1].SubItems[P0].Text = __droga;
                     LVResultado.Items[Linha + 1].SubItems[P1].Text = _StrConcentracao;
                     LVResultado.Items[Linha + 1].SubItems[P2].Text = __pontoreal;
@@ -901,34 +897,31 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
                         }
                         if (CoefIndex == 0)
                         {
-                            // Coefficients are always written in the first two columns, not in the
-                            // curve's column block, so for later curves they overwrite rows of the
-                            // first block.
-                            LVResultado.Items[LinhaPonto].SubItems[PColP].Text = "CoefA";
-                            LVResultado.Items[LinhaPonto].SubItems[PValP].Text = _pltContracao.Curvas[Cont].CoefEncontradoA.ToString();
+                            LVResultado.Items[LinhaPonto].SubItems[P0].Text = "CoefA";
+                            LVResultado.Items[LinhaPonto].SubItems[P1].Text = _pltContracao.Curvas[Cont].CoefEncontradoA.ToString();
                         }
                         else if (CoefIndex == 1)
                         {
-                            LVResultado.Items[LinhaPonto].SubItems[PColP].Text = "CoefB";
-                            LVResultado.Items[LinhaPonto].SubItems[PValP].Text = _pltContracao.Curvas[Cont].CoefEncontradoB.ToString();
+                            LVResultado.Items[LinhaPonto].SubItems[P0].Text = "CoefB";
+                            LVResultado.Items[LinhaPonto].SubItems[P1].Text = _pltContracao.Curvas[Cont].CoefEncontradoB.ToString();
                         }
                         else if (CoefIndex == 2)
                         {
-                            LVResultado.Items[LinhaPonto].SubItems[PColP].Text = "CoefC";
-                            LVResultado.Items[LinhaPonto].SubItems[PValP].Text = _pltContracao.Curvas[Cont].CoefEncontradoC.ToString();
+                            LVResultado.Items[LinhaPonto].SubItems[P0].Text = "CoefC";
+                            LVResultado.Items[LinhaPonto].SubItems[P1].Text = _pltContracao.Curvas[Cont].CoefEncontradoC.ToString();
                         }
                     }
 
                     CurvaAtual++;
-                }
 
-                // Block width is MaxCol plus one separator: the second curve starts at column 5,
-                // the third at 10.
-                PCurva += MaxCol + 1;
-                P0 += MaxCol + 1;
-                P1 += MaxCol + 1;
-                P2 += MaxCol + 1;
-                P3 += MaxCol + 1;
+                    // Block width is MaxCol plus one separator: the second curve starts at column 5,
+                    // the third at 10.
+                    PCurva += MaxCol + 1;
+                    P0 += MaxCol + 1;
+                    P1 += MaxCol + 1;
+                    P2 += MaxCol + 1;
+                    P3 += MaxCol + 1;
+                }
             }
 
             LVResultado.Items.Add("");
