@@ -56,7 +56,7 @@ namespace CALTETEC.Tests
             Mouse(Experimento, Tela(Tempo), Tela(Ate));
         }
 
-        static void Mouse(frmExperimento Experimento, Vector3 De, Vector3 Ate)
+        internal static void Mouse(frmExperimento Experimento, Vector3 De, Vector3 Ate)
         {
             var Controle = Janelas.Campo<ctrlXNAControl>(Experimento, "ctrlXNAControl1");
             foreach (var (Evento, Botao, P) in new[] { ("MouseMove", MouseButtons.None, De), ("MouseMove", MouseButtons.None, De), ("MouseDown", MouseButtons.Left, De), ("MouseMove", MouseButtons.Left, Ate), ("MouseUp", MouseButtons.Left, Ate) })
@@ -99,17 +99,20 @@ namespace CALTETEC.Tests
         [Fact]
         public void MediaSegmentadaACada500ms()
         {
-            // A step: 1 up to 500 ms, 3 after. A window takes the samples up to and including its
-            // end; the segment's last sample belongs to none.
-            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 102, t => t < 0.505 ? 1 : 3), (Principal, Experimento, Sinais) =>
+            // A step: 1 up to 2000 ms, 3 after. A window takes the samples up to and including its
+            // end; the segment's last sample belongs to none. A window that does not end on a
+            // sample (1995 ms) closes at the first sample past it, which opens the next.
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 402, t => t < 2.005 ? 1 : 3), (Principal, Experimento, Sinais) =>
             {
-                var c = Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
-                var Config = (ctrlMedia)c._Configuracoes;
-                Config.TipoMedia = clMedia.e_TiposMedia.SeguimentoTempo;
-                Digitar(Config, "ctrlTempoSegmento", 500);
-                Verificar(c, Cenario.Aceitar(Experimento, c));
-                var Linhas = Cenario.Resultados(Experimento, c);
-                Assert.Equal(new[] { "1.000", "3.000" }, Linhas.Select(L => L[1]));
+                foreach (var (Janela, Medias) in new[] { (500, "1.000 1.000 1.000 1.000 3.000 3.000 3.000 3.000"), (1995, "1.000 2.990") })
+                {
+                    var c = Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
+                    var Config = (ctrlMedia)c._Configuracoes;
+                    Config.TipoMedia = clMedia.e_TiposMedia.SeguimentoTempo;
+                    Digitar(Config, "ctrlTempoSegmento", Janela);
+                    Verificar(c, Cenario.Aceitar(Experimento, c));
+                    Assert.Equal(Medias, string.Join(" ", Cenario.Resultados(Experimento, c).Select(L => L[1])));
+                }
             });
         }
 
@@ -155,20 +158,22 @@ namespace CALTETEC.Tests
         [Fact]
         public void SelecaoDeUmaJanelaDeTempo()
         {
-            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 100, t => t), (Principal, Experimento, Sinais) =>
+            Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 600, t => t), (Principal, Experimento, Sinais) =>
             {
                 var c = Cenario.Adicionar(Principal, Experimento, "mfBSelecao_Click");
                 var Plotagem = (pltSelecao)c._Plotagem;
                 Assert.True(Janelas.Esperar(() => Plotagem.Selecoes.Count == 1));
-                Arrastar(Experimento, Plotagem, Sinais.RetornarSinal(0), 200, 0, 400);
-                float Inicio = Plotagem.Selecoes[0].Faixa1.FaixaUnica.TempoI, Fim = Plotagem.Selecoes[0].Faixa2.FaixaUnica.TempoI;
+                Arrastar(Experimento, Plotagem, Sinais.RetornarSinal(0), 1000, 0, 2000);
+                // The mouse lands on the sample nearest the pixel: a window of about 1000 ms.
+                Assert.InRange(Plotagem.Selecoes[0].Faixa2.FaixaUnica.TempoI - Plotagem.Selecoes[0].Faixa1.FaixaUnica.TempoI, 980, 1020);
+                // Times typed in the boxes then move the placed edges.
+                Digitar(c._Configuracoes, "tbTempoFinal", 5500);
+                Digitar(c._Configuracoes, "tbTempoInicial", 5000);
                 Verificar(c, Cenario.Aceitar(Experimento, c));
                 var P = Pontos(c);
-                // The mouse lands on the sample nearest the pixel: a window of about 200 ms.
-                Assert.InRange(Fim - Inicio, 180, 220);
-                Assert.Equal(Math.Round((Fim - Inicio) / 10) + 1, P.Count);
-                Assert.Equal(Inicio, P.First().X, 2);
-                Assert.Equal(Fim / 1000, P.Last().Y, 3);
+                Assert.Equal(51, P.Count);
+                Assert.Equal(5000, P.First().X, 2);
+                Assert.Equal(5.5, P.Last().Y, 3);
             });
         }
 
