@@ -35,7 +35,7 @@ namespace CALTETEC.Tests
         /// Runs Acao with no licence file (where clLicenca keeps it), putting back the one found:
         /// a licence request or a licence.
         /// </summary>
-        internal static void SemLicenca(Action Acao)
+        private static void SemLicenca(Action Acao)
         {
             SemArquivo(Environment.SystemDirectory.TrimEnd('\\') + "\\sys24.dll", Acao);
         }
