@@ -6,7 +6,7 @@ using System.Globalization;
 namespace Microsoft.Xna.Framework
 {
     [Serializable]
-    public struct Vector2 : IEquatable<Vector2>
+    public struct Vector2
     {
         public float X;
         public float Y;
@@ -73,30 +73,10 @@ namespace Microsoft.Xna.Framework
             return new Vector2(value.X * Inverso, value.Y * Inverso);
         }
 
-        public static bool operator ==(Vector2 value1, Vector2 value2)
-        {
-            return value1.X == value2.X && value1.Y == value2.Y;
-        }
 
-        public static bool operator !=(Vector2 value1, Vector2 value2)
-        {
-            return !(value1 == value2);
-        }
 
-        public bool Equals(Vector2 other)
-        {
-            return this == other;
-        }
 
-        public override bool Equals(object obj)
-        {
-            return obj is Vector2 && this == (Vector2)obj;
-        }
 
-        public override int GetHashCode()
-        {
-            return X.GetHashCode() + Y.GetHashCode();
-        }
 
         public override string ToString()
         {
@@ -106,7 +86,7 @@ namespace Microsoft.Xna.Framework
     }
 
     [Serializable]
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
         public float X;
         public float Y;
@@ -230,30 +210,10 @@ namespace Microsoft.Xna.Framework
             return new Vector3(value.X * Inverso, value.Y * Inverso, value.Z * Inverso);
         }
 
-        public static bool operator ==(Vector3 value1, Vector3 value2)
-        {
-            return value1.X == value2.X && value1.Y == value2.Y && value1.Z == value2.Z;
-        }
 
-        public static bool operator !=(Vector3 value1, Vector3 value2)
-        {
-            return !(value1 == value2);
-        }
 
-        public bool Equals(Vector3 other)
-        {
-            return this == other;
-        }
 
-        public override bool Equals(object obj)
-        {
-            return obj is Vector3 && this == (Vector3)obj;
-        }
 
-        public override int GetHashCode()
-        {
-            return X.GetHashCode() + Y.GetHashCode() + Z.GetHashCode();
-        }
 
         public override string ToString()
         {
@@ -263,7 +223,7 @@ namespace Microsoft.Xna.Framework
     }
 
     [Serializable]
-    public struct Vector4 : IEquatable<Vector4>
+    public struct Vector4
     {
         public float X;
         public float Y;
@@ -340,30 +300,10 @@ namespace Microsoft.Xna.Framework
             return value * Inverso;
         }
 
-        public static bool operator ==(Vector4 value1, Vector4 value2)
-        {
-            return value1.X == value2.X && value1.Y == value2.Y && value1.Z == value2.Z && value1.W == value2.W;
-        }
 
-        public static bool operator !=(Vector4 value1, Vector4 value2)
-        {
-            return !(value1 == value2);
-        }
 
-        public bool Equals(Vector4 other)
-        {
-            return this == other;
-        }
 
-        public override bool Equals(object obj)
-        {
-            return obj is Vector4 && this == (Vector4)obj;
-        }
 
-        public override int GetHashCode()
-        {
-            return X.GetHashCode() + Y.GetHashCode() + Z.GetHashCode() + W.GetHashCode();
-        }
 
         public override string ToString()
         {
@@ -376,7 +316,7 @@ namespace Microsoft.Xna.Framework
     /// Matriz 4x4 na convenção do XNA: vetores-linha (v * M), translação em M41..M43, sistema destro.
     /// </summary>
     [Serializable]
-    public struct Matrix : IEquatable<Matrix>
+    public struct Matrix
     {
         public float M11, M12, M13, M14;
         public float M21, M22, M23, M24;
@@ -552,36 +492,10 @@ namespace Microsoft.Xna.Framework
             return Multiply(matrix1, matrix2);
         }
 
-        public static bool operator ==(Matrix matrix1, Matrix matrix2)
-        {
-            return matrix1.M11 == matrix2.M11 && matrix1.M12 == matrix2.M12 && matrix1.M13 == matrix2.M13 && matrix1.M14 == matrix2.M14
-                && matrix1.M21 == matrix2.M21 && matrix1.M22 == matrix2.M22 && matrix1.M23 == matrix2.M23 && matrix1.M24 == matrix2.M24
-                && matrix1.M31 == matrix2.M31 && matrix1.M32 == matrix2.M32 && matrix1.M33 == matrix2.M33 && matrix1.M34 == matrix2.M34
-                && matrix1.M41 == matrix2.M41 && matrix1.M42 == matrix2.M42 && matrix1.M43 == matrix2.M43 && matrix1.M44 == matrix2.M44;
-        }
 
-        public static bool operator !=(Matrix matrix1, Matrix matrix2)
-        {
-            return !(matrix1 == matrix2);
-        }
 
-        public bool Equals(Matrix other)
-        {
-            return this == other;
-        }
 
-        public override bool Equals(object obj)
-        {
-            return obj is Matrix && this == (Matrix)obj;
-        }
 
-        public override int GetHashCode()
-        {
-            return M11.GetHashCode() + M12.GetHashCode() + M13.GetHashCode() + M14.GetHashCode()
-                + M21.GetHashCode() + M22.GetHashCode() + M23.GetHashCode() + M24.GetHashCode()
-                + M31.GetHashCode() + M32.GetHashCode() + M33.GetHashCode() + M34.GetHashCode()
-                + M41.GetHashCode() + M42.GetHashCode() + M43.GetHashCode() + M44.GetHashCode();
-        }
 
         public override string ToString()
         {
@@ -592,7 +506,7 @@ namespace Microsoft.Xna.Framework
     }
 
     [Serializable]
-    public struct Point : IEquatable<Point>
+    public struct Point
     {
         public int X;
         public int Y;
@@ -603,30 +517,10 @@ namespace Microsoft.Xna.Framework
             Y = y;
         }
 
-        public static bool operator ==(Point a, Point b)
-        {
-            return a.X == b.X && a.Y == b.Y;
-        }
 
-        public static bool operator !=(Point a, Point b)
-        {
-            return !(a == b);
-        }
 
-        public bool Equals(Point other)
-        {
-            return this == other;
-        }
 
-        public override bool Equals(object obj)
-        {
-            return obj is Point && this == (Point)obj;
-        }
 
-        public override int GetHashCode()
-        {
-            return X.GetHashCode() + Y.GetHashCode();
-        }
 
         public override string ToString()
         {
@@ -636,7 +530,7 @@ namespace Microsoft.Xna.Framework
     }
 
     [Serializable]
-    public struct Rectangle : IEquatable<Rectangle>
+    public struct Rectangle
     {
         public int X;
         public int Y;
@@ -681,30 +575,10 @@ namespace Microsoft.Xna.Framework
             return Contains(value.X, value.Y);
         }
 
-        public static bool operator ==(Rectangle a, Rectangle b)
-        {
-            return a.X == b.X && a.Y == b.Y && a.Width == b.Width && a.Height == b.Height;
-        }
 
-        public static bool operator !=(Rectangle a, Rectangle b)
-        {
-            return !(a == b);
-        }
 
-        public bool Equals(Rectangle other)
-        {
-            return this == other;
-        }
 
-        public override bool Equals(object obj)
-        {
-            return obj is Rectangle && this == (Rectangle)obj;
-        }
 
-        public override int GetHashCode()
-        {
-            return X.GetHashCode() + Y.GetHashCode() + Width.GetHashCode() + Height.GetHashCode();
-        }
 
         public override string ToString()
         {
