@@ -47,18 +47,6 @@ namespace CALTETEC.Tests
         }
 
         /// <summary>
-        /// Picks the signal file and the given channels (from 0) in a signal node's open panel.
-        /// </summary>
-        private static void Escolher(frmExperimento Experimento, clExperimento No, params int[] Canais)
-        {
-            ctrlExperimento Escolha = (ctrlExperimento)No._Configuracoes;
-            typeof(ctrlExperimento).GetMethod("ProcessarExperimento", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Escolha, new object[] { "sinal.aqd" });
-            foreach (int Canal in Canais)
-                Janelas.Campo<ListView>(Escolha, "lCanais").Items[Canal].Checked = true;
-            Cenario.Aceitar(Experimento, No);
-        }
-
-        /// <summary>
         /// Opens a node's settings panel with a double-click in the tree.
         /// </summary>
         private static void Abrir(frmExperimento Experimento, clTreeNode No)
@@ -115,7 +103,7 @@ namespace CALTETEC.Tests
                 {
                     // The mean is on channel 2 of a second signal view, not the first node.
                     clExperimento Dois = (clExperimento)Cenario.Adicionar(Principal, Experimento, "mfBExperimento_Click");
-                    Escolher(Experimento, Dois, 0, 1);
+                    Cenario.Escolher(Experimento, Dois, 0, 1);
                     AdicionarMedia(Principal, Experimento, Dois, 2);
                     Janelas.Clicar(Principal, "meSalvar_Click");
                     Assert.True(File.Exists(Arquivo));
@@ -133,9 +121,9 @@ namespace CALTETEC.Tests
                     // The chain has no signal file: the first node's panel opens for the user to pick one.
                     clExperimento NovoSinal = Assert.IsType<clExperimento>(Outra.tvCalculos.Nodes[0]);
                     Assert.True(Janelas.Esperar(() => NovoSinal._Configuracoes.Visible && !Outra.tvCalculos.Visible));
-                    Escolher(Outra, NovoSinal, 0);
+                    Cenario.Escolher(Outra, NovoSinal, 0);
                     Abrir(Outra, (clTreeNode)Outra.tvCalculos.Nodes[1]);
-                    Escolher(Outra, (clExperimento)Outra.tvCalculos.Nodes[1], 0, 1);
+                    Cenario.Escolher(Outra, (clExperimento)Outra.tvCalculos.Nodes[1], 0, 1);
 
                     // The mean, saved unconfigured, keeps its reference and channel and is worked
                     // out again when its panel is accepted.

@@ -95,10 +95,7 @@ namespace CALTETEC.Tests
                     frmExperimento Experimento = (frmExperimento)Principal.ActiveMdiChild;
 
                     clExperimento Sinais = (clExperimento)Adicionar(Principal, Experimento, "mfBExperimento_Click");
-                    ctrlExperimento Escolha = (ctrlExperimento)Sinais._Configuracoes;
-                    typeof(ctrlExperimento).GetMethod("ProcessarExperimento", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Escolha, new object[] { "sinal.aqd" });
-                    Janelas.Campo<ListView>(Escolha, "lCanais").Items[0].Checked = true;
-                    Aceitar(Experimento, Sinais);
+                    Escolher(Experimento, Sinais, 0);
 
                     Acao(Principal, Experimento, Sinais);
                 }
@@ -107,6 +104,18 @@ namespace CALTETEC.Tests
                     Principal.Dispose();
                 }
             });
+        }
+
+        /// <summary>
+        /// Picks the signal file and the given channels (from 0) in a signal node's open panel.
+        /// </summary>
+        public static void Escolher(frmExperimento Experimento, clExperimento No, params int[] Canais)
+        {
+            ctrlExperimento Escolha = (ctrlExperimento)No._Configuracoes;
+            typeof(ctrlExperimento).GetMethod("ProcessarExperimento", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Escolha, new object[] { "sinal.aqd" });
+            foreach (int Canal in Canais)
+                Janelas.Campo<ListView>(Escolha, "lCanais").Items[Canal].Checked = true;
+            Aceitar(Experimento, No);
         }
 
         /// <summary>

@@ -66,10 +66,7 @@ namespace CALTETEC.Tests
             {
                 // Baseline: the mean of the resting channel 2, shown by a second signal view.
                 var Repouso = (clExperimento)Cenario.Adicionar(Principal, Experimento, "mfBExperimento_Click");
-                var Escolha = (ctrlExperimento)Repouso._Configuracoes;
-                typeof(ctrlExperimento).GetMethod("ProcessarExperimento", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Escolha, new object[] { "sinal.aqd" });
-                Janelas.Campo<ListView>(Escolha, "lCanais").Items[1].Checked = true;
-                Cenario.Aceitar(Experimento, Repouso);
+                Cenario.Escolher(Experimento, Repouso, 1);
                 var Basal = Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
                 ((ctrlMedia)Basal._Configuracoes).Referencia = Repouso.Text;
                 ((ctrlMedia)Basal._Configuracoes).Canal = 2;
@@ -146,14 +143,6 @@ namespace CALTETEC.Tests
             });
         }
 
-        static void EscolherSinal(frmExperimento Experimento, clExperimento No, int Canal)
-        {
-            var Escolha = (ctrlExperimento)No._Configuracoes;
-            typeof(ctrlExperimento).GetMethod("ProcessarExperimento", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Escolha, new object[] { "sinal.aqd" });
-            Janelas.Campo<ListView>(Escolha, "lCanais").Items[Canal - 1].Checked = true;
-            Cenario.Aceitar(Experimento, No);
-        }
-
         [Fact]
         public void TPTeTHRCarregaACadeiaNumaAnaliseNova()
         {
@@ -180,7 +169,7 @@ namespace CALTETEC.Tests
 
                 // The signal view's panel opens by itself for the user to pick the file.
                 Assert.True(Janelas.Esperar(() => Nos[0]._Configuracoes != null));
-                EscolherSinal(Experimento, (clExperimento)Nos[0], 1);
+                Cenario.Escolher(Experimento, (clExperimento)Nos[0], 0);
                 Assert.True(Nos[0].Estatus == e_EstatusCalculo.OK);
 
                 // Each step is then opened from the tree (double-click) and accepted. The peaks'
