@@ -376,6 +376,7 @@ namespace CALTETEC.Formularios
                 projetos.ProjetoSalvo += new frmProjeto.ProjetoSalvoHandler(xiProjeto_ProjetoSalvo);
                 projetos.ShowDialog();
                 projetos.ProjetoSalvo -= new frmProjeto.ProjetoSalvoHandler(xiProjeto_ProjetoSalvo);
+                projetos.Dispose();
             }
         }
         private void maAbrirProjeto_Click(object sender, EventArgs e)
@@ -654,6 +655,7 @@ namespace CALTETEC.Formularios
             projetos.ProjetoSalvo += new frmProjeto.ProjetoSalvoHandler(xiProjeto_ProjetoSalvo);
             projetos.ShowDialog();
             projetos.ProjetoSalvo -= new frmProjeto.ProjetoSalvoHandler(xiProjeto_ProjetoSalvo);
+            projetos.Dispose();
         }
 
         //Evnetos........../cmsExperimentos
@@ -1130,6 +1132,11 @@ namespace CALTETEC.Formularios
                 // Windows that needed no saving were not closed above; they are closed here.
                 if (!BSalvarAntes)
                     for (int f = 0; f < MDIChildTemp.Length; f++)
+                        MDIChildTemp[f].Close();
+                // An analysis window takes its first close only as a request (frmExperimento_FormClosing);
+                // the second closes it now, before another project's dialog opens.
+                for (int f = 0; f < MDIChildTemp.Length; f++)
+                    if (!MDIChildTemp[f].IsDisposed)
                         MDIChildTemp[f].Close();
 
                 //..............................................Limpar variáveis e objetos referentes ao projeto....................................

@@ -15,6 +15,8 @@ using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Formularios.Experimento;
 using System.Windows.Forms;
 using CALTETEC.Classes.Calculos;
+using CALTETEC.Constantes;
+using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Interfaces;
 using Microsoft.Xna.Framework;
 using Xunit;
@@ -113,6 +115,28 @@ namespace CALTETEC.Tests
                     Verificar(c, Cenario.Aceitar(Experimento, c));
                     Assert.Equal(Medias, string.Join(" ", Cenario.Resultados(Experimento, c).Select(L => L[1])));
                 }
+
+                // A selection of two segments, 10-1010 ms and 1500-4000 ms: the second segment's
+                // first window counts only its own samples (51 of 1, 149 of 3).
+                var s = Cenario.Adicionar(Principal, Experimento, "mfBSelecao_Click");
+                var Selecoes = (pltSelecao)s._Plotagem;
+                foreach (var (Inicio, Fim) in new[] { (10, 1010), (1500, 4000) })
+                {
+                    if (Inicio > 10)
+                        Janelas.Clicar(s._Configuracoes, "bNova_Click");
+                    Assert.True(Janelas.Esperar(() => Selecoes.Selecoes.Count == (Inicio == 10 ? 1 : 2)));
+                    Arrastar(Experimento, Selecoes, Sinais.RetornarSinal(0), Inicio + 100, 1, Fim - 100);
+                    Digitar(s._Configuracoes, "tbTempoFinal", Fim);
+                    Digitar(s._Configuracoes, "tbTempoInicial", Inicio);
+                }
+                Verificar(s, Cenario.Aceitar(Experimento, s));
+                var m = Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
+                var Segmentos = (ctrlMedia)m._Configuracoes;
+                Segmentos.Referencia = s.Text;
+                Segmentos.TipoMedia = clMedia.e_TiposMedia.SeguimentoTempo;
+                Digitar(Segmentos, "ctrlTempoSegmento", 1995);
+                Verificar(m, Cenario.Aceitar(Experimento, m));
+                Assert.Equal("2.490", string.Join(" ", Cenario.Resultados(Experimento, m).Select(L => L[1])));
             });
         }
 
@@ -202,14 +226,19 @@ namespace CALTETEC.Tests
                 Janelas.Esperar(() => false, 300);
                 Config.FaixaAutomatica = false;
                 Config.CalcularPicos = true;
+                Config.CalcularVales = false;
                 Janelas.Esperar(() => false, 300);
                 var Bandas = Janelas.Campo<ComboBox>(Config, "cRefFaixaPicos");
                 Assert.Equal(new[] { c.Text, d.Text }, Bandas.Items.Cast<string>());
+                // Aceitar with no band chosen shows the error; Yes keeps the panel open.
+                Janelas.Clicar(Config, "botaoAceitar_Click");
+                Janelas.Esperar(() => false, 300);
+                Assert.False(Experimento.tvCalculos.Visible);
                 Bandas.SelectedIndex = 0;
                 Janelas.Esperar(() => false, 300);
                 Verificar(Picos, Cenario.Aceitar(Experimento, Picos));
                 Assert.Equal(new[] { "0.998", "0.998" }, Cenario.Resultados(Experimento, Picos).Select(L => L[1]));
-            });
+            }, F => F.Text == Idiomas.RetornaMensagem("erro", typeof(Gerais)) ? DialogResult.Yes : DialogResult.OK);
         }
 
         [Fact]

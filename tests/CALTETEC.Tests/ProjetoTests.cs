@@ -158,6 +158,14 @@ namespace CALTETEC.Tests
                 Janelas.Clicar(Principal, "maAbrirProjeto_Click");
                 Assert.Equal(Inicio.ToLongDateString(), Janelas.Campo<TextBox>(Principal, "tInicioPesquisa").Text);
 
+                // The saved analysis open, then Abrir Projeto: no analysis window is left over the project.
+                TreeView ArvoreAnalises = Janelas.Campo<TreeView>(Principal, "tvAnalises");
+                ArvoreAnalises.SelectedNode = ArvoreAnalises.Nodes[0];
+                Janelas.Clicar(Janelas.Campo<Analises>(Principal, "_ManipularTreeNodeAnalises"), "cmsAAbrir_Click");
+                Assert.Single(Principal.MdiChildren);
+                Janelas.Clicar(Principal, "maAbrirProjeto_Click");
+                Assert.Empty(Principal.MdiChildren);
+
                 // The side "Projeto" button edits the open project; its trees are listed once.
                 Janelas.Clicar(Principal, "bLBotaoProjeto");
                 Assert.Equal("Bruno 2", Janelas.Campo<TextBox>(Principal, "tOrientador").Text);
@@ -268,7 +276,9 @@ namespace CALTETEC.Tests
         {
             string Nota = Escrever(Pasta(), "nota.txt", "texto"), Destino = Dados();
 
-            Janelas.Executar(Usuario(() => Destino + "/estudo.prjanc", DialogResult.Yes), () =>
+            bool Nao = false;
+            Func<Form, DialogResult> Resposta = Usuario(() => Destino + "/estudo.prjanc", DialogResult.Yes);
+            Janelas.Executar(F => Nao && !(F is frmInputBox) ? DialogResult.No : Resposta(F), () =>
             {
                 frmPrincipal Principal = NovoProjeto();
                 // The general files tree, then the analyses tree: folder A (typed in the box), A\B
@@ -295,6 +305,16 @@ namespace CALTETEC.Tests
                     Assert.Equal(Nome == "Analisys" ? new[] { "A", "B" } : new[] { "A", "B", "B\\nota.txt" }, Caminhos(Arvore.Nodes));
                 }
                 Assert.Equal("texto", File.ReadAllText(Path.Combine(Destino, "estudo", "General Archives", "B", "nota.txt")));
+
+                // A new analysis made in folder B and closed unsaved (No) leaves no node behind.
+                Nao = true;
+                TreeView Pastas = Janelas.Campo<TreeView>(Principal, "tvAnalises");
+                Pastas.SelectedNode = Pastas.Nodes[1];
+                Janelas.Clicar(Janelas.Campo<Analises>(Principal, "_ManipularTreeNodeAnalises"), "cmsANovaAnalise_Click");
+                Assert.Equal(new[] { "A", "B", "B\\A" }, Caminhos(Pastas.Nodes));
+                Principal.ActiveMdiChild.Close();
+                Assert.True(Janelas.Esperar(() => Principal.MdiChildren.Length == 0));
+                Assert.Equal(new[] { "A", "B" }, Caminhos(Pastas.Nodes));
                 Principal.Dispose();
             });
         }

@@ -1259,7 +1259,7 @@ namespace CALTETEC.Formularios.Experimento
                             // Choosing No on a new analysis that was never saved removes its node
                             // from the project tree, so nothing empty is left behind.
                             if (this._Novo && this._Analise != null) {
-                                this._Analise.TreeView.Nodes.Remove(this._Analise);
+                                this._Analise.Remove();
                                 this._Analise = null;
                             }
                             break;

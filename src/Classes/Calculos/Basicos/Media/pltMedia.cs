@@ -489,6 +489,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
                         TempoLimite = Valor1;
                         TempoAtual = 0f;
                         TempoTemp = 0f;
+                        val = 0f;
                         JaGerouFaixa = false;
                         Interval = _pltReferencia.PlotagemExperimento.TrechoMemoria[x].Interval;
                         // The last point of each segment is never visited, so it belongs to no

@@ -237,14 +237,14 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
             DadosErro Erro; // Guarda o erro a ser incluido na coleção de erros
 
             // Verifica se o nome da faixa está vazio
-            if (Configuracoes.FaixaRefPicos == "" && Plot.CalcularPicos && !_FaixaAutomatica)
+            if (Configuracoes.FaixaRefPicos == "" && Plot.CalcularPicos && !Configuracoes.FaixaAutomatica)
             {
                 Erro = new DadosErro(Nome, "HxA00009");
                 _DadosErros.Add(Erro);
                 _Erros += Erro.Descricao + "\r\n";
             }
 
-            if (Configuracoes.FaixaRefVales == "" && Plot.CalcularVales && !_FaixaAutomatica)
+            if (Configuracoes.FaixaRefVales == "" && Plot.CalcularVales && !Configuracoes.FaixaAutomatica)
             {
                 Erro = new DadosErro(Nome, "HxA00010");
                 _DadosErros.Add(Erro);
