@@ -1129,14 +1129,11 @@ namespace CALTETEC.Formularios
 
             if (BFecharProjeto)
             {
-                // Windows that needed no saving were not closed above; they are closed here.
-                if (!BSalvarAntes)
-                    for (int f = 0; f < MDIChildTemp.Length; f++)
-                        MDIChildTemp[f].Close();
-                // An analysis window takes its first close only as a request (frmExperimento_FormClosing);
-                // the second closes it now, before another project's dialog opens.
+                // Every window still open is closed here, those that needed no saving included. An
+                // analysis window takes its first close only as a request (frmExperimento_FormClosing),
+                // so it is asked until it closes, before another project's dialog opens.
                 for (int f = 0; f < MDIChildTemp.Length; f++)
-                    if (!MDIChildTemp[f].IsDisposed)
+                    for (int Vez = 0; Vez < 2 && !MDIChildTemp[f].IsDisposed; Vez++)
                         MDIChildTemp[f].Close();
 
                 //..............................................Limpar variáveis e objetos referentes ao projeto....................................
