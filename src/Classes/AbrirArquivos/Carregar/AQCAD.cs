@@ -130,7 +130,7 @@ namespace CALTETEC.Classes.AbrirArquivos.Carregar
                 TextoCompleto = _Ler.ReadLine();
                 // A "canal" line, or a blank line after a marker that already has text, closes the
                 // current marker and starts a new one.
-                if (TextoCompleto.ToLower().IndexOf("canal") >= 0 || TextoCompleto.Trim() == "" && MarcacaoCorrente != null && MarcacaoCorrente.TextoOriginal != "")
+                if (TextoCompleto.Trim().ToLower().StartsWith("[canal") || TextoCompleto.Trim() == "" && MarcacaoCorrente != null && MarcacaoCorrente.TextoOriginal != "")
                 {
                     // In integrity mode markers are parsed but never stored.
                     if (MarcacaoCorrente != null && !Integridade)
@@ -140,15 +140,15 @@ namespace CALTETEC.Classes.AbrirArquivos.Carregar
 
                     MarcacaoCorrente = new DadosMarcacao();
 
-                    if (TextoCompleto.ToLower().IndexOf("canal") >= 0)
+                    if (TextoCompleto.Trim().ToLower().StartsWith("[canal"))
                     {
                         _TotalCanais++;
 
                         NumeroCanalTemp = System.Convert.ToInt32(TextoCompleto.ToLower().Replace("[canal", "").Replace("]", "").Trim());
 
                         // A new channel object is only created when the number read differs from
-                        // the previous one.
-                        if (NumeroCanalTemp != NumeroCanalAnterior)
+                        // the previous one, or when no channel exists yet.
+                        if (CanalCorrente == null || NumeroCanalTemp != NumeroCanalAnterior)
                         {
                             CanalCorrente = new CanaisArquivo();
 
@@ -157,6 +157,7 @@ namespace CALTETEC.Classes.AbrirArquivos.Carregar
                                 _Canais.Add(CanalCorrente);
                             }
                         }
+                        NumeroCanalAnterior = NumeroCanalTemp;
                     }
                 }
                 else
@@ -482,9 +483,9 @@ namespace CALTETEC.Classes.AbrirArquivos.Carregar
                     }
 
                     MarcacaoAtual = new DadosMarcacao();
-                    // A marker time is parsed with the machine's culture, without replacing the
-                    // file's separator.
-                    MarcacaoAtual.Tempo = float.Parse(Linha.Substring(5, Linha.Length - 5).Trim());
+                    // A marker time is parsed with the machine's culture, after replacing the
+                    // file's separator when one was declared.
+                    MarcacaoAtual.Tempo = float.Parse(SeparadorArquivo == "" ? Linha.Substring(5, Linha.Length - 5).Trim() : Linha.Substring(5, Linha.Length - 5).Trim().Replace(SeparadorArquivo, _SeparadorDecimal));
                     if (CanalAtual != null)
                     {
                         // Marker numbers are 1-based within each channel; in integrity mode no
