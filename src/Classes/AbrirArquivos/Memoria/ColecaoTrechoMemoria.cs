@@ -308,6 +308,10 @@ namespace CALTETEC.Classes.AbrirArquivos.Memoria
 								}
 								v_PontoAnterior = v_Ponto;
 							}
+							if (i == List.Count - 1 && v_Trecho.TotalPontos > 0 && Tempo > v_PontoAnterior.X)
+							{
+								return v_PontoAnterior.Y;
+							}
 						}
 						else
 						{
