@@ -220,7 +220,7 @@ namespace CALTETEC.Classes.Calculos
             }
             catch
             {
-
+                FoiModificado = false;
             }
 
 
