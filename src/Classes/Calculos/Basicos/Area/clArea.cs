@@ -256,8 +256,8 @@ namespace CALTETEC.Classes.Calculos.Basicos.Area
         }
 
         /// <summary>
-        /// Only the schema is loaded into the DataSet; the fields of Dados are never added to it,
-        /// so the output is the XML of an empty set, encoded.
+        /// The schema is loaded into the DataSet and the fields of Dados are added as one row;
+        /// the output is the XML of that set, encoded.
         /// </summary>
         String Salvando(clDados Dados)
         {
@@ -266,6 +266,12 @@ namespace CALTETEC.Classes.Calculos.Basicos.Area
             StreamReader SR;
             SR = new StreamReader(Assembly.GetExecutingAssembly().GetManifestResourceStream("CALTETEC.Constantes.Schemas.Calculos.schMedia.xsd"));
             DS.ReadXmlSchema(SR);
+            DataRow Linha = DS.Tables[0].NewRow();
+            if (ExisteColuna(DS, "nome")) { Linha["nome"] = Dados.Nome; }
+            if (ExisteColuna(DS, "nomereferencia")) { Linha["nomereferencia"] = Dados.NomeReferencia; }
+            if (ExisteColuna(DS, "canalreferencia")) { Linha["canalreferencia"] = Dados.CanalReferencia; }
+            if (ExisteColuna(DS, "configurado")) { Linha["configurado"] = Dados.Configurado; }
+            DS.Tables[0].Rows.Add(Linha);
             InformacoesSalvar = Criptografia.Criptografia.ConverterByteEmString(Criptografia.Criptografia.Encode().GetBytes("<?xml version=\"1.0\" encoding=\"iso-8859-1\"?>\r\n\r\n" + DS.GetXml().ToString()));
 
             DS.Dispose();
