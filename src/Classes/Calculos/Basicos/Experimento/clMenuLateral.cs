@@ -476,6 +476,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
                 InvokeOnBotaoMarcacoes(null);
             }
             AtualizarPosicoes(_Viewport);
+            InvokeOnModoEdicao();
         }
         #endregion
 
