@@ -724,9 +724,9 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
             float l_Tempo = l_Sender.FaixaUnica.TempoI;
             CancelarAdicaoMarcacao();
             int l_IndexSelecionar = 0;
-            for (int i = 0; i < _MarcacoesOriginais.Count; i++)
+            for (int i = 0; i <= _MarcacoesOriginais.Count; i++)
             {
-                if (_MarcacoesOriginais[i].Tempo > l_Tempo)
+                if (i < _MarcacoesOriginais.Count && _MarcacoesOriginais[i].Tempo > l_Tempo)
                 {
                     DadosMarcacao l_DadosMarcacao;
                     l_DadosMarcacao = new DadosMarcacao();
@@ -736,7 +736,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
                     break;
                 }
                 else
-                    if (i == _MarcacoesOriginais.Count - 1)
+                    if (i >= _MarcacoesOriginais.Count - 1)
                     {
                         DadosMarcacao l_DadosMarcacao;
                         l_DadosMarcacao = new DadosMarcacao();
@@ -908,11 +908,11 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
             //Atualziar linha zero
             AtualizarLinhaZero();
 
-            // Axis texts are rebuilt only when _PlotarTextoVertical is set, including the
-            // horizontal-grid and unit texts.
+            // Axis texts are rebuilt when any of the vertical-grid, horizontal-grid or unit
+            // texts is shown.
             if (!_CameraMovedApenasTrecho)
             {
-                if (_PlotarTextoVertical)
+                if (_PlotarTextoVertical || _PlotarTextoHorizontal || _PlotarUnidadeMedida)
                 {
                     //Textos na grade vertical
                     CriarTextoGradeVertical();
@@ -1008,10 +1008,13 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
                         l_Posicao.X -= _TextosPausa.Fonte.MeasureString(l_Texto).X / 2;
                         l_Posicao.Y = ViewPort._Viewport.Height - Bordas.Inferior + 5;
                         _TextosPausa.Add(l_Texto, l_Posicao);
-                        // This indexes _Textos by segment, which assumes one label was added per
-                        // segment after index 0. The unshifted centre X is stored for later use by
+                        // One label is added per segment after index 0, so segment i uses entry
+                        // i - 1. The unshifted centre X is stored for later use by
                         // the text renderer.
-                        _TextosPausa._Textos[i].PosicaoOriginal.X = l_X;
+                        if (i - 1 < _TextosPausa._Textos.Length)
+                        {
+                            _TextosPausa._Textos[i - 1].PosicaoOriginal.X = l_X;
+                        }
                     }
                 }
 
@@ -2241,15 +2244,15 @@ namespace CALTETEC.Classes.Calculos.Basicos.Experimento
                     DadosMarcacao l_DadosMarcacao = _MarcacoesOriginais[i];
                     _MarcacoesOriginais.RemoveAt(i);
                     l_DadosMarcacao.Tempo = l_Tempo;
-                    for (int j = 0; j < _MarcacoesOriginais.Count; j++)
+                    for (int j = 0; j <= _MarcacoesOriginais.Count; j++)
                     {
-                        if (_MarcacoesOriginais[j].Tempo > l_DadosMarcacao.Tempo)
+                        if (j < _MarcacoesOriginais.Count && _MarcacoesOriginais[j].Tempo > l_DadosMarcacao.Tempo)
                         {
                             _MarcacoesOriginais.Insert(j, l_DadosMarcacao);
                             break;
                         }
                         else
-                            if (j == _MarcacoesOriginais.Count - 1)
+                            if (j >= _MarcacoesOriginais.Count - 1)
                             {
                                 _MarcacoesOriginais.Add(l_DadosMarcacao);
                                 break;
