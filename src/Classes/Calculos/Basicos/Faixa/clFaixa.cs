@@ -950,7 +950,10 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
             pltFaixa Grafico = Plotagem as pltFaixa;
             if (Grafico != null)
             {
-                Grafico.Referencia.PosicionarCamera(Index);
+                if (Grafico.Referencia != null)
+                {
+                    Grafico.Referencia.PosicionarCamera(Index);
+                }
                 Grafico.CameraMoved();
             }
         }
