@@ -33,6 +33,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
             // Without raising the maximum, values from the plot above the NumericUpDown default of
             // 100 could not be shown.
             nudValorU.Maximum = decimal.MaxValue;
+            nudValorU.Minimum = decimal.MinValue;
         }
 
         public ctrlFaixa(string Nome, Formularios.frmPrincipal FormularioPrincipal) : this()
