@@ -953,6 +953,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
 									{
 										PTrecho.Position.X = PTemp.Position.X;
 										PTrecho.Position.Y = PTemp.Position.Y;
+										j--;
 									}
 								}
 								Tempo = PTrecho.Position.X;
