@@ -57,8 +57,9 @@ namespace CALTETEC.Classes.Calculos.Basicos.Filtros
 
         public void ReiniciarMedia()
         {
-            // This resets only the sum and the index. Old ring values are kept, so after a reset
-            // each slot's old value is still subtracted when that slot is next written.
+            // This resets the sum and the index and clears the ring values, so the sum stays
+            // consistent with the slots after a reset.
+            if (_Pontos != null) { Array.Clear(_Pontos, 0, _Pontos.Length); }
             _ValorGuardado = 0;
             _Posicao = 0;
             _BufferPreenchido = false;
