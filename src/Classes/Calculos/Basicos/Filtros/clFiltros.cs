@@ -254,7 +254,10 @@ namespace CALTETEC.Classes.Calculos.Basicos.Filtros
 
                 // Re-binding the mouse events after swapping the reference keeps the handlers
                 // attached to the current plots.
-                Plotagem.SetReferencia(Referencia.RetornarSinalPeloCanal(_CanalReferencia));
+                if (Referencia != null)
+                {
+                    Plotagem.SetReferencia(Referencia.RetornarSinalPeloCanal(_CanalReferencia));
+                }
                 DesvincularEventosMouse();
                 VincularEventosMouse();
 
@@ -526,7 +529,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Filtros
 
             // A reference in error is not attached, but the filter is still started with whatever
             // reference the plot already holds.
-            if (Referencia.Estatus != Enumeracoes.e_EstatusCalculo.Erro)
+            if (Referencia != null && Referencia.Estatus != Enumeracoes.e_EstatusCalculo.Erro)
             {
                 Plotagem.SetReferencia(((IPlotagemExperimento)FormularioExperimento.SelecionarNode(TreeView.Nodes, _NomeReferencia)._Plotagem).PlotagemExperimento);
             }
