@@ -217,7 +217,8 @@ namespace CALTETEC.Classes.Calculos.Basicos.Filtros
                 // Maximum is lower, the control then clamps the Value down to it. Line 200 then
                 // moves the Value up when the new Maximum is higher. Each change raises
                 // ValueChanged and so also Calcular.
-                nudLimiteSuperior.Value = nudLimiteInferior.Value = nudLimiteInferior.Maximum;
+                nudLimiteSuperior.Value = nudLimiteSuperior.Maximum;
+                nudLimiteInferior.Value = nudLimiteInferior.Maximum;
                 nudLimiteSuperior.Maximum = nudLimiteInferior.Maximum = (decimal)Interval;
                 nudLimiteSuperior.Value = nudLimiteInferior.Value = nudLimiteInferior.Maximum;
             }
