@@ -422,6 +422,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Filtros {
             ReferAux = _pltReferencia.PlotagemExperimento;
             NPonto = (int)ReferAux.TrechoMemoria[i].TotalPontos;
             NPontosRemovidos = 0;
+            TotalNPontosRemovidos = 0;
             h = 0;
 
             // The cut marker splits the start of the signal: points with X before the marker's
@@ -549,7 +550,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Filtros {
               if (IndexCacheMedia == CacheMedia.Length)
                 IndexCacheMedia = 0;
 
-              if (!AcumulaCacheComeco && MetadeDoCache == IndexCacheMedia)
+              if (!AcumulaCacheComeco && MetadeDoCache % CacheMedia.Length == IndexCacheMedia)
                 AcumulaCacheComeco = true;
 
               if (AcumulaCacheComeco)
