@@ -335,7 +335,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.GraficoXY
             {
                 _TextosGradeVertical.Resetar();
                 float PosicaoX = Grades._LinhasVerticais.Vertices[0].X;
-                float ValorX = _ControleGrafico.GetPickedPosition(ViewPort, new Vector2(Bordas.Esquerda, PosicaoX)).X;
+                float ValorX = _ControleGrafico.GetPickedPosition(ViewPort, new Vector2(PosicaoX, Grades._LinhasVerticais.Vertices[0].Y)).X;
                 Vector2 Tamanho = new Vector2(0);
                 Vector2 Vazio = new Vector2(0);
                 ValorX /= Grades.MultiplicadorDivisaoVerticalWorld;
