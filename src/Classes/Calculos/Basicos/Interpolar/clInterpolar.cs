@@ -181,7 +181,10 @@ namespace CALTETEC.Classes.Calculos.Basicos.Interpolar
             {
                 pltInterpolar plt = (pltInterpolar)_Plotagem;
                 CALTETEC.Interfaces.ISinal No = (CALTETEC.Interfaces.ISinal)FormularioExperimento.SelecionarNode(TreeView.Nodes, _NomeReferencia);
-                plt.SetReferencia(No.RetornarSinalPeloCanal(_CanalReferencia));
+                if (No != null)
+                {
+                    plt.SetReferencia(No.RetornarSinalPeloCanal(_CanalReferencia));
+                }
 
                 this.DesvincularEventosMouse();
                 this.VincularEventosMouse();
@@ -394,6 +397,10 @@ namespace CALTETEC.Classes.Calculos.Basicos.Interpolar
         private void CarregarParaPlotagem()
         {
             pltInterpolar plt = ((pltInterpolar)(_Plotagem));
+            if (FormularioExperimento.SelecionarNode(TreeView.Nodes, _NomeReferencia) == null)
+            {
+                return;
+            }
             CALTETEC.Interfaces.IPlotagemExperimento refexpe = (CALTETEC.Interfaces.IPlotagemExperimento)FormularioExperimento.SelecionarNode(TreeView.Nodes, _NomeReferencia)._Plotagem;
             plt.SetReferencia(refexpe.PlotagemExperimento);
             // A configured node turns off mouse handling on the reference plot, leaving
