@@ -366,6 +366,16 @@ namespace CALTETEC.Classes.Calculos.Basicos.Interpolar
             }
             catch
             {
+                // A failed run leaves the output empty rather than half-built.
+                if ( _pltInterpolado != null && _pltInterpolado.TrechoMemoria != null )
+                {
+                    while ( _pltInterpolado.TrechoMemoria.Count > 0 )
+                    {
+                        TrechoMemoria Trecho = _pltInterpolado.TrechoMemoria[0];
+                        _pltInterpolado.TrechoMemoria.RemoveAt(0);
+                        Trecho.Dispose();
+                    }
+                }
             }
         }
 
