@@ -396,8 +396,8 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
         /// </returns>
         public override bool PrecisaResetar(string NomeReferencia)
             {
-            // This assumes the plot already has a reference. On a node whose reference was never
-            // set, the chain of members can fail.
+            // A node whose reference was never set does not need to be reset.
+            if (((pltMedia)_Plotagem).Referencia == null) return false;
             return ((pltMedia)_Plotagem).Referencia.PlotagemExperimento.ControleBase.Nome == NomeReferencia;
             }
         #endregion
