@@ -629,6 +629,8 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
                     break;
                 pltSinal s = _Sinais[1];
                 _Sinais.RemoveAt(1);
+                if (s == this._SinalSelecionado)
+                    this._SinalSelecionado = null;
                 s.TrechoMemoria.Dispose();
                 s.TrechoMemoria = null;
                 s.Dispose();
@@ -637,6 +639,9 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
 
             while (this._MenuCanais.Count > 1)
                 this._MenuCanais.RemoveAt(1);
+
+            if (this._SinalSelecionado == null)
+                SelecionarSinal(0);
             
             //Declara as variaveis temporarias pois não se sabe qual cálculo será usado
             #region Faixa Pico
