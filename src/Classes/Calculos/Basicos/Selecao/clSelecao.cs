@@ -250,14 +250,15 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
         _Erros += Erro.Descricao + "\r\n";
       }
 
-      // Range status is only checked when there is exactly one selection.
-      if (Plotagem.Selecoes.Count == 1)
+      // Range status is checked on every selection, and the error is added once.
+      for (int x = 0; x < Plotagem.Selecoes.Count; x++)
       {
-        if ((Plotagem.Selecoes[0].Faixa1.FaixaUnica.Estatus != e_EstatusCalculoFaixa.OK) || (Plotagem.Selecoes[0].Faixa2.FaixaUnica.Estatus != e_EstatusCalculoFaixa.OK))
+        if ((Plotagem.Selecoes[x].Faixa1.FaixaUnica.Estatus != e_EstatusCalculoFaixa.OK) || (Plotagem.Selecoes[x].Faixa2.FaixaUnica.Estatus != e_EstatusCalculoFaixa.OK))
         {
           DadosErro Erro = new DadosErro(Nome, "HxA00004");
           _DadosErros.Add(Erro);
           _Erros += Erro.Descricao + "\r\n";
+          break;
         }
       }
 
@@ -410,6 +411,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
             for (int w = 0; w < Sinal.TrechoMemoria[y].TotalPontos; w++)
             {
               VertexPositionColor Ponto = Sinal.TrechoMemoria[y].RetornaPonto(w);
+              TempoAtual = Ponto.Position.X;
               if ((Ponto.Position.X >= Plotagem.Selecoes[x].Faixa1.FaixaUnica.TempoI) && (Ponto.Position.X <= Plotagem.Selecoes[x].Faixa2.FaixaUnica.TempoI))
               {
                 if (Contador == 0)
@@ -422,18 +424,16 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
               else if (TempoAtual > Plotagem.Selecoes[x].Faixa2.FaixaUnica.TempoI)
               {
                 SelecaoOk = false;
-                // No segment was created for a source segment with no matches, so the index is
-                // stepped back before the increment below.
-                if (Contador == 0)
-                {
-                  TrechoAtual--;
-                }
                 break;
               }
             }
 
-            // Moves on to the next segment created by the first pass.
-            TrechoAtual++;
+            // Moves on to the next segment created by the first pass, which only created one when
+            // a sample matched.
+            if (Contador > 0)
+            {
+              TrechoAtual++;
+            }
             
             if (!SelecaoOk)
             {
