@@ -1250,7 +1250,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Selecao
 
 					break;
 				}
-				else if (i == _PlotagemReferencia.TrechoMemoria.Count - 1 && Faixa.FaixaUnica.TempoI > _PlotagemReferencia.TrechoMemoria[i].TempoFinal && !Faixa1)
+				else if (i == _PlotagemReferencia.TrechoMemoria.Count - 1 && Faixa.FaixaUnica.TempoI > _PlotagemReferencia.TrechoMemoria[i].TempoFinal)
 				{
 					Novo = _PlotagemReferencia.TrechoMemoria[i].TempoFinal;
 				}
