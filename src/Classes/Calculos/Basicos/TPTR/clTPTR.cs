@@ -268,14 +268,14 @@ namespace CALTETEC.Classes.Calculos.Basicos.TPTR
             //Descrição: Restaura as informações antigas fornecidas pelo usuário.
             protected override void Cancelando()
             {
-                if (_Configurado)
+                if (_Configurado || ((pltTPTR)_Plotagem)._RefFaixa != null)
                 {
                     pltTPTR vPlotagem = (pltTPTR)(_Plotagem);
 
                     vPlotagem.Configurando = true;
 
-                    // This inner test always holds because it repeats the outer condition, so the
-                    // else branch never runs.
+                    // A validated calculation restores its saved range; otherwise the else branch
+                    // puts back the plot's copy of the range.
                     if (_Configurado)
                     {
                         Object vNode = SelecionarNode(TreeView.Nodes, _ReferenciaLimiteInferior);
