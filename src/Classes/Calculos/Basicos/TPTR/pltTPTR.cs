@@ -342,6 +342,10 @@ namespace CALTETEC.Classes.Calculos.Basicos.TPTR
                         break;
                     }
                 }
+                if (!Continuar)
+                {
+                    this._Resultados[x].Posicao = -1;
+                }
                 if (Continuar)
                 {//Procurar os pontos de referencia e criar os valores
                     Interno = false;
@@ -436,6 +440,9 @@ namespace CALTETEC.Classes.Calculos.Basicos.TPTR
                 }
             }
 
+            // Peaks whose base level was never reached are dropped.
+            this._Resultados.RemoveAll(delegate(cl_Resultados r) { return r.Posicao < 0; });
+
             //Calculo das velocidades
             for (int x = 0; x < this._Resultados.Count; x++)
             {
@@ -487,6 +494,12 @@ namespace CALTETEC.Classes.Calculos.Basicos.TPTR
         {
             ViewPort = null;
             _pltReferencia = null;
+            if (_RefFaixa != null)
+            {
+                _RefFaixa.FaixaSetada -= _RefFaixa_FaixaSetada;
+                _RefFaixa.DesvincularEventosMouse();
+                _RefFaixa = null;
+            }
             _Valores.Clear();
             _Valores = null;
 
