@@ -24,7 +24,7 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
       {
         for (int i = 0; i < _LVResultado.Columns.Count; i++)
           _ws.Cells[1, i + 1] = _LVResultado.Columns[i].Text;
-        LinhaInicial++;
+        LinhaInicial = 2;
       }
       for (int i = 0; i < _LVResultado.Items.Count; i++)
       {
