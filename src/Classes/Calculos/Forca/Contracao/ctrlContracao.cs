@@ -862,10 +862,13 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
 
         protected override void Dispose(bool disposing)
         {
-            // The plot outlives this panel, so the handler is detached to keep the plot from
+            // The plot outlives this panel, so the handlers are detached to keep the plot from
             // calling into a disposed control.
             if ((disposing)&&(_Plotagem!=null))
+            {
                 _Plotagem.IndexChanged -= new pltContracao.IntGeralHandler(_Plotagem_IndexChanged);
+                _Plotagem.DrogasProcessadas -= new pltContracao.GeralHanlder(_Plotagem_DrogasProcessadas);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
