@@ -785,8 +785,16 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
                         {
                             Multiplicador = FatorPotencia(Concentracao[2]);
                             // A number of zero or less gives -infinity or NaN from Log10 rather
-                            // than an exception, so the drug stays marked as used.
-                            clDrogaContracaoCurva.Concentracao = Convert.ToSingle(Math.Log10(Convert.ToSingle(Concentracao[1].Trim()) / Multiplicador));
+                            // than an exception, so the drug is marked as unused instead.
+                            Single ValorConcentracao = Convert.ToSingle(Math.Log10(Convert.ToSingle(Concentracao[1].Trim()) / Multiplicador));
+                            if (Single.IsInfinity(ValorConcentracao) || Single.IsNaN(ValorConcentracao))
+                            {
+                                clDrogaContracaoCurva.Usar = false;
+                            }
+                            else
+                            {
+                                clDrogaContracaoCurva.Concentracao = ValorConcentracao;
+                            }
                         }
                         else
                         {
@@ -893,7 +901,15 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
                             if (Concentracao.Length == 4)
                             {
                                 Multiplicador = FatorPotencia(Concentracao[2]);
-                                Drogas.Concentracao = Convert.ToSingle(Math.Log10(Convert.ToSingle(Concentracao[1].Trim()) / Multiplicador));
+                                Single ValorConcentracao = Convert.ToSingle(Math.Log10(Convert.ToSingle(Concentracao[1].Trim()) / Multiplicador));
+                                if (Single.IsInfinity(ValorConcentracao) || Single.IsNaN(ValorConcentracao))
+                                {
+                                    Drogas.Usar = false;
+                                }
+                                else
+                                {
+                                    Drogas.Concentracao = ValorConcentracao;
+                                }
                             }
                             else
                             {
@@ -912,7 +928,7 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
                 // Drugs after the end of the reference are dropped. Of those before its start,
                 // only the latest is kept: when a later one appears, the earlier one is removed
                 // and the scan restarts from 0.
-                for (Int32 im = 0; im < clDrogasCurva.Drogas.Count; im++)
+                for (Int32 im = 0; clDrogasCurva != null && im < clDrogasCurva.Drogas.Count; im++)
                 {
                     if (clDrogasCurva.Drogas[im].Tempo > TempoMaximoReferencia)
                     {
