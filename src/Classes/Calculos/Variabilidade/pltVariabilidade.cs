@@ -430,7 +430,7 @@ namespace CALTETEC.Classes.Calculos.Variabilidade
 
                 for (int j = i; j < _pltReferencia.PlotagemExperimento.TrechoMemoria.Count; j++)
                 {
-                    TMTemp = _pltReferencia.PlotagemExperimento.TrechoMemoria[i];
+                    TMTemp = _pltReferencia.PlotagemExperimento.TrechoMemoria[j];
                     for (int k = ISelecionado; k < TMTemp.TotalPontos; k++)
                     {
                         VertexPositionColor Vetor = TMTemp.RetornaPonto(k);
@@ -445,7 +445,7 @@ namespace CALTETEC.Classes.Calculos.Variabilidade
                         {
                             // The first point scanned always seeds the result, so the comparison
                             // never starts from the initial 0.
-                            if (Vetor.Position.Y > Retorno || k == ISelecionado)
+                            if (Vetor.Position.Y > Retorno || (j == i && k == ISelecionado))
                             {
                                 TempoPico = Vetor.Position.X;
                                 Retorno = Vetor.Position.Y;
@@ -453,7 +453,7 @@ namespace CALTETEC.Classes.Calculos.Variabilidade
                         }
                         else
                         {
-                            if (Vetor.Position.Y < Retorno || k == ISelecionado)
+                            if (Vetor.Position.Y < Retorno || (j == i && k == ISelecionado))
                             {
                                 TempoPico = Vetor.Position.X;
                                 Retorno = Vetor.Position.Y;
@@ -461,7 +461,8 @@ namespace CALTETEC.Classes.Calculos.Variabilidade
                         }
                     }
                     ISelecionado = 0;
-                    break;
+                    if (TMTemp.TempoFinal >= TempoFinal)
+                        break;
                 }
             }
 
