@@ -499,6 +499,8 @@ namespace CALTETEC.Classes.ControleTreeNode
                     _Controle.DragDrop -= new DragEventHandler(_Controle_DragDrop);
                     _Controle.DragOver -= new DragEventHandler(_Controle_DragOver);
                     _Controle.MouseDown -= new MouseEventHandler(_Controle_MouseDown);
+                    _Controle.AfterSelect -= new TreeViewEventHandler(_Controle_AfterSelect);
+                    _Controle.MouseMove -= new MouseEventHandler(_Controle_MouseMove);
                 }
 
                 _Controle = null;
