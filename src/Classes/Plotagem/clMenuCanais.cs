@@ -345,11 +345,11 @@ namespace CALTETEC.Classes.Plotagem
             // então vamos utilizar o index anterior a esse
             if (_SelectedIndex >= 0)
             {
-                if (_SelectedIndex == List.Count - 1) _SelectedIndex--;
+                if ((index < _SelectedIndex) || (_SelectedIndex == List.Count - 1)) _SelectedIndex--;
 
                 // Caso o indexador principal tenha ficado -1 e ainda existam elementos na lista,
                 // então vamos colocar 0 como index principal
-                if ( (_SelectedIndex == -1) && (List.Count > 0) ) _SelectedIndex = 0;                
+                if ( (_SelectedIndex == -1) && (List.Count > 1) ) _SelectedIndex = 0;                
             }
 
             base.OnRemove(index, value);
@@ -551,7 +551,7 @@ namespace CALTETEC.Classes.Plotagem
                     // or past the rows returns -1, and the previous selection is then kept.
                     _SelectedIndex = DetectarMouseSobreItem(e.X, e.Y);
                     // Se caso tiver clicado em um lugar invalido, vou manter a seleção antiga
-                    if (_SelectedIndex == -1) _SelectedIndex = tOldIndex;
+                    if ((_SelectedIndex == -1) || (_SelectedIndex >= List.Count)) _SelectedIndex = tOldIndex;
 
                     MontarTextosPlotagem();
                     // IndexChanged is raised after a list pick even when the same item is picked
@@ -579,6 +579,7 @@ namespace CALTETEC.Classes.Plotagem
 	    
 	        // Ajusta a posição dos textos no centro
             if (!_Expandir)MontarTextosPlotagem();
+            AjustarText();
 
             // The list background is drawn only while expanded, matching the Plotar = false set in
             // the constructor.
@@ -688,7 +689,7 @@ namespace CALTETEC.Classes.Plotagem
             // The texture is hidden unless its index lies inside the visible window. This covers
             // -1 and rows that have scrolled out of view.
             Textura.Plotar = false;
-            if ((IndexSelecao >= 0) && (IndexSelecao < List.Count))
+            if ((IndexSelecao >= 0) && (IndexSelecao < List.Count) && (_SelectedIndex >= 0))
             {
                 // Measures
                 Vector2 Medidas = new Vector2();
@@ -817,6 +818,7 @@ namespace CALTETEC.Classes.Plotagem
         {
             base.OnClearComplete();
             MontarTextosPlotagem();
+            AtivarDesativarBotoes();
         }
 
         /// <summary>
