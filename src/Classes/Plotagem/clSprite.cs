@@ -348,13 +348,13 @@ namespace CALTETEC.Classes.Plotagem
 				case Plotagem.clSprite.e_Alinhamento.Centro:
 					// Centro makes Posicao.X the middle: with X 100, width 40 and scale 1, drawing
 					// starts at 80.
-					_PosicaoPlotagem.X = (_Posicao.X - ((_Imagem.Width * _Escala.X) / 2)); // Ajusta a posição horizontal dependendo do alinhamento escolhido
+					_PosicaoPlotagem.X = (_Posicao.X - (Width / 2)); // Ajusta a posição horizontal dependendo do alinhamento escolhido
 					break;
 				// Alinhamento a direita
 				case Plotagem.clSprite.e_Alinhamento.Direita:
 					// Direita makes Posicao.X the right edge: with X 100 and width 40, drawing
 					// starts at 60.
-					_PosicaoPlotagem.X = (_Posicao.X - (_Imagem.Width * _Escala.X)); // Ajusta a posição horizontal dependendo do alinhamento escolhido
+					_PosicaoPlotagem.X = (_Posicao.X - Width); // Ajusta a posição horizontal dependendo do alinhamento escolhido
 					break;
 			}
 		}
@@ -370,9 +370,9 @@ namespace CALTETEC.Classes.Plotagem
 			// Verifica se a imagem foi carregada
 			if (_ImagemDisable != null)
 			{
-				// The previous disabled texture is disposed before it is replaced. With a null
+				// The previous disabled texture is released before it is replaced; the
+				// ContentManager owns and disposes it. With a null
 				// control the field stays null, and Render then uses the normal states.
-				_ImagemDisable.Dispose(); // Libera a memória da imagem 
 				_ImagemDisable = null; // Redefine a imagem
 			}
 			// verifica se existe controle grçafico
@@ -395,7 +395,6 @@ namespace CALTETEC.Classes.Plotagem
 			{
 				// The previous hover texture is released first, and a null control leaves no hover
 				// image.
-				_ImagemMouseSobre.Dispose(); // Libera a memória da imagem 
 				_ImagemMouseSobre = null; // Redefine a imagem
 			}
 			// verifica se existe controle grçafico
@@ -416,7 +415,6 @@ namespace CALTETEC.Classes.Plotagem
 			{
 				// The previous pressed texture is released first, and a null control leaves no
 				// pressed image.
-				_ImagemMouseDown.Dispose(); // Libera a memória da imagem 
 				_ImagemMouseDown = null; // Redefine a imagem
 			}
 			// verifica se existe controle grçafico
@@ -519,7 +517,8 @@ namespace CALTETEC.Classes.Plotagem
 		{
 			// The hit test uses _PosicaoPlotagem, so alignment is already included. The edges are
 			// inclusive: X from 80 to 120 for a centred 40 px sprite at X 100.
-			return (e.X >= _PosicaoPlotagem.X && // Verifica se o mouse está em cima do gráfico no Eixo X, Y e Horizontal e Vertical
+			return (_Imagem != null &&
+					e.X >= _PosicaoPlotagem.X && // Verifica se o mouse está em cima do gráfico no Eixo X, Y e Horizontal e Vertical
 					e.X <= _PosicaoPlotagem.X + (_Imagem.Width * _Escala.X) &&
 					e.Y >= _PosicaoPlotagem.Y &&
 					e.Y <= _PosicaoPlotagem.Y + (_Imagem.Height * _Escala.Y));
