@@ -47,7 +47,7 @@ namespace CALTETEC.Classes.Plotagem
 
         internal void Render(GraphicsDevice Device)
         {
-            if (Device == null || _Linhas.Length == 0)
+            if (Device == null || _Linhas.Length < 2)
                 return;
             Device.DrawUserPrimitives(Microsoft.Xna.Framework.Graphics.PrimitiveType.LineList, _Linhas, 0, _TotalLinhas);
         }
