@@ -59,8 +59,8 @@ namespace CALTETEC.Classes.SalvarArquivo
                 // that signal's points.
                 clDadosExport[] Dados = new clDadosExport[_Sinais.Count];
 
-                FileStream fs = new FileStream(_Caminho, FileMode.Create);
-                StreamWriter sw = new StreamWriter(fs);
+                FileStream fs = null;
+                StreamWriter sw = null;
 
                 for (int x = 0; x < Dados.Length; x++)
                 {
@@ -73,6 +73,9 @@ namespace CALTETEC.Classes.SalvarArquivo
 
                 try
                 {
+                    fs = new FileStream(_Caminho, FileMode.Create);
+                    sw = new StreamWriter(fs);
+
                     #region Preparando
                     if (_Texto != null)
                     {
@@ -253,8 +256,12 @@ namespace CALTETEC.Classes.SalvarArquivo
                         sw.Close();
                         sw.Dispose();
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        if (Erro == null)
+                        {
+                            Erro = ex;
+                        }
                     }
                 }
                 sw = null;
