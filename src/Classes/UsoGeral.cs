@@ -200,10 +200,10 @@ namespace CALTETEC.Classes
             int width = image.Width;
             int height = image.Height;
 
-            // The bytes are copied in the bitmap's own pixel format and row stride, while the
+            // The bytes are copied as 32-bit ARGB, whatever the bitmap's own pixel format, and the
             // texture is created as Color; the copied buffer must match that layout byte for byte
             // for the image to appear correctly.
-            BitmapData bitmapData = image.LockBits(new Rectangle(0, 0, image.Width, image.Height), ImageLockMode.ReadOnly, image.PixelFormat);
+            BitmapData bitmapData = image.LockBits(new Rectangle(0, 0, image.Width, image.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
             // Stride can include padding at the end of each row, so the byte count is stride times
             // height, not width times bytes per pixel.
             int byteCount = bitmapData.Stride * bitmapData.Height;
