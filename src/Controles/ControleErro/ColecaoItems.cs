@@ -162,6 +162,7 @@ namespace CALTETEC.Controles.ControleErro
             ItemErro Item = (ItemErro)value;
             Item.SetParent(null);
             base.OnRemoveComplete(index, value);
+            InvokeItemRemoved(Item);
             ParentInvalidate();
         }
 
