@@ -79,7 +79,7 @@ namespace CALTETEC.Controles.ControleErro
         {
             SubItem.SetParent(this);
             // The index is taken before the item is appended, so the first item gets 0; indexes of
-            // later items are not renumbered when an earlier one is removed.
+            // later items are renumbered when an earlier one is removed.
             SubItem.SetIndex(List.Count);
 
             List.Add(SubItem);
@@ -100,6 +100,8 @@ namespace CALTETEC.Controles.ControleErro
             // A removed item is detached with index -1 and no parent.
             SubItem.SetIndex(-1);
             SubItem.SetParent(null);
+            for (int i = index; i < List.Count; i++)
+                ((SubItemErro)List[i]).SetIndex(i);
             base.OnRemoveComplete(index, value);
             ParentInvalidate();
         }
