@@ -183,7 +183,7 @@ namespace CALTETEC.Controles.ControleErro
 				
 				Size v_TamanhoLinha =TextRenderer.MeasureText(v_LinhaAtual + _Text[i], _Fonte);
 				
-				if (v_TamanhoLinha.Width > v_Dimensoes.Width)
+				if (v_TamanhoLinha.Width > v_Dimensoes.Width && v_LinhaAtual.Length > 0)
 				{
 					// With no space seen on the current line the word is broken at the last
 					// character that fit.
