@@ -282,7 +282,7 @@ namespace CALTETEC.Controles.ControleErro
 
         private void AjustarScroll()
         {
-            vScrollBar1.Top = _LarguraCabecalho + _LarguraBorda;
+            vScrollBar1.Top = _LarguraCabecalho;
             // With the default size (154 high, header 20, corner 2), the height is 154 - 20 - 1 =
             // 133.
             vScrollBar1.Height = Height - _LarguraCabecalho - (int)(_TamanhoCanto / 2F);
