@@ -729,6 +729,7 @@ namespace CALTETEC.Controles.MenuLateral
         /// </summary>
         private void checkBox1_CheckedChanged( object sender, System.EventArgs e )
         {
+            _Checked = checkBox1.Checked;
             // Only acts when the check state and the expanded state differ, so setting Checked to
             // the current value does not toggle.
             if ( checkBox1.Checked && !this._Expandido )
