@@ -189,7 +189,7 @@ namespace CALTETEC.Controles
 				else
 					break;
 			}
-			_Valor = Texto;
+			_Valor = _SinalPositivo ? Texto : Texto.Substring(1);
 			this.SelectionStart = this.Text.Length;
 		}
 		private bool ENumero(string Caracter)
