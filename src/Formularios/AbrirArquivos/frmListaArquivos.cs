@@ -43,6 +43,8 @@ namespace CALTETEC.Formularios.AbrirArquivos
 
         private string _CaminhoProjeto;
 
+        private List<string> _Criados = new List<string>();
+
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
@@ -96,6 +98,7 @@ namespace CALTETEC.Formularios.AbrirArquivos
             this.bCancelar.TabIndex = 2;
             this.bCancelar.Text = "Cancelar";
             this.bCancelar.UseVisualStyleBackColor = true;
+            this.bCancelar.Click += new System.EventHandler(this.bCancelar_Click);
            // 
             // ListaArquivos
             // 
@@ -328,15 +331,17 @@ namespace CALTETEC.Formularios.AbrirArquivos
                 EscreverLabel(Constantes.Idiomas.Idiomas.RetornaMensagem("finalizando",
                     typeof(Constantes.Gerais)));
 
-                // In move mode only the first selected source is deleted after copying.
-                FileInfo Arq = new FileInfo(_ArquivosPastas[0]);
+                // In move mode every selected source is deleted after copying.
+                foreach (string Origem in _ArquivosPastas)
+                {
+                    FileInfo Arq = new FileInfo(Origem);
 
-                // Comparing with == means a file with any extra attribute (read-only, hidden and
-                // so on) is treated as a folder.
-                if (Arq.Attributes == FileAttributes.Archive)
-                    File.Delete(_ArquivosPastas[0]);
-                else
-                    Directory.Delete(_ArquivosPastas[0], true);
+                    // Anything without the Directory attribute is treated as a file.
+                    if ((Arq.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
+                        File.Delete(Origem);
+                    else
+                        Directory.Delete(Origem, true);
+                }
 
                 DialogResult = DialogResult.OK;
             }
@@ -359,18 +364,25 @@ namespace CALTETEC.Formularios.AbrirArquivos
                 {
                     _ColecaoArquivos.Remove(CaminhoNodes + Nodo.Text, _CaminhoProjeto, Nodo.Text);
 
-                    // Rolls back items already copied into the destination. Anything not yet
-                    // copied has no attributes match, so nothing is deleted for it.
+                    // Rolls back only items this run created in the destination. Anything that
+                    // already existed there, or was never copied, is left alone.
+                    if (!_Criados.Contains((_Destino + Nodo.Text).ToLower()))
+                        continue;
+
                     FileInfo Arq = new FileInfo(_Destino + Nodo.Text);
 
-                    if (Arq.Attributes == FileAttributes.Archive)
+                    if ((Arq.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                         File.Delete(_Destino + Nodo.Text);
-                    else if (Arq.Attributes == FileAttributes.Directory)
+                    else
                         Directory.Delete(_Destino + Nodo.Text, true);
                 }
 
                 DialogResult = DialogResult.Cancel;
             }
+        }
+        private void bCancelar_Click(object sender, EventArgs e)
+        {
+            _Cancelar = true;
         }
         /// <summary>
         /// Verifica se um nodo já fosi adiconado a um TreeNode
@@ -419,7 +431,7 @@ namespace CALTETEC.Formularios.AbrirArquivos
                 FileInfo Arq = new FileInfo(CaminhoFisico + Nodo.Text);
 
                 ClasseA.Add(new Classes.AbrirArquivos.DadosArquivo(CaminhoFisico + Nodo.Text,
-                    Arq.Attributes == FileAttributes.Archive));
+                    (Arq.Attributes & FileAttributes.Directory) != FileAttributes.Directory));
 
                 _Total2 ++;
                 // Integer math. Example: Maximum 100, 3 of 12 done gives 25. If _Total were 0 this
@@ -446,9 +458,12 @@ namespace CALTETEC.Formularios.AbrirArquivos
                 {
                     FileInfo Arq = new FileInfo(_ArquivosPastas[x]);
 
+                    if (!File.Exists(_Destino + Arq.Name) && !Directory.Exists(_Destino + Arq.Name))
+                        _Criados.Add((_Destino + Arq.Name).ToLower());
+
                     // Files go through CopyFile and everything else through CopyDirectory. A
                     // cancel in the system dialog throws, which sets _Cancelar and stops the loop.
-                    if (Arq.Attributes == FileAttributes.Archive)
+                    if ((Arq.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                         Microsoft.VisualBasic.FileIO.FileSystem.CopyFile(_ArquivosPastas[x], _Destino + Arq.Name,
                             Microsoft.VisualBasic.FileIO.UIOption.AllDialogs,
                             Microsoft.VisualBasic.FileIO.UICancelOption.ThrowException);
@@ -545,10 +560,10 @@ namespace CALTETEC.Formularios.AbrirArquivos
         /// <returns></returns>
         private TreeNode ExtrairIcone(string Caminho)
         {
-            // With no handler, the node text is the full physical path rather than just the name.
+            // With no handler, the node text is just the name, with no icon.
             if (_ExtrairIcone != null)
                 return _ExtrairIcone(Caminho, _TreeView.ContextMenuStrip);
-            return new TreeNode(Caminho);
+            return new TreeNode(Path.GetFileName(Caminho));
         }
         #endregion
     }
