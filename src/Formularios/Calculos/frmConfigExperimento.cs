@@ -211,6 +211,7 @@ namespace CALTETEC.Formularios.Calculos
             this.DialogResult = DialogResult.OK;
             this.Close();
         }
+        private bool _PlotagensVisiveis = true;
         /// <summary>
         /// Collapses or expands the form around the Plotar group. The sizes come from MinimumSize
         /// and MaximumSize, and the bottom-anchored buttons follow the resized bottom edge. It does
@@ -219,8 +220,9 @@ namespace CALTETEC.Formularios.Calculos
         /// </summary>
         private void MostrarEsconderPlotagens(bool Mostrar)
         {
-            if (this.gbDadosPlotar.Visible != Mostrar)
+            if (this._PlotagensVisiveis != Mostrar)
             {
+                this._PlotagensVisiveis = Mostrar;
                 if (Mostrar)
                 {
                     this.Size = new System.Drawing.Size(this.MaximumSize.Width, this.MaximumSize.Height);
