@@ -174,6 +174,7 @@ namespace CALTETEC.Formularios.Experimento
                 // changes.
                 while (this._MudarNomeReferencia.Count > 0)
                 {
+                    try {
                     for (int i = 0; i < this.tvCalculos.Nodes.Count; i++)
                     {
                         ((clTreeNode)this.tvCalculos.Nodes[i]).MudarNomeReferencia(this._MudarNomeReferencia[0][0, 0], this._MudarNomeReferencia[0][0, 1]);
@@ -191,7 +192,10 @@ namespace CALTETEC.Formularios.Experimento
                         }
                     }
 
+                    }
+                    finally {
                     this._MudarNomeReferencia.RemoveAt(0);
+                    }
                 }
 
                 if (this._ExcluirNode.Count > 0)
@@ -230,6 +234,7 @@ namespace CALTETEC.Formularios.Experimento
             try {
                 lock (this._PlotagensResetar) {
                     while (this._PlotagensResetar.Count > 0) {
+                        try {
                         this._PlotagensResetar[0]._Plotagem.Resetar();
                         if (this._PlotagensResetar[0]._ResetarReferenciados) {
                             try {
@@ -249,7 +254,10 @@ namespace CALTETEC.Formularios.Experimento
                             }
                             catch { }
                         }
+                        }
+                        finally {
                         this._PlotagensResetar.RemoveAt(0);
+                        }
                     }
                 }
             }
@@ -259,8 +267,12 @@ namespace CALTETEC.Formularios.Experimento
         private void Calculando() {
             lock (this._Calcular) {
                 while (this._Calcular.Count > 0) {
-                    this._Calcular[0].Calcular();
-                    this._Calcular.RemoveAt(0);
+                    try {
+                        this._Calcular[0].Calcular();
+                    }
+                    finally {
+                        this._Calcular.RemoveAt(0);
+                    }
                 }
             }
         }
@@ -268,11 +280,15 @@ namespace CALTETEC.Formularios.Experimento
         private void Recalcular() {
             lock (this._ReferenciasRecalcular) {
                 while (this._ReferenciasRecalcular.Count > 0) {
+                    try {
                     for (int j = 0; j < this.tvCalculos.Nodes.Count; j++)
                         if (this.tvCalculos.Nodes[j] is ICalculo)
                             ((ICalculo)this.tvCalculos.Nodes[j]).Recalcular(this._ReferenciasRecalcular[0]);
 
+                    }
+                    finally {
                     this._ReferenciasRecalcular.RemoveAt(0);
+                    }
                 }
             }
         }
@@ -334,6 +350,12 @@ namespace CALTETEC.Formularios.Experimento
                     _Principal = _Node.Principal;
                     if (_Principal && this._Principal == _Node) {
                         this._Principal = null;   
+                    }
+
+                    if (this._PrincipalTemp == _Node) {
+                        if (this._Principal != null)
+                            this.SetandoPrincipal(null);
+                        this._PrincipalTemp = null;
                     }
 
                     _Node.Excluir();
@@ -800,7 +822,9 @@ namespace CALTETEC.Formularios.Experimento
                     // active main node, if that differs from the current one. A camera move is
                     // forced so the view updates.
                     for (int I = this.tvCalculos.Nodes.Count - 1; I >= 0; I--) {
-                        if (((clTreeNode)(this.tvCalculos.Nodes[I])).Principal && this.tvCalculos.Nodes[I] != this._Principal) {
+                        if (((clTreeNode)(this.tvCalculos.Nodes[I])).Principal) {
+                            if (this.tvCalculos.Nodes[I] == this._Principal)
+                                break;
                             this.SetarPrincipal((clTreeNode)tvCalculos.Nodes[I]);
                             this._Principal.VincularEventosMouse();
                             this._Principal.Plotar = true;
@@ -1254,6 +1278,11 @@ namespace CALTETEC.Formularios.Experimento
                     switch (MessageBox.Show(sTemp, sTemp2, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question)) {
                         case System.Windows.Forms.DialogResult.Yes:
                             this.Salvar();
+                            if (this._Salvar) {
+                                this._Fechar = false;
+                                this._Plotar = true;
+                                e.Cancel = true;
+                            }
                             break;
                         case System.Windows.Forms.DialogResult.No:
                             // Choosing No on a new analysis that was never saved removes its node
@@ -1371,13 +1400,15 @@ namespace CALTETEC.Formularios.Experimento
             try {
                 frmPrincipal fpPrincipal = ((frmPrincipal)this.ParentForm);
                 // The analysis is saved under the project's analysis folder plus the node's full
-                // tree path. On failure the exception is swallowed and the flags stay set, so the
+                // tree path. On failure the error is shown and the flags stay set, so the
                 // user is prompted again on close.
                 this._Analise.Calculos.Salvar(fpPrincipal._ProjetoAberto, fpPrincipal._ProjetoAberto.PastaAnalises + this._Analise.FullPath);                    
                 this._Novo =
                 this._Salvar = false;
             }
-            catch { }
+            catch (Exception E) {
+                MessageBox.Show(E.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         /// <summary>
