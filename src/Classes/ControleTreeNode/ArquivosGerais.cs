@@ -159,9 +159,8 @@ namespace CALTETEC.Classes.ControleTreeNode
                     try
                     {
                         FileInfo Info = new FileInfo(Arquivo[Itn]);
-                        // An exact equality: a file with any attribute besides Archive or Normal
-                        // (a plain file on Mono), such as read-only or hidden, goes to the directory branch.
-                        if (Info.Attributes == FileAttributes.Archive || Info.Attributes == FileAttributes.Normal)
+                        // Anything without the Directory attribute, read-only or hidden files too, is copied as a file.
+                        if ((Info.Attributes & FileAttributes.Directory) != FileAttributes.Directory)
                             FileSystem.CopyFile(Arquivo[Itn], PastaDestino + Info.Name, UIOption.AllDialogs, UICancelOption.ThrowException);
                         else
                             FileSystem.CopyDirectory(Arquivo[Itn], PastaDestino + Info.Name, UIOption.AllDialogs, UICancelOption.ThrowException);
