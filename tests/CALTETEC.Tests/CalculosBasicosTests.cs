@@ -149,6 +149,8 @@ namespace CALTETEC.Tests
                 var c = Cenario.Adicionar(Principal, Experimento, "mfBFiltros_Click");
                 var Config = (ctrlFiltros)c._Configuracoes;
                 Config.Referencia = Sinais.Text;
+                // A user who first looks at the moving average and then picks the low-pass.
+                Config.TipoFiltro = e_Filtros.media;
                 Config.TipoFiltro = e_Filtros.passabaixa;
                 Config.Frequencia1 = 10;
                 Verificar(c, Cenario.Aceitar(Experimento, c));
