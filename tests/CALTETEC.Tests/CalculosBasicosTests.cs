@@ -280,6 +280,20 @@ namespace CALTETEC.Tests
                 Janelas.Clicar(Janela, "bRemover_Click");
                 Assert.Equal("começo", S.MarcacoesOriginais.Cast<CALTETEC.Classes.Marcacoes.DadosMarcacao>().Single().Texto);
                 Assert.Single(Lista.Items);
+
+                // The only marker, dragged to 400 ms, is still the only one, now at 400 ms.
+                Arrastar(Experimento, S, S, 200, 0.2f, 400);
+                Assert.True(Janelas.Esperar(() => S.MarcacoesOriginais.Count == 1 && Math.Abs(S.MarcacoesOriginais[0].Tempo - 400) < 20));
+
+                // With every marker removed, a new one is kept.
+                Lista.Items[0].Selected = true;
+                Janelas.Clicar(Janela, "bRemover_Click");
+                Assert.True(Janelas.Esperar(() => S.MarcacoesOriginais.Count == 0));
+                Texto = "novo";
+                Janelas.Clicar(Janela, "bAdicionar_Click");
+                Janelas.Esperar(() => false, 300);
+                Arrastar(Experimento, S, S, 700, 0, 700);
+                Assert.True(Janelas.Esperar(() => S.MarcacoesOriginais.Count == 1 && S.MarcacoesOriginais[0].Texto == "novo"));
             }, F =>
             {
                 if (F is frmDadosMarcacao)
