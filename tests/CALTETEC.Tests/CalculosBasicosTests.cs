@@ -200,6 +200,23 @@ namespace CALTETEC.Tests
                 Assert.Equal(51, P.Count);
                 Assert.Equal(5000, P.First().X, 2);
                 Assert.Equal(5.5, P.Last().Y, 3);
+
+                // Two windows: 1002-1008 ms holds no sample; the trace is the 2000-2100 ms one alone.
+                var d = Cenario.Adicionar(Principal, Experimento, "mfBSelecao_Click");
+                var Selecoes = (pltSelecao)d._Plotagem;
+                foreach (var (Inicio, Fim) in new[] { (1002, 1008), (2000, 2100) })
+                {
+                    if (Inicio > 1002)
+                        Janelas.Clicar(d._Configuracoes, "bNova_Click");
+                    Assert.True(Janelas.Esperar(() => Selecoes.Selecoes.Count == (Inicio == 1002 ? 1 : 2)));
+                    Arrastar(Experimento, Selecoes, Sinais.RetornarSinal(0), Inicio - 500, 0, Fim + 500);
+                    Digitar(d._Configuracoes, "tbTempoFinal", Fim);
+                    Digitar(d._Configuracoes, "tbTempoInicial", Inicio);
+                }
+                Verificar(d, Cenario.Aceitar(Experimento, d));
+                P = Pontos(d);
+                Assert.Equal(11, P.Count);
+                Assert.Equal(2000, P.First().X, 2);
             });
         }
 
