@@ -231,9 +231,10 @@ namespace CALTETEC.Tests
                 Verificar(c, Cenario.Aceitar(Experimento, c));
                 Assert.Equal(0.5, c.FaixaUnica.ValorI, 1);
 
-                // A value typed in the band's box instead of a click.
+                // A value typed in the band's box after a click below zero.
                 var d = (clFaixa)Cenario.Adicionar(Principal, Experimento, "mfBFaixa_Click");
                 Assert.True(Janelas.Esperar(() => ((pltFaixa)d._Plotagem).Referencia != null));
+                Arrastar(Experimento, d._Plotagem, Sinais.RetornarSinal(0), 375, -0.5f, 375);
                 Janelas.Campo<NumericUpDown>(d._Configuracoes, "nudValorU").Value = 0.25m;
                 Verificar(d, Cenario.Aceitar(Experimento, d));
                 Assert.Equal(0.25, d.FaixaUnica.ValorI, 2);
