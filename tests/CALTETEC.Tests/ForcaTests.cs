@@ -135,8 +135,22 @@ namespace CALTETEC.Tests
                 L = Cenario.Resultados(Experimento, c);
                 Assert.Equal(Idiomas.RetornaMensagem("curva", typeof(Gerais)) + " 2", L[3][0]);
                 Assert.Equal(500 / (Maximo - 2), Numero(L[11][1]), 1);
+
+                // Exported to Excel: the column titles in row 1, the results from row 2.
+                TextWriter Saida = Console.Out;
+                StringWriter Impresso = new StringWriter();
+                Console.SetOut(Impresso);
+                try { Janelas.Clicar(Experimento, "button1_Click"); }
+                finally { Console.SetOut(Saida); }
+                string[] Celulas = File.ReadAllLines(Impresso.ToString().Trim().Split('\n').Last().Trim());
+                Assert.Equal(string.Join("\t", L[0]), Celulas[1]);
             }, F =>
             {
+                if (F is CALTETEC.Formularios.frmExportar)
+                {
+                    Janelas.Clicar(F, "bOK_Click");
+                    return DialogResult.None;
+                }
                 if (F is CALTETEC.Formularios.frmTabela)
                     Tabela = Janelas.Campo<DataGridView>(F, "dgvDrogas").Rows.Cast<DataGridViewRow>().Count(R => !R.IsNewRow && R.Cells[1].Value.ToString().StartsWith("Fenilefrina"));
                 return DialogResult.OK;
