@@ -210,6 +210,14 @@ namespace CALTETEC.Tests
                 Janelas.Clicar(Principal, "cmseMemoria_Click");
                 Assert.False(Principal._ProjetoAberto.ArquivosMemorias.Existe("sinal.aqd"));
                 Assert.Equal(Experimentos.c_ImagemNaoCarregadoMemoria, No.ImageIndex);
+
+                // A file written with comma decimals keeps its marker at 2,5 s on this machine too.
+                string Virgula = Escrever(Origem, "virgula.aqd", (Cabecalho + Pontos).Replace("Separator: .", "Separator: ,")
+                    .Replace(".000", ",000").Replace("Time: 2\n", "Time: 2,5\n"));
+                Principal.tvExperimentos.SelectedNode = null;
+                Chamar(Principal.ManipularTreeNodeExperimentos, "_Controle_DragDrop", Principal.tvExperimentos, Soltar(new[] { Virgula }));
+                Assert.True(CarregarNaMemoria(Principal, "virgula.aqd"));
+                Assert.Equal(2.5f, Principal._ProjetoAberto.ArquivosMemorias[0][0].Marcacoes[0].Tempo);
                 Principal.Dispose();
             });
         }
