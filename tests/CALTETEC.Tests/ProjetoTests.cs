@@ -9,6 +9,8 @@ using CALTETEC.Classes.AbrirArquivos.Carregar;
 using CALTETEC.Classes.AbrirArquivos.Memoria;
 using CALTETEC.Classes.ControleTreeNode;
 using CALTETEC.Classes.Projeto;
+using CALTETEC.Constantes;
+using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Controles.Experimentos;
 using CALTETEC.Formularios;
 using CALTETEC.Formularios.AbrirArquivos.Experimentos;
@@ -324,6 +326,33 @@ namespace CALTETEC.Tests
                 Assert.True(Janelas.Esperar(() => Principal.MdiChildren.Length == 0));
                 Assert.Equal(new[] { "A", "B" }, Caminhos(Pastas.Nodes));
                 Principal.Dispose();
+            });
+        }
+
+        [Fact]
+        public void ExportarTracadoParaPastaRemovidaMostraOErro()
+        {
+            string Erro = null;
+            bool Liberado = false;
+            Cenario.Executar(P => Cenario.EscreverSinal(P, 1, 100, t => t), (Principal, Experimento, Sinais) =>
+            {
+                // The project's Experiments folder is removed; the signal's "Exportar traçado" then saves into it.
+                Directory.Delete(Principal._ProjetoAberto.CaminhoProjeto + Principal._ProjetoAberto.Experimentos.Pasta, true);
+                Janelas.Campo<ToolStripMenuItem>(Sinais, "_MenuExportarTracado").PerformClick();
+                Assert.True(Liberado);
+                Assert.Equal(Idiomas.RetornaMensagem("erro", typeof(Gerais)), Erro);
+            }, F =>
+            {
+                if (!(F is CALTETEC.Formularios.Calculos.frmExportarTracado)) { Erro = F.Text; return DialogResult.OK; }
+                if (F.Tag != null) return DialogResult.None;
+                F.Tag = F;
+                // Salvar: the error box is answered and the form is usable again, then cancelled.
+                Janelas.Clicar(F, "bSalvar_Click");
+                Liberado = Janelas.Esperar(() => Janelas.Campo<Button>(F, "bSalvar").Enabled);
+                if (Liberado) return DialogResult.Cancel;
+                // A save that never reports back keeps the form from closing.
+                F.Dispose();
+                return DialogResult.None;
             });
         }
 
