@@ -5,9 +5,11 @@ using System.Reflection;
 using System.Windows.Forms;
 using CALTETEC.Classes;
 using CALTETEC.Classes.Calculos;
+using CALTETEC.Classes.Calculos.Basicos.Area;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
 using CALTETEC.Classes.Calculos.Basicos.Media;
 using CALTETEC.Classes.ControleTreeNode;
+using CALTETEC.Classes.Criptografia;
 using CALTETEC.Constantes;
 using CALTETEC.Constantes.Idiomas;
 using CALTETEC.Formularios;
@@ -74,21 +76,37 @@ namespace CALTETEC.Tests
                 clMedia Media = AdicionarMedia(Principal, Experimento, Sinais);
                 var Antes = Cenario.Resultados(Experimento, Media);
                 Assert.Equal("2.000", Antes.Single()[1]);
+                // A derivative of channel 1 of the signal.
+                clArea Derivada = (clArea)Cenario.Adicionar(Principal, Experimento, "mfBDerivada_Click");
+                ctrlArea Config = (ctrlArea)Derivada._Configuracoes;
+                Config.Referencia = Sinais.Text;
+                Config.Canal = 1;
+                Cenario.Aceitar(Experimento, Derivada);
 
                 ctrlNode Analise = Experimento._Analise;
                 SalvarEFechar(Principal, Experimento);
-                Assert.True(File.Exists(Principal._ProjetoAberto.PastaAnalises + Analise.FullPath + ".xml"));
+                string Arquivo = Principal._ProjetoAberto.PastaAnalises + Analise.FullPath + ".xml";
+                Assert.True(File.Exists(Arquivo));
+                // The saved derivative holds its reference (checked in the file, since a lost
+                // record would hang the reopening below).
+                System.Xml.XmlDocument Xml = new System.Xml.XmlDocument();
+                Xml.LoadXml(File.ReadAllText(Arquivo));
+                string Gravado = Xml.SelectSingleNode("//Calculos[tipo='" + (int)Enumeracoes.e_TipoCalculo.Derivada + "']/propriedades").InnerText;
+                Assert.Contains("<nomereferencia>" + Sinais.Text + "</nomereferencia>", Criptografia.Encode().GetString(Criptografia.ConverterStringEmBytes(Gravado)));
 
                 Analises Arvore = Janelas.Campo<Analises>(Principal, "_ManipularTreeNodeAnalises");
                 Janelas.Campo<TreeView>(Arvore, "_Controle").SelectedNode = Analise;
                 Janelas.Clicar(Arvore, "cmsAAbrir_Click");
                 frmExperimento Aberto = (frmExperimento)Principal.ActiveMdiChild;
-                Assert.True(Janelas.Esperar(() => Aberto.tvCalculos.Nodes.Count == 2));
+                Assert.True(Janelas.Esperar(() => Aberto.tvCalculos.Nodes.Count == 3));
                 Assert.Equal(Sinais.Text, Assert.IsType<clExperimento>(Aberto.tvCalculos.Nodes[0]).Text);
                 clMedia Lida = Assert.IsType<clMedia>(Aberto.tvCalculos.Nodes[1]);
                 // An opened analysis shows no settings panel.
                 Assert.True(Aberto.tvCalculos.Visible);
                 Assert.Equal(Antes, Cenario.Resultados(Aberto, Lida));
+                // The derivative comes back configured on the same reference and channel.
+                clArea DerivadaLida = Assert.IsType<clArea>(Aberto.tvCalculos.Nodes[2]);
+                Assert.Equal(new object[] { Derivada.Text, Sinais.Text, 1, true }, new object[] { DerivadaLida.Text, DerivadaLida.NomeReferencia, DerivadaLida.CanalReferencia, DerivadaLida.Configurado });
             });
         }
 
