@@ -233,6 +233,29 @@ namespace CALTETEC.Tests
         }
 
         [Fact]
+        public void SalvarQueFalhaAoFecharMostraOErroEDeixaAJanelaAberta()
+        {
+            string Erro = null;
+            Cenario.Executar(Sinal, (Principal, Experimento, Sinais) =>
+            {
+                AdicionarMedia(Principal, Experimento, Sinais);
+                // A folder stands where the analysis file goes, so the save asked for on close fails.
+                Directory.CreateDirectory(Principal._ProjetoAberto.PastaAnalises + Experimento._Analise.FullPath + ".xml");
+                Erro = null;
+                Experimento.Close();
+                Assert.True(Janelas.Esperar(() => Erro != null));
+                Assert.Contains(Experimento, Principal.MdiChildren);
+            }, F =>
+            {
+                if (F.Text == Idiomas.RetornaMensagem("titulosalvar", typeof(CALTETEC.Constantes.Idiomas.Formularios.Calculos.Experimento)))
+                    return DialogResult.Yes;
+                if (F.GetType().Name == "MessageBoxForm")
+                    Erro = Janelas.Campo<string>(F, "msgbox_text");
+                return DialogResult.OK;
+            });
+        }
+
+        [Fact]
         public void F12SalvaImagemDaTela()
         {
             // The save dialog gets the signal file's path from the scenario: the image replaces it.
