@@ -7,6 +7,8 @@ using CALTETEC.Classes;
 using CALTETEC.Classes.Calculos;
 using CALTETEC.Classes.Calculos.Basicos.Area;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
+using CALTETEC.Classes.Calculos.Basicos.Filtros;
+using CALTETEC.Classes.Calculos.Basicos.Interpolar;
 using CALTETEC.Classes.Calculos.Basicos.Media;
 using CALTETEC.Classes.ControleTreeNode;
 using CALTETEC.Classes.Criptografia;
@@ -82,6 +84,18 @@ namespace CALTETEC.Tests
                 Config.Referencia = Sinais.Text;
                 Config.Canal = 1;
                 Cenario.Aceitar(Experimento, Derivada);
+                // A filter and an interpolation of a second signal view, which is then deleted.
+                clExperimento Dois = (clExperimento)Cenario.Adicionar(Principal, Experimento, "mfBExperimento_Click");
+                Cenario.Escolher(Experimento, Dois, 0);
+                clTreeNode Filtro = Cenario.Adicionar(Principal, Experimento, "mfBFiltros_Click");
+                ((ctrlFiltros)Filtro._Configuracoes).Referencia = Dois.Text;
+                Cenario.Aceitar(Experimento, Filtro);
+                clTreeNode Interpolar = Cenario.Adicionar(Principal, Experimento, "mfBInterpolar_Click");
+                ((ctrlInterpolar)Interpolar._Configuracoes).Referencia = Dois.Text;
+                Cenario.Aceitar(Experimento, Interpolar);
+                Experimento.tvCalculos.SelectedNode = Dois;
+                Chamar(Experimento, "tvCalculos_KeyDown", Experimento.tvCalculos, new KeyEventArgs(Keys.Delete));
+                Assert.True(Janelas.Esperar(() => Experimento.tvCalculos.Nodes.Count == 5));
 
                 ctrlNode Analise = Experimento._Analise;
                 SalvarEFechar(Principal, Experimento);
@@ -96,9 +110,25 @@ namespace CALTETEC.Tests
 
                 Analises Arvore = Janelas.Campo<Analises>(Principal, "_ManipularTreeNodeAnalises");
                 Janelas.Campo<TreeView>(Arvore, "_Controle").SelectedNode = Analise;
+                // A node whose load throws is loaded again on the next tick and, put in the tree
+                // twice, hangs the window: a tick that leaves a node loading ends the load instead.
+                string Carregando = Idiomas.RetornaMensagem("carregando", typeof(Gerais));
+                bool Parado = false;
+                meuTimer.MeuTimer.TickHandler Parar = (s, e) =>
+                {
+                    Form Dialogo = Application.OpenForms.OfType<frmDialogoCarregandoCalculos>().FirstOrDefault(D => Janelas.Campo<Label>(D, "label1").Text.StartsWith(Carregando));
+                    if (Dialogo == null)
+                        return;
+                    Parado = true;
+                    Principal.meuTimer1.Parar();
+                    Dialogo.DialogResult = DialogResult.Abort;
+                };
+                Principal.meuTimer1.Ticked += Parar;
                 Janelas.Clicar(Arvore, "cmsAAbrir_Click");
+                Principal.meuTimer1.Ticked -= Parar;
+                Assert.False(Parado, "The analysis did not finish loading.");
                 frmExperimento Aberto = (frmExperimento)Principal.ActiveMdiChild;
-                Assert.True(Janelas.Esperar(() => Aberto.tvCalculos.Nodes.Count == 3));
+                Assert.True(Janelas.Esperar(() => Aberto.tvCalculos.Nodes.Count == 5));
                 Assert.Equal(Sinais.Text, Assert.IsType<clExperimento>(Aberto.tvCalculos.Nodes[0]).Text);
                 clMedia Lida = Assert.IsType<clMedia>(Aberto.tvCalculos.Nodes[1]);
                 // An opened analysis shows no settings panel.
@@ -107,6 +137,9 @@ namespace CALTETEC.Tests
                 // The derivative comes back configured on the same reference and channel.
                 clArea DerivadaLida = Assert.IsType<clArea>(Aberto.tvCalculos.Nodes[2]);
                 Assert.Equal(new object[] { Derivada.Text, Sinais.Text, 1, true }, new object[] { DerivadaLida.Text, DerivadaLida.NomeReferencia, DerivadaLida.CanalReferencia, DerivadaLida.Configurado });
+                // The filter and the interpolation come back in error: their signal view is gone.
+                Assert.Equal(Enumeracoes.e_EstatusCalculo.Erro, Assert.IsType<clFiltros>(Aberto.tvCalculos.Nodes[3]).Estatus);
+                Assert.Equal(Enumeracoes.e_EstatusCalculo.Erro, Assert.IsType<clInterpolar>(Aberto.tvCalculos.Nodes[4]).Estatus);
             });
         }
 
