@@ -687,9 +687,9 @@ namespace CALTETEC.Formularios
             TreeNode N = tvExperimentos.SelectedNode;
 
             if (_ProjetoAberto.ArquivosMemorias.CarregarNaMemoria(tvExperimentos.SelectedNode.FullPath))
-                N.ImageIndex = 2;
+                N.ImageIndex = Experimentos.c_ImagemCarregadoMemoria;
             else
-                N.ImageIndex = 1;
+                N.ImageIndex = Experimentos.c_ImagemNaoCarregadoMemoria;
             
             N.SelectedImageIndex = N.ImageIndex;
         }
@@ -721,8 +721,8 @@ namespace CALTETEC.Formularios
                 _ProjetoAberto.ArquivosMemorias.DescarregarMemoria(tvExperimentos.SelectedNode.FullPath);
                 // Index 1 is the "experimento1" icon, which is shown for files that are not
                 // loaded.
-                tvExperimentos.SelectedNode.ImageIndex = 1;
-                tvExperimentos.SelectedNode.SelectedImageIndex = 1;
+                tvExperimentos.SelectedNode.ImageIndex = Experimentos.c_ImagemNaoCarregadoMemoria;
+                tvExperimentos.SelectedNode.SelectedImageIndex = Experimentos.c_ImagemNaoCarregadoMemoria;
             }
         }
         private void xiDados_Carregado(object sender, EventArgs e)

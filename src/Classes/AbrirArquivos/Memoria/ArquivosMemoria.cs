@@ -91,7 +91,7 @@ namespace CALTETEC.Classes.AbrirArquivos.Memoria
                 TreeNode NodeExperimento = ManipulacaoBase.RetornarTreeNode(_Projeto.FormularioPrincipal.tvExperimentos.Nodes, CaminhoNode);
 
                 if (NodeExperimento != null)
-                    NodeExperimento.ImageIndex = NodeExperimento.SelectedImageIndex = 2;
+                    NodeExperimento.ImageIndex = NodeExperimento.SelectedImageIndex = Experimentos.c_ImagemCarregadoMemoria;
 
                 return RetornarCanalArquivo(CaminhoNode, Canal);
             }
