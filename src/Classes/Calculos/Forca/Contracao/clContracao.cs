@@ -189,15 +189,15 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
 
             if (cfgCtrlContracao.Referencia == "")
             {
-                DadosErro Err18 = new DadosErro(Nome, "HxA00003");
-                _DadosErros.Add(Err18);
-                _Erros += Err18.Descricao + "\r\n";
+                DadosErro Erro = new DadosErro(Nome, "HxA00003");
+                _DadosErros.Add(Erro);
+                _Erros += Erro.Descricao + "\r\n";
             }
             if (cfgCtrlContracao.Canal == 0)
             {
-                DadosErro Err24 = new DadosErro(Nome, "HxA00008");
-                _DadosErros.Add(Err24);
-                _Erros += Err24.Descricao + "\r\n";
+                DadosErro Erro = new DadosErro(Nome, "HxA00008");
+                _DadosErros.Add(Erro);
+                _Erros += Erro.Descricao + "\r\n";
             }
 
             // Control curve name and channel are required only for the relative type, which
@@ -206,23 +206,23 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
             {
                 if (cfgCtrlContracao.NomeReferenciaCurvaControle == "")
                 {
-                    DadosErro Err25 = new DadosErro(Nome, "HxA00015");
-                    _DadosErros.Add(Err25);
-                    _Erros += Err25.Descricao + "\r\n";
+                    DadosErro Erro = new DadosErro(Nome, "HxA00015");
+                    _DadosErros.Add(Erro);
+                    _Erros += Erro.Descricao + "\r\n";
                 }
                 if (cfgCtrlContracao.CanalCurvaControle == 0)
                 {
-                    DadosErro Err26 = new DadosErro(Nome, "HxA00016");
-                    _DadosErros.Add(Err26);
-                    _Erros += Err26.Descricao + "\r\n";
+                    DadosErro Erro = new DadosErro(Nome, "HxA00016");
+                    _DadosErros.Add(Erro);
+                    _Erros += Erro.Descricao + "\r\n";
                 }
             }
 
             if (cfgCtrlContracao.UsarLinhaBasal && cfgCtrlContracao.NomeLinhaBasal == "")
             {
-                DadosErro Err27 = new DadosErro(Nome, "HxA00017");
-                _DadosErros.Add(Err27);
-                _Erros += Err27.Descricao + "\r\n";
+                DadosErro Erro = new DadosErro(Nome, "HxA00017");
+                _DadosErros.Add(Erro);
+                _Erros += Erro.Descricao + "\r\n";
             }
 
             // _Erros starts at c_Erro, so any difference means at least one message was added
@@ -641,21 +641,20 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
         /// </summary>
         public override bool VerificarErros()
         {
-            bool retDadosErro = false;
-            retDadosErro = base.VerificarErros();
+            bool retDadosErro = base.VerificarErros();
 
             // The lookup runs before the empty check; with an empty name it is simply unused.
             object NoReferencia = SelecionarNode(TreeView.Nodes, _NomeReferencia);
             if (_NomeReferencia == "")
             {
-                DadosErro Err20 = new DadosErro(Nome, "HxA00003");
-                _DadosErros.Add(Err20);
+                DadosErro Erro = new DadosErro(Nome, "HxA00003");
+                _DadosErros.Add(Erro);
                 retDadosErro = true;
             }
             else if (NoReferencia == null)
             {
-                DadosErro Err16 = new DadosErro(Nome, "HxA00001");
-                _DadosErros.Add(Err16);
+                DadosErro Erro = new DadosErro(Nome, "HxA00001");
+                _DadosErros.Add(Erro);
                 retDadosErro = true;
             }
 
@@ -663,8 +662,8 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
             {
                 if (_LinhaBasal == null || _LinhaBasal.Trim() == "")
                 {
-                    DadosErro Err21 = new DadosErro(Nome, "HxA00018");
-                    _DadosErros.Add(Err21);
+                    DadosErro Erro = new DadosErro(Nome, "HxA00018");
+                    _DadosErros.Add(Erro);
                     retDadosErro = true;
                 }
             }
