@@ -483,8 +483,7 @@ namespace CALTETEC.Classes.ControleTreeNode
 
         protected virtual TreeNode NovoTreeNode(string Text, bool Pasta, int ImageIndex, int SelectedImageIndex)
         {
-            TreeNode Novo = new TreeNode(Text, ImageIndex, SelectedImageIndex);
-            return Novo;
+            return new TreeNode(Text, ImageIndex, SelectedImageIndex);
         }
 
         public virtual void Dispose()

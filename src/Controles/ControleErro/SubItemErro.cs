@@ -59,7 +59,7 @@ namespace CALTETEC.Controles.ControleErro
 				{
 					this.QuebrarLinhas();
 				}
-				return (int)_Largura;
+				return _Largura;
 			}
 		}
 		
@@ -193,7 +193,7 @@ namespace CALTETEC.Controles.ControleErro
 						v_IndiceAntes = i - 1;
 					}
 					v_Linhas.Add( v_LinhaAtual.Substring(0, v_IndiceAntesEspaco).Trim());
-					_Largura += (int)TextRenderer.MeasureText( v_Linhas[v_Linhas.Count - 1], _Fonte).Height;
+					_Largura += TextRenderer.MeasureText( v_Linhas[v_Linhas.Count - 1], _Fonte).Height;
 					// The loop restarts just after the break point, so the characters after it are
 					// measured again on the next line.
 					i = v_IndiceAntes;
@@ -225,7 +225,7 @@ namespace CALTETEC.Controles.ControleErro
 			if (v_LinhaAtual != "")
 			{
 				v_Linhas.Add(v_LinhaAtual.Trim());
-				_Largura += (int)TextRenderer.MeasureText(v_Linhas[v_Linhas.Count - 1], _Fonte).Height;
+				_Largura += TextRenderer.MeasureText(v_Linhas[v_Linhas.Count - 1], _Fonte).Height;
 			}
 			_Linhas = v_Linhas.ToArray();
 		}

@@ -159,13 +159,13 @@ namespace CALTETEC.Controles.ControleErro
             Resultado.AddLine(_TamanhoCanto, _MetadeLarguraBorda, Width - _TamanhoCanto - _LarguraBorda, _MetadeLarguraBorda);
             Resultado.AddArc(new Rectangle(Width - _TamanhoCanto - _LarguraBorda, 0, _TamanhoCanto, _TamanhoCanto), -90, 90);
 
-            Resultado.AddLine(Width - _LarguraBorda, (int)(_TamanhoCanto / 2F), Width - _LarguraBorda, (int)(Height - _LarguraBorda - _TamanhoCanto));
-            Resultado.AddArc(new Rectangle(Width - _TamanhoCanto - _LarguraBorda, (int)(Height - _LarguraBorda - _TamanhoCanto), _TamanhoCanto, _TamanhoCanto), 0F, 90F);
+            Resultado.AddLine(Width - _LarguraBorda, (int)(_TamanhoCanto / 2F), Width - _LarguraBorda, Height - _LarguraBorda - _TamanhoCanto);
+            Resultado.AddArc(new Rectangle(Width - _TamanhoCanto - _LarguraBorda, Height - _LarguraBorda - _TamanhoCanto, _TamanhoCanto, _TamanhoCanto), 0F, 90F);
 
-            Resultado.AddLine((int)(Width - _TamanhoCanto - _LarguraBorda), (int)(Height - _LarguraBorda), _TamanhoCanto, (int)(Height - _LarguraBorda));
-            Resultado.AddArc(new Rectangle(0, (int)(Height - _LarguraBorda - _TamanhoCanto), _TamanhoCanto, _TamanhoCanto), 90F, 90F);
+            Resultado.AddLine(Width - _TamanhoCanto - _LarguraBorda, Height - _LarguraBorda, _TamanhoCanto, Height - _LarguraBorda);
+            Resultado.AddArc(new Rectangle(0, Height - _LarguraBorda - _TamanhoCanto, _TamanhoCanto, _TamanhoCanto), 90F, 90F);
 
-            Resultado.AddLine((int)(_MetadeLarguraBorda), (int)(Height - _LarguraBorda - _TamanhoCanto), (int)(_MetadeLarguraBorda), (int)(_TamanhoCanto / 2F));
+            Resultado.AddLine(_MetadeLarguraBorda, Height - _LarguraBorda - _TamanhoCanto, _MetadeLarguraBorda, (int)(_TamanhoCanto / 2F));
 
             return Resultado;
         }
@@ -185,14 +185,14 @@ namespace CALTETEC.Controles.ControleErro
 
             _PreenchimentoSupCabecalho.AddLine(Width - _LarguraBorda, (int)(_TamanhoCanto / 2F), Width - _LarguraBorda, (int)(_LarguraCabecalho / 2F));
             
-            _PreenchimentoSupCabecalho.AddLine((int)(Width - _LarguraBorda), (int)(_LarguraCabecalho / 2F), _TamanhoCanto, (int)(_LarguraCabecalho / 2F));
-            _PreenchimentoSupCabecalho.AddLine((int)(_MetadeLarguraBorda), (int)(_LarguraCabecalho / 2F), (int)(_MetadeLarguraBorda), (int)(_TamanhoCanto / 2F));
+            _PreenchimentoSupCabecalho.AddLine(Width - _LarguraBorda, (int)(_LarguraCabecalho / 2F), _TamanhoCanto, (int)(_LarguraCabecalho / 2F));
+            _PreenchimentoSupCabecalho.AddLine(_MetadeLarguraBorda, (int)(_LarguraCabecalho / 2F), _MetadeLarguraBorda, (int)(_TamanhoCanto / 2F));
 
             _PreenchimentoInfCabecalho = new GraphicsPath();
-            _PreenchimentoInfCabecalho.AddLine((int)(_MetadeLarguraBorda), (int)(_LarguraCabecalho / 2F), Width - _LarguraBorda, (int)(_LarguraCabecalho / 2F));
-            _PreenchimentoInfCabecalho.AddLine((int)(Width - _LarguraBorda), (int)(_LarguraCabecalho / 2F), (int)(Width - _LarguraBorda), (int)(_LarguraCabecalho));
-            _PreenchimentoInfCabecalho.AddLine((int)(Width - _LarguraBorda), (int)(_LarguraCabecalho), (int)(_MetadeLarguraBorda), (int)(_LarguraCabecalho));
-            _PreenchimentoInfCabecalho.AddLine((int)(_MetadeLarguraBorda), (int)(_LarguraCabecalho), (int)(_MetadeLarguraBorda), (int)(_LarguraCabecalho / 2F));
+            _PreenchimentoInfCabecalho.AddLine(_MetadeLarguraBorda, (int)(_LarguraCabecalho / 2F), Width - _LarguraBorda, (int)(_LarguraCabecalho / 2F));
+            _PreenchimentoInfCabecalho.AddLine(Width - _LarguraBorda, (int)(_LarguraCabecalho / 2F), Width - _LarguraBorda, _LarguraCabecalho);
+            _PreenchimentoInfCabecalho.AddLine(Width - _LarguraBorda, _LarguraCabecalho, _MetadeLarguraBorda, _LarguraCabecalho);
+            _PreenchimentoInfCabecalho.AddLine(_MetadeLarguraBorda, _LarguraCabecalho, _MetadeLarguraBorda, (int)(_LarguraCabecalho / 2F));
         }
 
         private void ctrlItemErro_Paint(object sender, PaintEventArgs e)

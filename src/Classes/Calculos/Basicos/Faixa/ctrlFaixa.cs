@@ -50,7 +50,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
             // Dispose removes the same handler under the same condition.
             if (_Faixa != null && _Faixa._Plotagem != null)
             {
-                ((CALTETEC.Classes.Calculos.Basicos.Faixa.pltFaixa)((CALTETEC.Classes.Calculos.Basicos.Faixa.clFaixa)_Faixa)._Plotagem).AtualizarValor += new CALTETEC.Classes.Calculos.Basicos.Faixa.pltFaixa.AtualizarValorHandler(this.ctrlFaixa_AtualizarValor);
+                ((CALTETEC.Classes.Calculos.Basicos.Faixa.pltFaixa)_Faixa._Plotagem).AtualizarValor += new CALTETEC.Classes.Calculos.Basicos.Faixa.pltFaixa.AtualizarValorHandler(this.ctrlFaixa_AtualizarValor);
                 this.SetValorUnico(_Faixa._FaixaUnica.ValorI);
             }
             // The mode is applied before _UnicoSeguimentoTemp is copied, so both start from the
@@ -399,7 +399,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
                 }
                 if (_Faixa != null && _Faixa._Plotagem != null)
                 {
-                    ((CALTETEC.Classes.Calculos.Basicos.Faixa.pltFaixa)((CALTETEC.Classes.Calculos.Basicos.Faixa.clFaixa)_Faixa)._Plotagem).AtualizarValor -= new CALTETEC.Classes.Calculos.Basicos.Faixa.pltFaixa.AtualizarValorHandler(this.ctrlFaixa_AtualizarValor);
+                    ((CALTETEC.Classes.Calculos.Basicos.Faixa.pltFaixa)_Faixa._Plotagem).AtualizarValor -= new CALTETEC.Classes.Calculos.Basicos.Faixa.pltFaixa.AtualizarValorHandler(this.ctrlFaixa_AtualizarValor);
                 }
                 _Faixa = null;
             }

@@ -204,7 +204,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
                 // The setter does not check the range. Rendering compares this value with
                 // ISinal.SelectedIndex, so an index no channel has keeps the marker and its label
                 // hidden.
-                _IndexCanalReferencia = (int)value;
+                _IndexCanalReferencia = value;
 			}
 		}
 		public bool PlotarTexto
@@ -537,7 +537,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Faixa
             // when the marker is scrolled out of view.
             if (Nivel == 2 && _PlotarTexto)
             {
-                float pos1 = (float)_Texto._Textos[0].Tamanho.X / (float)2;
+                float pos1 = _Texto._Textos[0].Tamanho.X / (float)2;
                 ClasseBase.s_Bordas Bordas = _pltReferencia.PlotagemExperimento.Bordas;
                 if (_Texto._Textos[0].Posicao.X + pos1 >= ViewPort._Viewport.X + Bordas.Esquerda && _Texto._Textos[0].Posicao.X + pos1 <= ViewPort._Viewport.X + ViewPort._Viewport.Width - Bordas.Direita)
                 {

@@ -90,7 +90,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Filtros
                 if (Valor > nudLimiteInferior.Maximum)
                     Valor = nudLimiteInferior.Maximum;
                 else if (Valor < nudLimiteInferior.Minimum)
-                    Valor = (decimal)nudLimiteInferior.Minimum;
+                    Valor = nudLimiteInferior.Minimum;
 
                 nudLimiteInferior.Value = Valor;
             }
@@ -106,7 +106,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Filtros
                 if (Valor > nudLimiteSuperior.Maximum)
                     Valor = nudLimiteSuperior.Maximum;
                 else if (Valor < nudLimiteSuperior.Minimum)
-                    Valor = (decimal)nudLimiteSuperior.Minimum;
+                    Valor = nudLimiteSuperior.Minimum;
 
                 nudLimiteSuperior.Value = Valor;
             }
@@ -214,7 +214,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.Filtros
                 //não deixa setar no maximum para não se tornar inválido
                 Interval -= 0.01f;
                 // The order matters. First the Value is moved to the old Maximum. When the new
-                // Maximum is lower, the control then clamps the Value down to it. Line 200 then
+                // Maximum is lower, the control then clamps the Value down to it. The last line then
                 // moves the Value up when the new Maximum is higher. Each change raises
                 // ValueChanged and so also Calcular.
                 nudLimiteSuperior.Value = nudLimiteSuperior.Maximum;

@@ -475,7 +475,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
                     _PlotagemPicosVales.RemoverEventosFaixas();
                     // The index matches _FaixasPlotar because SelecionandoCanais adds each range
                     // to the plot and to both combos in the same order.
-                    _PlotagemPicosVales._FaixaPico = (pltFaixa)_PlotagemPicosVales._FaixasPlotar[cRefFaixaPicos.SelectedIndex];
+                    _PlotagemPicosVales._FaixaPico = _PlotagemPicosVales._FaixasPlotar[cRefFaixaPicos.SelectedIndex];
                     _PlotagemPicosVales.CalcularPicos = mPicos.Checked;
                 }
 
@@ -506,7 +506,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
                 // Uses the same remove, swap, recreate order as the peaks version, but without the
                 // lock on the plot.
                 _PlotagemPicosVales.RemoverEventosFaixas();
-                _PlotagemPicosVales._FaixaVale = (pltFaixa)_PlotagemPicosVales._FaixasPlotar[cRefFaixaVales.SelectedIndex];
+                _PlotagemPicosVales._FaixaVale = _PlotagemPicosVales._FaixasPlotar[cRefFaixaVales.SelectedIndex];
                 _PlotagemPicosVales.CalcularVales = mVales.Checked;
                 if (mVales.Checked)
                     Calcular();

@@ -289,8 +289,7 @@ namespace CALTETEC.Classes.Calculos.Basicos.PicosVales
         {
             if (_SinalSelecionado != null)
             {
-                bool result = _SinalSelecionado.AtualizarCamera();
-                return result;
+                return _SinalSelecionado.AtualizarCamera();
             }
             return false;
         }

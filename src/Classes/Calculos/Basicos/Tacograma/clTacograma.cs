@@ -542,8 +542,8 @@ namespace CALTETEC.Classes.Calculos.Basicos.Tacograma
 
             if (Redesenhar)
             {
-                ((frmExperimento)FormularioExperimento).MostrarResultadoCalculos(Text);
-                ((frmExperimento)FormularioExperimento).AdicionarRecalcular(Text);
+                FormularioExperimento.MostrarResultadoCalculos(Text);
+                FormularioExperimento.AdicionarRecalcular(Text);
             }
         }
 
