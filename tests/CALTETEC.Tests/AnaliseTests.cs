@@ -206,13 +206,7 @@ namespace CALTETEC.Tests
                 clMedia Media = AdicionarMedia(Principal, Experimento, Sinais);
                 var Linhas = Cenario.Resultados(Experimento, Media);
                 var Linhas2 = Cenario.Resultados(Experimento, AdicionarMedia(Principal, Experimento, Sinais));
-                // The Excel stand-in prints the path of the file it writes, as the user reads it.
-                TextWriter Saida = Console.Out;
-                StringWriter Impresso = new StringWriter();
-                Console.SetOut(Impresso);
-                try { Janelas.Clicar(Experimento, "button1_Click"); }
-                finally { Console.SetOut(Saida); }
-                string[] Celulas = File.ReadAllLines(Impresso.ToString().Trim().Split('\n').Last().Trim());
+                string[] Celulas = Cenario.ExportarParaOExcel(Experimento);
                 Assert.Equal(new[] { Idiomas.RetornaMensagem("descricao", typeof(Gerais)) + "\t" + Idiomas.RetornaMensagem("valor", typeof(Gerais)), string.Join("\t", Linhas[0]), string.Join("\t", Linhas2[0]) }, Celulas);
             }, F =>
             {

@@ -12,6 +12,7 @@ using CALTETEC.Controles;
 using CALTETEC.Controles.Grafico;
 using CALTETEC.Classes.Plotagem;
 using CALTETEC.Classes.Calculos.Basicos.Experimento;
+using CALTETEC.Formularios;
 using CALTETEC.Formularios.Experimento;
 using System.Windows.Forms;
 using CALTETEC.Classes.Calculos;
@@ -83,6 +84,27 @@ namespace CALTETEC.Tests
             Assert.True(Calculo.Estatus == e_EstatusCalculo.OK, Calculo.Estatus + " " + Erros);
         }
 
+        /// <summary>
+        /// Adds a selection of the given windows (ms), each placed by a drag at Valor from Folga ms
+        /// before its start to Folga ms past its end, then typed in the boxes; accepts it.
+        /// </summary>
+        static clTreeNode AdicionarSelecao(frmPrincipal Principal, frmExperimento Experimento, clExperimento Sinais, float Folga, float Valor, params (int Inicio, int Fim)[] Faixas)
+        {
+            var s = Cenario.Adicionar(Principal, Experimento, "mfBSelecao_Click");
+            var Selecoes = (pltSelecao)s._Plotagem;
+            for (int i = 0; i < Faixas.Length; i++)
+            {
+                if (i > 0)
+                    Janelas.Clicar(s._Configuracoes, "bNova_Click");
+                Assert.True(Janelas.Esperar(() => Selecoes.Selecoes.Count == i + 1));
+                Arrastar(Experimento, Selecoes, Sinais.RetornarSinal(0), Faixas[i].Inicio - Folga, Valor, Faixas[i].Fim + Folga);
+                Digitar(s._Configuracoes, "tbTempoFinal", Faixas[i].Fim);
+                Digitar(s._Configuracoes, "tbTempoInicial", Faixas[i].Inicio);
+            }
+            Verificar(s, Cenario.Aceitar(Experimento, s));
+            return s;
+        }
+
         [Fact]
         public void MediaTotalDeUmSenoDeslocado()
         {
@@ -118,18 +140,7 @@ namespace CALTETEC.Tests
 
                 // A selection of two segments, 10-1010 ms and 1500-4000 ms: the second segment's
                 // first window counts only its own samples (51 of 1, 149 of 3).
-                var s = Cenario.Adicionar(Principal, Experimento, "mfBSelecao_Click");
-                var Selecoes = (pltSelecao)s._Plotagem;
-                foreach (var (Inicio, Fim) in new[] { (10, 1010), (1500, 4000) })
-                {
-                    if (Inicio > 10)
-                        Janelas.Clicar(s._Configuracoes, "bNova_Click");
-                    Assert.True(Janelas.Esperar(() => Selecoes.Selecoes.Count == (Inicio == 10 ? 1 : 2)));
-                    Arrastar(Experimento, Selecoes, Sinais.RetornarSinal(0), Inicio + 100, 1, Fim - 100);
-                    Digitar(s._Configuracoes, "tbTempoFinal", Fim);
-                    Digitar(s._Configuracoes, "tbTempoInicial", Inicio);
-                }
-                Verificar(s, Cenario.Aceitar(Experimento, s));
+                var s = AdicionarSelecao(Principal, Experimento, Sinais, -100, 1, (10, 1010), (1500, 4000));
                 var m = Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
                 var Segmentos = (ctrlMedia)m._Configuracoes;
                 Segmentos.Referencia = s.Text;
@@ -202,18 +213,7 @@ namespace CALTETEC.Tests
                 Assert.Equal(5.5, P.Last().Y, 3);
 
                 // Two windows: 1002-1008 ms holds no sample; the trace is the 2000-2100 ms one alone.
-                var d = Cenario.Adicionar(Principal, Experimento, "mfBSelecao_Click");
-                var Selecoes = (pltSelecao)d._Plotagem;
-                foreach (var (Inicio, Fim) in new[] { (1002, 1008), (2000, 2100) })
-                {
-                    if (Inicio > 1002)
-                        Janelas.Clicar(d._Configuracoes, "bNova_Click");
-                    Assert.True(Janelas.Esperar(() => Selecoes.Selecoes.Count == (Inicio == 1002 ? 1 : 2)));
-                    Arrastar(Experimento, Selecoes, Sinais.RetornarSinal(0), Inicio - 500, 0, Fim + 500);
-                    Digitar(d._Configuracoes, "tbTempoFinal", Fim);
-                    Digitar(d._Configuracoes, "tbTempoInicial", Inicio);
-                }
-                Verificar(d, Cenario.Aceitar(Experimento, d));
+                var d = AdicionarSelecao(Principal, Experimento, Sinais, 500, 0, (1002, 1008), (2000, 2100));
                 P = Pontos(d);
                 Assert.Equal(11, P.Count);
                 Assert.Equal(2000, P.First().X, 2);

@@ -119,6 +119,20 @@ namespace CALTETEC.Tests
         }
 
         /// <summary>
+        /// Presses the analysis window's Excel button and returns the rows of the sheet written;
+        /// the Excel stand-in prints the path of the file it writes, as the user reads it.
+        /// </summary>
+        public static string[] ExportarParaOExcel(frmExperimento Experimento)
+        {
+            TextWriter Saida = Console.Out;
+            StringWriter Impresso = new StringWriter();
+            Console.SetOut(Impresso);
+            try { Janelas.Clicar(Experimento, "button1_Click"); }
+            finally { Console.SetOut(Saida); }
+            return File.ReadAllLines(Impresso.ToString().Trim().Split('\n').Last().Trim());
+        }
+
+        /// <summary>
         /// Clicks a calculation's menu item in the main window and returns the node it adds.
         /// </summary>
         public static clTreeNode Adicionar(frmPrincipal Principal, frmExperimento Experimento, string Menu)

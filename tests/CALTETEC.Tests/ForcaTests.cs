@@ -137,12 +137,7 @@ namespace CALTETEC.Tests
                 Assert.Equal(500 / (Maximo - 2), Numero(L[11][1]), 1);
 
                 // Exported to Excel: the column titles in row 1, the results from row 2.
-                TextWriter Saida = Console.Out;
-                StringWriter Impresso = new StringWriter();
-                Console.SetOut(Impresso);
-                try { Janelas.Clicar(Experimento, "button1_Click"); }
-                finally { Console.SetOut(Saida); }
-                string[] Celulas = File.ReadAllLines(Impresso.ToString().Trim().Split('\n').Last().Trim());
+                string[] Celulas = Cenario.ExportarParaOExcel(Experimento);
                 Assert.Equal(string.Join("\t", L[0]), Celulas[1]);
             }, F =>
             {
