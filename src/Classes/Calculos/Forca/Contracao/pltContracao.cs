@@ -784,17 +784,7 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
                         if (Concentracao.Length == 4)
                         {
                             Multiplicador = FatorPotencia(Concentracao[2]);
-                            // A number of zero or less gives -infinity or NaN from Log10 rather
-                            // than an exception, so the drug is marked as unused instead.
-                            Single ValorConcentracao = Convert.ToSingle(Math.Log10(Convert.ToSingle(Concentracao[1].Trim()) / Multiplicador));
-                            if (Single.IsInfinity(ValorConcentracao) || Single.IsNaN(ValorConcentracao))
-                            {
-                                clDrogaContracaoCurva.Usar = false;
-                            }
-                            else
-                            {
-                                clDrogaContracaoCurva.Concentracao = ValorConcentracao;
-                            }
+                            DefinirConcentracao(clDrogaContracaoCurva, Concentracao[1], Multiplicador);
                         }
                         else
                         {
@@ -901,15 +891,7 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
                             if (Concentracao.Length == 4)
                             {
                                 Multiplicador = FatorPotencia(Concentracao[2]);
-                                Single ValorConcentracao = Convert.ToSingle(Math.Log10(Convert.ToSingle(Concentracao[1].Trim()) / Multiplicador));
-                                if (Single.IsInfinity(ValorConcentracao) || Single.IsNaN(ValorConcentracao))
-                                {
-                                    Drogas.Usar = false;
-                                }
-                                else
-                                {
-                                    Drogas.Concentracao = ValorConcentracao;
-                                }
+                                DefinirConcentracao(Drogas, Concentracao[1], Multiplicador);
                             }
                             else
                             {
@@ -978,6 +960,20 @@ namespace CALTETEC.Classes.Calculos.Forca.Contracao
             }
 
             InvokeDrogasProcessadas();
+        }
+
+        /// <summary>
+        /// Stores log10(Numero / Multiplicador) as the drug's concentration. A number of zero or
+        /// less gives -infinity or NaN from Log10 rather than an exception, so the drug is marked
+        /// as unused instead.
+        /// </summary>
+        private static void DefinirConcentracao(clContracao.clDrogas Droga, String Numero, Single Multiplicador)
+        {
+            Single Valor = Convert.ToSingle(Math.Log10(Convert.ToSingle(Numero.Trim()) / Multiplicador));
+            if (Single.IsInfinity(Valor) || Single.IsNaN(Valor))
+                Droga.Usar = false;
+            else
+                Droga.Concentracao = Valor;
         }
 
         /// <summary>
