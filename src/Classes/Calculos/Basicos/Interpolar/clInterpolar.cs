@@ -397,11 +397,12 @@ namespace CALTETEC.Classes.Calculos.Basicos.Interpolar
         private void CarregarParaPlotagem()
         {
             pltInterpolar plt = ((pltInterpolar)(_Plotagem));
-            if (FormularioExperimento.SelecionarNode(TreeView.Nodes, _NomeReferencia) == null)
+            clTreeNode No = FormularioExperimento.SelecionarNode(TreeView.Nodes, _NomeReferencia);
+            if (No == null)
             {
                 return;
             }
-            CALTETEC.Interfaces.IPlotagemExperimento refexpe = (CALTETEC.Interfaces.IPlotagemExperimento)FormularioExperimento.SelecionarNode(TreeView.Nodes, _NomeReferencia)._Plotagem;
+            CALTETEC.Interfaces.IPlotagemExperimento refexpe = (CALTETEC.Interfaces.IPlotagemExperimento)No._Plotagem;
             plt.SetReferencia(refexpe.PlotagemExperimento);
             // A configured node turns off mouse handling on the reference plot, leaving
             // interaction to this node's plot.
