@@ -1278,11 +1278,9 @@ namespace CALTETEC.Formularios.Experimento
                     switch (MessageBox.Show(sTemp, sTemp2, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question)) {
                         case System.Windows.Forms.DialogResult.Yes:
                             this.Salvar();
-                            if (this._Salvar) {
-                                this._Fechar = false;
-                                this._Plotar = true;
-                                e.Cancel = true;
-                            }
+                            // A save that failed keeps the window open, as Cancel does.
+                            if (this._Salvar)
+                                goto case System.Windows.Forms.DialogResult.Cancel;
                             break;
                         case System.Windows.Forms.DialogResult.No:
                             // Choosing No on a new analysis that was never saved removes its node
