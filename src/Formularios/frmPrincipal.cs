@@ -360,10 +360,16 @@ namespace CALTETEC.Formularios
                 // close, and when there is no project or it is already saved the answer is treated
                 // as Yes.
                 e.Cancel = VerificarNecessidadeSalvarProjeto() == DialogResult.Cancel;
-                // The render timer is stopped only once closing is certain. If the user cancelled
-                // the save prompt, it keeps rendering the open experiments.
+                // The render timer, stopped by the tick that called Close, stays stopped only once
+                // closing is certain. If the user cancelled the save prompt, the next close starts
+                // the two passes again and the timer goes on rendering the open experiments.
                 if (!e.Cancel) //Dispose() é chamado, ela verifica se a conexão foi criada se sim, desconectar e frar a conexão com o timer do Windows
                     meuTimer1.Parar();
+                else
+                {
+                    _Fechar = false;
+                    meuTimer1.Iniciar();
+                }
             }
         }
 

@@ -1,7 +1,11 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using CALTETEC.Classes.Calculos.Basicos.PicosVales;
+using CALTETEC.Classes.ControleTreeNode;
 using CALTETEC.Constantes;
+using CALTETEC.Constantes.Idiomas;
+using CALTETEC.Formularios.Experimento;
 using Xunit;
 
 namespace CALTETEC.Tests
@@ -15,6 +19,7 @@ namespace CALTETEC.Tests
         {
             // 1 + 2 sin(2 pi 1.5 t) for ten seconds, sampled at 100 Hz: fifteen peaks of 3 and fifteen
             // troughs of -1.
+            bool Cancelar = false;
             Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 1000, t => 1 + 2 * Math.Sin(2 * Math.PI * 1.5 * t), t => 1), (Principal, Experimento, Sinais) =>
             {
                 Assert.Equal(Enumeracoes.e_EstatusCalculo.OK, Sinais.Estatus);
@@ -44,6 +49,20 @@ namespace CALTETEC.Tests
                 Assert.All(Linhas, L => Assert.InRange(N(L[1]), 2.99, 3.01));
                 Assert.All(Linhas.Take(14), L => Assert.InRange(N(L[3]), 1.49, 1.52));
                 Assert.All(Linhas, L => Assert.InRange(N(L[6]), -1.01, -0.99));
+
+                // Sair, then Cancel at the project's save prompt: the analysis, whose own close
+                // went through, closes; the program stays and a new analysis takes a calculation.
+                Cancelar = true;
+                Janelas.Campo<ToolStripMenuItem>(Principal, "maSair").PerformClick();
+                Assert.True(Janelas.Esperar(() => !Cancelar && Experimento.IsDisposed));
+                Janelas.Clicar(Janelas.Campo<Analises>(Principal, "_ManipularTreeNodeAnalises"), "cmsANovaAnalise_Click");
+                Cenario.Adicionar(Principal, (frmExperimento)Principal.ActiveMdiChild, "mfBExperimento_Click");
+            }, F =>
+            {
+                if (!Cancelar || F.Text != Idiomas.RetornaMensagem("titulosalvarprojeto", typeof(Gerais)))
+                    return DialogResult.OK;
+                Cancelar = false;
+                return DialogResult.Cancel;
             });
         }
 
