@@ -220,6 +220,12 @@ namespace CALTETEC.Tests
                 Chamar(Principal.ManipularTreeNodeExperimentos, "_Controle_DragDrop", Principal.tvExperimentos, Soltar(new[] { Virgula }));
                 Assert.True(CarregarNaMemoria(Principal, "virgula.aqd"));
                 Assert.Equal(2.5f, Principal._ProjetoAberto.ArquivosMemorias[0][0].Marcacoes[0].Tempo);
+
+                // A file whose copy into the project fails (a folder holds its name) is not listed.
+                Directory.CreateDirectory(Path.Combine(Destino, "Estudo", "Experiments", "falha.aqd"));
+                Principal.tvExperimentos.SelectedNode = null;
+                Chamar(Principal.ManipularTreeNodeExperimentos, "_Controle_DragDrop", Principal.tvExperimentos, Soltar(new[] { Escrever(Origem, "falha.aqd", Cabecalho + Pontos) }));
+                Assert.Null(ManipulacaoBase.RetornarTreeNode(Principal.tvExperimentos.Nodes, "falha.aqd"));
                 Principal.Dispose();
             });
         }

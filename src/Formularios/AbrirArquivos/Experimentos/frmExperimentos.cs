@@ -532,16 +532,17 @@ namespace CALTETEC.Formularios.AbrirArquivos.Experimentos
                 {
                     // The form is disabled during the copy because CopyFile with AllDialogs can
                     // show its own progress and overwrite dialogs; it is re-enabled below even
-                    // when the copy throws.
+                    // when the copy throws, and a file that was not copied shows as an error and
+                    // is not added.
                     this.Enabled = false;
                     EscreverEstatus(Idiomas.RetornaMensagem("copiandoarquivo", typeof(Gerais)));
                     Microsoft.VisualBasic.FileIO.FileSystem.CopyFile(C.Caminho, _CaminhoDestino + C.Text, Microsoft.VisualBasic.FileIO.UIOption.AllDialogs, Microsoft.VisualBasic.FileIO.UICancelOption.ThrowException);
                 }
             }
             catch
-            { }
+            { C.Estatus = ctrlExperimento.e_Estatus.Erro; }
             this.Enabled = true;
-            if ((!_Abortar) && (e.Estatus == ctrlExperimento.e_Estatus.OK))
+            if ((!_Abortar) && (C.Estatus == ctrlExperimento.e_Estatus.OK))
                 this.AdicionarInvoke(C.Text,true,e);
             _Posicao++;
             _Erro |= (e.Estatus == ctrlExperimento.e_Estatus.Erro);
