@@ -1176,6 +1176,7 @@ namespace CALTETEC.Formularios
                 //..............................................................Desativar botões inutilizaveis....................................................
                 maFecharProjeto.Enabled = false;
                 maSalvar.Enabled = false;
+                maAdicionar.Enabled = false;
 
                 //...........................................................Limpar o nome do titulo do projeto...................................................
                 mLProjeto.Text = Idiomas.RetornaMensagem("projeto", typeof(Gerais));
