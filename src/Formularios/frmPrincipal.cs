@@ -862,6 +862,9 @@ namespace CALTETEC.Formularios
                 {
                     frmLoginProxy _Proxi = new frmLoginProxy();
 
+                    // The check timer waits while the prompt is open, so its ticks do not call
+                    // Logar again; it starts again once the prompt is answered.
+                    tmrVerificaConexao.Stop();
                     if (_Proxi.ShowDialog() == DialogResult.OK)
                     {
                         _Proxy.Usuario.Usuario = _Proxi.Usuario;
@@ -869,6 +872,7 @@ namespace CALTETEC.Formularios
                     }
                     else
                     {
+                        tmrVerificaConexao.Start();
                         return;
                     }
                 }
