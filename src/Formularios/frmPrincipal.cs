@@ -1278,7 +1278,13 @@ namespace CALTETEC.Formularios
         /// </summary>
         public void AdicionarTextoComTempo(String Texto)
         {
-            // The lock guards the list because messages may be added from outside the UI thread.
+            // A message from outside the UI thread is added on it, so the lock is never held
+            // while EscreverTextoComTempo waits on Invoke for timer1_Tick, which waits on the lock.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new TextoGeralHandler(AdicionarTextoComTempo), Texto);
+                return;
+            }
             lock (_MensagensComTempo)
             {
                 _MensagensComTempo.Add(Texto);
