@@ -125,10 +125,12 @@ namespace CALTETEC.Tests
         {
             // A step: 1 up to 2000 ms, 3 after. A window takes the samples up to and including its
             // end; the segment's last sample belongs to none. A window that does not end on a
-            // sample (1995 ms) closes at the first sample past it, which opens the next.
+            // sample (1995 ms) closes at the first sample past it, which opens the next; every
+            // 19 ms window so holds two samples.
+            string Pares = string.Join(" ", Enumerable.Repeat("1.000", 100)) + " 2.000 " + string.Join(" ", Enumerable.Repeat("3.000", 99));
             Cenario.Executar(Pasta => Cenario.EscreverSinal(Pasta, 10, 402, t => t < 2.005 ? 1 : 3), (Principal, Experimento, Sinais) =>
             {
-                foreach (var (Janela, Medias) in new[] { (500, "1.000 1.000 1.000 1.000 3.000 3.000 3.000 3.000"), (1995, "1.000 2.990") })
+                foreach (var (Janela, Medias) in new[] { (500, "1.000 1.000 1.000 1.000 3.000 3.000 3.000 3.000"), (1995, "1.000 2.990"), (19, Pares) })
                 {
                     var c = Cenario.Adicionar(Principal, Experimento, "mfBMedia_Click");
                     var Config = (ctrlMedia)c._Configuracoes;

@@ -546,10 +546,11 @@ namespace CALTETEC.Classes.Calculos.Basicos.Media
                                 JaGerouFaixa = false;
                                 val = 1;
                                 TempoTemp = RetornoPontoAtual.Position.Y;
-                                // Setting the time to -1 means the next step brings it back to
-                                // around zero, so the new window is measured from the point that
-                                // opened it.
-                                TempoAtual = -1;
+                                // The time starts again at zero and the limit at one window, so
+                                // the new window is measured from the point that opened it and
+                                // lasts Valor1 like the first.
+                                TempoAtual = 0;
+                                TempoLimite = Valor1;
                                 TempoInicial += Valor1;
                             }
 
