@@ -245,28 +245,30 @@ namespace CALTETEC.Tests
                 Gerenciador.CriandoPasta(false, "grupo1");
                 Gerenciador.CriandoPasta(false, "alvo");
                 Arvore.SelectedNode = Arvore.Nodes[0];
-                Gerenciador.CriandoPasta(true, "serie");
+                Gerenciador.CriandoPasta(true, "grupo1");
 
-                // A signal file dropped onto folder grupo1 is loaded, then dragged into grupo1\serie.
+                // A signal file dropped onto folder grupo1 is loaded, then dragged into its folder of
+                // the same name, grupo1\grupo1.
                 Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(new[] { Sinal }));
                 Assert.True(CarregarNaMemoria(Principal, "grupo1\\sinal.aqd"));
-                Arvore.SelectedNode = ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "grupo1\\serie");
+                Arvore.SelectedNode = ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "grupo1\\grupo1");
                 Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "grupo1\\sinal.aqd")));
 
                 // Folder grupo1 dragged onto folder alvo, with the file two levels below it.
                 Arvore.SelectedNode = ManipulacaoBase.RetornarTreeNode(Arvore.Nodes, "alvo");
                 Chamar(Gerenciador, "_Controle_DragDrop", Arvore, Soltar(Arvore.Nodes[0]));
-                Assert.True(File.Exists(Path.Combine(Experiments, "alvo", "grupo1", "serie", "sinal.aqd")));
+                Assert.True(File.Exists(Path.Combine(Experiments, "alvo", "grupo1", "grupo1", "sinal.aqd")));
                 Assert.False(Directory.Exists(Path.Combine(Experiments, "grupo1")));
-                string[] Movidos = { "alvo", "alvo\\grupo1", "alvo\\grupo1\\serie", "alvo\\grupo1\\serie\\sinal.aqd" };
+                string[] Movidos = { "alvo", "alvo\\grupo1", "alvo\\grupo1\\grupo1", "alvo\\grupo1\\grupo1\\sinal.aqd" };
                 Assert.Equal(Movidos, Caminhos(Arvore.Nodes));
+                Assert.True(Principal._ProjetoAberto.ArquivosMemorias.Existe(Movidos[3]));
 
                 Janelas.Clicar(Principal, "maSalvar_Click");
                 Janelas.Clicar(Principal, "maFecharProjeto_Click");
                 Dialogo = Destino + "/estudo/estudo.prjanc";
                 Janelas.Clicar(Principal, "maAbrirProjeto_Click");
                 Assert.Equal(Movidos, Caminhos(Arvore.Nodes));
-                Assert.True(CarregarNaMemoria(Principal, "alvo\\grupo1\\serie\\sinal.aqd"));
+                Assert.True(CarregarNaMemoria(Principal, "alvo\\grupo1\\grupo1\\sinal.aqd"));
 
                 // Deleting alvo\grupo1 takes its contents out of the project: made again, it is
                 // empty when the project is opened after Sair (which saves it: Yes).

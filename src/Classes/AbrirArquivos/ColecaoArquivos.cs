@@ -390,10 +390,11 @@ namespace CALTETEC.Classes.AbrirArquivos
                 {
                     string s = dado.Caminho;
                     // A trailing separator is added so a path equal to CaminhoAntigo still splits
-                    // into two pieces.
+                    // into two pieces; the split stops there, so the old text further along, as
+                    // in "A\A\", is kept.
                     if(!s.EndsWith(@"\"))
                         s+=@"\";
-                    string[] CaminhosAlterados = s.Split(new string[] { CaminhoAntigo }, StringSplitOptions.None);
+                    string[] CaminhosAlterados = s.Split(new string[] { CaminhoAntigo }, 2, StringSplitOptions.None);
                     if (CaminhosAlterados.Length > 1)
                     {
                         //Familia de caminhos INCLUINDO a palavra CaminhoAntigo

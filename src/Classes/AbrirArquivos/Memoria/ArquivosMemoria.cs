@@ -116,16 +116,15 @@ namespace CALTETEC.Classes.AbrirArquivos.Memoria
                 }
                 // Splitting on the old path leaves an empty first piece only when the path starts
                 // with it, e.g. "A\B\x.aqd" with "A" gives "", "\B\x.aqd" and becomes new path +
-                // "\B\x.aqd".
-                string[] NodesDivididos = Arquivo.CaminhoNode.Split(new string[] { CaminhoAntigo }, StringSplitOptions.None);
+                // "\B\x.aqd". The split stops at that first piece, so the old text further along,
+                // as in "A\A\x.aqd", is kept.
+                string[] NodesDivididos = Arquivo.CaminhoNode.Split(new string[] { CaminhoAntigo }, 2, StringSplitOptions.None);
 
                 int Contador;
 
                 if (NodesDivididos.Length > 1 && NodesDivididos[0].Trim() == "")
                 {
                     Arquivo.CaminhoNode = CaminhoNovo;
-                    // Every later piece is appended, so repeated occurrences of the old text
-                    // further along are dropped rather than kept.
                     for (Contador = 1; Contador < NodesDivididos.Length; Contador++)
                         Arquivo.CaminhoNode += NodesDivididos[Contador];
                 }
