@@ -401,9 +401,8 @@ namespace CALTETEC.Classes.AbrirArquivos
                         if (CaminhosAlterados[0].Trim() == "")
                         {
                             dado.Caminho = CaminhoNovo;
-                            for (int x = 1; x < CaminhosAlterados.Length; x++)
-                                if (CaminhosAlterados[x] != "")
-                                    dado.Caminho += @"\" + CaminhosAlterados[x].TrimEnd('\\');
+                            if (CaminhosAlterados[1] != "")
+                                dado.Caminho += @"\" + CaminhosAlterados[1].TrimEnd('\\');
                         }
                     }
                 }

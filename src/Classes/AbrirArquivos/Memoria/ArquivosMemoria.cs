@@ -120,14 +120,8 @@ namespace CALTETEC.Classes.AbrirArquivos.Memoria
                 // as in "A\A\x.aqd", is kept.
                 string[] NodesDivididos = Arquivo.CaminhoNode.Split(new string[] { CaminhoAntigo }, 2, StringSplitOptions.None);
 
-                int Contador;
-
                 if (NodesDivididos.Length > 1 && NodesDivididos[0].Trim() == "")
-                {
-                    Arquivo.CaminhoNode = CaminhoNovo;
-                    for (Contador = 1; Contador < NodesDivididos.Length; Contador++)
-                        Arquivo.CaminhoNode += NodesDivididos[Contador];
-                }
+                    Arquivo.CaminhoNode = CaminhoNovo + NodesDivididos[1];
             }
         }
 
